@@ -1,4 +1,3 @@
-using CoreTweet;
 using Microsoft.Win32;
 using Net3dBool;
 using OpenTK;

@@ -1,11 +1,7 @@
 using System;
 
-using Fenvono;
-using Fenvono.VertexProc;
-using Fenvono.FileIOProc;
 using System.Collections.Generic;
 using System.Linq;
-using caDiy3D_ExportImport;
 
 
 

@@ -10,9 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 
 using OpenTK;
-using MahApps.Metro;
 using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
 using Forms = System.Windows.Forms;
 
 using System.Windows.Media;

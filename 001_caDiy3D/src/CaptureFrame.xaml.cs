@@ -1,4 +1,3 @@
-using CoreTweet;
 using System;
 using System.Drawing;
 using System.Windows;

@@ -6,7 +6,6 @@ using System.Windows.Media.Animation;
 
 using OpenTK;
 using MaterialDesignThemes.Wpf;
-using _OpenTK;
 
 namespace caDiy3D
 {

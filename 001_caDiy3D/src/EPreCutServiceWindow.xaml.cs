@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Windows.Input;
-using ADIYA;
 using Microsoft.Win32;
 using MahApps.Metro.Controls;
 using System;

@@ -1,4 +1,3 @@
-using ErrorLog;
 using Microsoft.Web.WebView2.Core;
 using Net3dBool;
 using OpenTK;
@@ -16,7 +15,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using TraceLogProvider;
 using WForms = System.Windows.Forms;
 
 namespace caDiy3D

@@ -17,13 +17,10 @@ using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using OpenTK.Platform;
 using System.Drawing;
-using EncodingKitWPF;
 using System.Windows.Media.TextFormatting;
 using MaterialDesignThemes.Wpf;
 using System.Timers;
 using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
-using MahApps.Metro.IconPacks;
 
 namespace caDiy3D
 {

@@ -8,20 +8,14 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
-using C3DStumpLib;
 
 using OpenTK;
 using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using System.Drawing;
-using PdfToImage;
 using Microsoft.Win32;
-using CoreTweet;
 using System.Management.Instrumentation;
 using Microsoft.VisualBasic;
-using caDiy3D.COM;
-using _2xToolbar;
 
 namespace caDiy3D
 {

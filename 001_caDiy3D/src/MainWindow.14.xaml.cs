@@ -18,12 +18,9 @@ using System.Windows.Forms;
 using System.Security.Cryptography;
 using OpenTK.Platform;
 using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
 using MaterialDesignThemes.Wpf;
 using Path = System.IO.Path;
 using Microsoft.Web.WebView2.Wpf;
-using CoreTweet;
-using CoreTweet.Rest;
 using TweetVerticalAlignment = System.Windows.VerticalAlignment;
 using TweetHorizontalAlignment = System.Windows.HorizontalAlignment;
 

@@ -18,9 +18,7 @@ using System.Collections.Generic;
 using caDiy3D.Properties;
 
 using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
 using MaterialDesignThemes.Wpf;
-using MaterialDesignColors;
 
 using System.IO.Compression;
 
@@ -371,7 +369,7 @@ namespace caDiy3D
 				mat = OpenTK.Matrix4.CreateFromQuaternion(m_Manipulator.ManipulatorQuate);
 
 				// ベクトルを回転（ワールド・ローカル適正化）
-				moveVec = OpenTK.Vector3.Transform(moveVec, mat);
+				moveVec = OpenTK.Vector3.TransformPosition(moveVec, mat);
 
 				_2xComment m_Object = m_SelectedModels[0] as _2xComment;
 				if (m_Object != null)
@@ -438,7 +436,7 @@ namespace caDiy3D
 				mat = OpenTK.Matrix4.CreateFromQuaternion(m_Manipulator.ManipulatorQuate);
 
 				// ベクトルを回転（ワールド・ローカル適正化）
-				moveVec = OpenTK.Vector3.Transform(moveVec, mat);
+				moveVec = OpenTK.Vector3.TransformPosition(moveVec, mat);
 
 				foreach (_2xObject model in m_SelectedModels)
 				{
@@ -468,7 +466,7 @@ namespace caDiy3D
 
 				// 変位計の向きに戻す
 				mat = OpenTK.Matrix4.CreateFromQuaternion(m_Manipulator.ManipulatorQuate.Inverted());
-				diff_moveMM = OpenTK.Vector3.Transform(diff_moveMM, mat);
+				diff_moveMM = OpenTK.Vector3.TransformPosition(diff_moveMM, mat);
 
 				textBoxMoveX.Text = _2xMath.f1mmStrFullmm(diff_moveMM.X);
 				textBoxMoveY.Text = _2xMath.f1mmStrFullmm(diff_moveMM.Y);
@@ -1020,7 +1018,7 @@ namespace caDiy3D
 									// changes the length along that axis.
 									OpenTK.Vector3 tmp = newVertex - dest_pos;
 									OpenTK.Matrix4 mat = OpenTK.Matrix4.CreateFromQuaternion(newObject.Quaternion.Inverted());
-									tmp = OpenTK.Vector3.Transform(tmp, mat);
+									tmp = OpenTK.Vector3.TransformPosition(tmp, mat);
 
 									if (m_Manipulator.Operation <= 2)
 									{
@@ -1034,7 +1032,7 @@ namespace caDiy3D
 									}
 
 									mat = OpenTK.Matrix4.CreateFromQuaternion(newObject.Quaternion);
-									tmp = OpenTK.Vector3.Transform(tmp, mat);
+									tmp = OpenTK.Vector3.TransformPosition(tmp, mat);
 
 									// 回転を考慮して、最初の頂点から差し引いて座標を補正する
 									dest_pos = newVertex - tmp;

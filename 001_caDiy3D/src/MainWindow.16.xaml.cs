@@ -1,4 +1,3 @@
-using caDIY3D_ErrorLog;
 using OpenTK;
 using OpenTK.Graphics;
 using System;

@@ -8,7 +8,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using caDiy3D;
-using CoreTweet;
 using MahApps.Metro.Controls;
 using MessageBox = System.Windows.MessageBox;
 using MouseEventArgs = System.Windows.Input.MouseEventArgs;
@@ -85,7 +84,7 @@ namespace caDiy3D
       // move stays a world X move.
       Matrix4 mat = new Matrix4();
       mat = Matrix4.CreateFromQuaternion(m_Manipulator.ManipulatorQuate);
-      vectorMove = Vector3.Transform(vectorMove, mat);
+      vectorMove = Vector3.TransformPosition(vectorMove, mat);
 
       // A zero move leaves early. Input mode is already off, but the text boxes and the dragged
       // amount are not reset on this path.

@@ -1,6 +1,4 @@
-using caDiy3D.Helper;
 
-using ErrorLogHandler;
 
 using MahApps.Metro.Controls;
 
@@ -15,8 +13,6 @@ using System.Windows.Controls;
 using Path = System.IO.Path;
 using Vector3 = OpenTK.Vector3;
 
-using caDiy3D.Alert;
-using caDiy3D.Controls;
 
 namespace caDiy3D
 {

@@ -7,13 +7,11 @@ using System.Windows.Threading;
 using System.Windows.Media.Animation;
 using System.Windows.Input;
 using System.Drawing;
-using ErrorLog;
 
 
 using PdfSharp.Drawing;
 
 
-using calib3d;
 using WinInterop = System.Windows.Interop;
 
 using System.Windows.Controls;
@@ -25,9 +23,7 @@ using Microsoft.Win32;
 using System.Windows.Media.Effects;
 using System.Windows.Documents;
 
-using Managed.Adb;
 
-using WPD = PortableDeviceApiLib;
 using PortableDeviceTypesLib;
 
 namespace caDiy3D

@@ -1,12 +1,4 @@
-using caDiy3D.Dialogs;
-using caDiy3D.Dialogs.ListParts;
-using caDiy3D.Dialogs.SetInterval;
-using caDiy3D.Dialogs.SetPosition;
-using caDiy3D.Dialogs.SetSwing;
-using caDiy3D.Gadget;
-using caDiy3D.Gadget.GripPoint;
 using caDiy3D.Properties;
-using MahApps.Metro;
 using MahApps.Metro.Controls;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.Wpf;
@@ -31,10 +23,6 @@ using System.Net;
 using System.Security.Cryptography;
 using System.Text;
 using System.IO.Ports;
-using caDiy3D.Dialogs.TriangleMesh;
-using caDiy3D.Dialogs.ManualWindow;
-using caDiy3D.Gadget.Snapping;
-using GlobalMouseEvent;
 using Mouse = System.Windows.Input.Mouse;
 
 namespace caDiy3D
@@ -541,7 +529,7 @@ namespace caDiy3D
                 Quaternion Q2 = Quaternion.FromAxisAngle(Vector3.UnitY, Ay);
 
                 // 上記で作成した軸にM_Startを回転した時の傾き方を求める。
-                Vector3 axv = Vector3.Transform(Vector3.UnitZ, Matrix4.CreateFromQuaternion(Q2));
+                Vector3 axv = Vector3.TransformPosition(Vector3.UnitZ, Matrix4.CreateFromQuaternion(Q2));
 
                 double d;
                 d = (Vector3.Dot(vector, axv.Normalized()));

@@ -1,13 +1,5 @@
-using _2xGLControlExtend;
 using caDiy3D.Properties;
-using chkUpdate;
-using ControlExtention;
-using ExcelOperation;
-using hyjiacanControls;
-using Ionic.Zlib;
-using Fendalio.BpSemiLib;
 using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
 using MaterialDesignThemes.Wpf;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
@@ -15,10 +7,6 @@ using Net3dBool;
 using OpenTK;
 using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
-using SearchLocalStore;
-using SelectColor;
-using SelectStore;
-using SetCameraPosition;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -42,7 +30,6 @@ using System.Windows.Media;
 using System.Windows.Resources;
 using System.Windows.Threading;
 using System.Xml.Serialization;
-using caDiy3D.DeliveryTool;
 using Application = System.Windows.Application;
 using Image = System.Windows.Controls.Image;
 using Size = System.Windows.Size;
@@ -605,7 +592,7 @@ namespace caDiy3D
 
         void textBoxComment_BrowserGuidance()
         {
-            Boolean bHyperlink = false;
+            bool bHyperlink = false;
             Uri uriResult;
             // The alternation accepts \n, \r\n and \r line endings, so each line of the text is
             // tested on its own.

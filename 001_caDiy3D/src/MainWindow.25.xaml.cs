@@ -23,11 +23,8 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
-using _2xCarpentry;
-using CoreTweet;
 using MaterialDesignThemes.Wpf;
 using Microsoft.VisualBasic;
-using WPF.DiyManager;
 using Application = System.Windows.Application;
 using Clipboard = System.Windows.Clipboard;
 using Cursor = System.Windows.Input.Cursor;
@@ -41,7 +38,6 @@ using Vector3 = OpenTK.Vector3;
 using VectorConcrete = System.Collections.Generic.List<OpenTK.Vector3>;
 using UserControl = System.Windows.Controls.UserControl;
 using Application1 = System.Windows.Forms.Application;
-using CaDiy3d_Controls.SubWindows;
 using Path = System.IO.Path;
 
 namespace caDiy3D

@@ -1,4 +1,3 @@
-using MahApps.Metro.Controls.Dialogs;
 using MaterialDesignThemes.Wpf;
 using OpenTK;
 using System;

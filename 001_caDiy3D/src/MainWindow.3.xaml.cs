@@ -12,10 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Media3D;
 using System.Xml.Linq;
-using caDiy3D.Database;
-using MahApps.Metro.Controls.Dialogs;
 using System.Windows.Threading;
-using ErrorLog;
 using System.Security.Cryptography;
 
 namespace caDiy3D

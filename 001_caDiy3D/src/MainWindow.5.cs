@@ -14,11 +14,8 @@ using System.Xml.Serialization;
 
 using caDiy3D.Properties;
 
-using _2xUndoRedo;
 
-using ErrorLog;
 
-using MahApps.Metro;
 using MaterialDesignThemes.Wpf;
 using Net3dBool;
 

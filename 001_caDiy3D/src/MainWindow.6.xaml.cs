@@ -18,7 +18,6 @@ using System.Windows.Threading;
 using System.Windows.Input;
 using MahApps.Metro.Controls;
 using Microsoft.Win32;
-using CoreTweet;
 using System.Windows.Interop;
 using System.ServiceModel;
 using System.Management;
@@ -351,7 +350,7 @@ namespace caDiy3D
             RenderScene(RenderMode.RENDER_SCREEN, m_SceneModels, m_Camera, false);
         }
 
-        private void Controls_Initialized(Boolean NewFile)
+        private void Controls_Initialized(bool NewFile)
         {
             if (NewFile)
             {

@@ -8,16 +8,12 @@ using OpenTK;
 using OpenTK.Graphics;
 using System.Collections.Generic;
 
-using caDiy3D.planview;
 using Microsoft.Win32;
 using System.Xml.Linq;
         
                         using System.Windows.Interop;
                         using System.Windows.Documents;
-                        using AviFile;
         using System.Linq;
-        using caDiy3D_ErrorLog;
-using caDiy3D.Dialog;
 
 
 namespace caDiy3D
@@ -280,7 +276,7 @@ namespace caDiy3D
 
                 var m = Matrix4.CreateFromQuaternion(objHotModelFace.Quaternion);
 
-                dim_dir = Vector3.Transform(dim_dir, m);
+                dim_dir = Vector3.TransformPosition(dim_dir, m);
                 dim_dir += StPoint;
 
                 comment.SetCommentPosition(m_Camera, StPoint, dim_dir);
@@ -554,13 +550,13 @@ namespace caDiy3D
             Matrix4 m = Matrix4.CreateFromQuaternion(obj.Quaternion);
 
             //寸法線の向きを操作する
-            Quaternion q1 = Quaternion.FromAxisAngle(Vector3.Transform(v3_1, m), (float)(angle1 * Math.PI / 180.0));
+            Quaternion q1 = Quaternion.FromAxisAngle(Vector3.TransformPosition(v3_1, m), (float)(angle1 * Math.PI / 180.0));
             obj.Quaternion = q1 * obj.Quaternion;
 
 
             m = Matrix4.CreateFromQuaternion(obj.Quaternion);
 
-            Quaternion q2 = Quaternion.FromAxisAngle(Vector3.Transform(v3_2, m), (float)(angle2 * Math.PI / 180.0));
+            Quaternion q2 = Quaternion.FromAxisAngle(Vector3.TransformPosition(v3_2, m), (float)(angle2 * Math.PI / 180.0));
             obj.Quaternion = q2 * obj.Quaternion;
 
             // Dimension values taken from the selected face are used only when a face pattern is

@@ -6,7 +6,6 @@ using System.Data;
 using System.Windows.Forms;
 using MessageBox = System.Windows.MessageBox;
 using PdfSharp;
-using SceneInfo;
 using MahApps.Metro.Controls;
 using Net3dBool;
 using System.Windows.Media;

@@ -12,7 +12,6 @@ using System.Xml.Serialization;
 using System.Drawing;
 using OpenTK;
 using WF = System.Windows.Forms;
-using _2xCs;
 using System.Text.RegularExpressions;
 using System.Text;
 using caDiy3D.Properties;

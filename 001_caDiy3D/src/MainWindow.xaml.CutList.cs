@@ -1,4 +1,3 @@
-using caDiy3D_ErrorLog;
 using MaterialDesignThemes.Wpf;
 using OpenTK;
 using System;

@@ -61,7 +61,7 @@ namespace caDiy3D
 
         private void TreeViewPaint_ContextMenuOpening(object sender, ContextMenuEventArgs e)
         {
-            Boolean isContextMenuEnabled = true;
+            bool isContextMenuEnabled = true;
 
             // Every entry is disabled when nothing is selected or when the current manager's
             // PaintSetID is 100 or more; the remove entry is then set again below.
@@ -187,7 +187,7 @@ namespace caDiy3D
         }
 
 
-        void LoadPaintsInformation(List<_2xPaintings> listPaint, Boolean clear)
+        void LoadPaintsInformation(List<_2xPaintings> listPaint, bool clear)
         {
             // With clear, the list and manager are emptied and the loaded PaintIDs are kept;
             // without clear, the paints are appended and each gets a new ID so it cannot clash

@@ -7,7 +7,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using caDiy3D.Properties;
 using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
 using MaterialDesignThemes.Wpf;
 using Net3dBool;
 using OpenTK;

@@ -9,7 +9,6 @@ using System.Windows.Media.Imaging;
 using System.Windows.Media.Effects;
 using System.IO;
 using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
 using OpenTK;
 using OpenTK.Input;
 using Microsoft.Win32;

@@ -1,4 +1,3 @@
-using _2xCAD3D;
 using OpenTK;
 using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;

@@ -11,7 +11,6 @@ using OpenTK.Graphics.OpenGL;
 using OpenTK.Graphics;
 using MaterialDesignThemes.Wpf;
 using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
 using System.Xml.XPath;
 using System.IO;
 using System.Windows.Forms.Integration;

@@ -230,7 +230,7 @@ namespace caDiy3D
 
 
                     MatModelMove = Matrix4.CreateFromQuaternion(m_QuatModel);
-                    pos[i] = Vector3.Transform(tempvec, MatModelMove);
+                    pos[i] = Vector3.TransformPosition(tempvec, MatModelMove);
                     pos[i] = pos[i] + m_Location;
                 }
 
@@ -406,7 +406,7 @@ namespace caDiy3D
                 }
 
                 MatQ = Matrix4.CreateFromQuaternion(m_QuatManipulator);
-                v = Vector3.Transform(v, MatQ);
+                v = Vector3.TransformPosition(v, MatQ);
                 v = v + pos;
                 this.m_DrawLocation[i] = v;
 

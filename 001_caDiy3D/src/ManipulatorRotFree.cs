@@ -178,7 +178,7 @@ namespace caDiy3D
 					offset.Z = (0f - m_ModelSize.Z) / 2f;
 				}
 				rotation = Matrix4.CreateFromQuaternion(m_QuatModel);
-				positions[i] = Vector3.Transform(offset, rotation);
+				positions[i] = Vector3.TransformPosition(offset, rotation);
 				positions[i] += m_Location;
 			}
 			// These model types, and multi-selection, always use the centre position and never
@@ -222,9 +222,9 @@ namespace caDiy3D
 			resetButtonLocation.X = 0.4f * m_Size.X * 1.2f;
 			Matrix4 cameraMatrix = default(Matrix4);
 			cameraMatrix = Matrix4.CreateFromQuaternion(Quaternion.FromAxisAngle(new Vector3(-1f, 0f, 0f), (float)(camera.phai * Math.PI / 180.0)));
-			resetButtonLocation = Vector3.Transform(resetButtonLocation, cameraMatrix);
+			resetButtonLocation = Vector3.TransformPosition(resetButtonLocation, cameraMatrix);
 			cameraMatrix = Matrix4.CreateFromQuaternion(Quaternion.FromAxisAngle(new Vector3(0f, 1f, 0f), (float)(camera.theta * Math.PI / 180.0)));
-			resetButtonLocation = Vector3.Transform(resetButtonLocation, cameraMatrix);
+			resetButtonLocation = Vector3.TransformPosition(resetButtonLocation, cameraMatrix);
 			resetButtonLocation += pos;
 			m_DrawLocation[12] = resetButtonLocation;
 			// The reset button is hidden while a ring or arrow (1..9) is being handled, with Shift
@@ -270,7 +270,7 @@ namespace caDiy3D
 			Color4 redColor = new Color4(1f, 0.2f, 0.2f, 0.7f);
 			Vector3 center = new Vector3(0f, 0f, 0f);
 			manipulatorMatrix = Matrix4.CreateFromQuaternion(m_QuatManipulator);
-			center = Vector3.Transform(center, manipulatorMatrix);
+			center = Vector3.TransformPosition(center, manipulatorMatrix);
 			center += pos;
 			m_DrawLocation[0] = center;
 			// Passes 0..2 and 3..5 draw the two halves of each ring pair; hot indices 1/4, 2/5 and
@@ -532,7 +532,7 @@ namespace caDiy3D
 					Matrix4.CreateFromQuaternion(m_QuatManipulator);
 					// Uses manipulatorMatrix built from m_QuatManipulator above; the result of the
 					// CreateFromQuaternion call on the previous line is discarded.
-					handleLocation = Vector3.Transform(handleLocation, manipulatorMatrix);
+					handleLocation = Vector3.TransformPosition(handleLocation, manipulatorMatrix);
 					handleLocation += pos;
 					// j runs 0..2, so the handles land in m_DrawLocation[6], [7] and [8], one
 					// below the name each pushes (7, 8, 9).

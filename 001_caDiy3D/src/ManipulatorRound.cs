@@ -229,7 +229,7 @@ namespace caDiy3D
                 }
 
                 tempQuat = Matrix4.CreateFromQuaternion(m_QuatModel);
-                vecTransform = Vector3.Transform(vec, tempQuat);
+                vecTransform = Vector3.TransformPosition(vec, tempQuat);
                 vecTransform = vecTransform + m_Location;
 
                 // This may rescale m_Size so the handle keeps a fixed on-screen size; the GL.Scale

@@ -200,7 +200,7 @@ namespace caDiy3D
                             }
 
                             mat = Matrix4.CreateFromQuaternion(m_QuatManipulator);
-                            pos = Vector3.Transform(vol, mat);
+                            pos = Vector3.TransformPosition(vol, mat);
                             pos += m_Location;
                             // The world position of each handle is recorded here for DrawLocation,
                             // which places the size value label.
@@ -375,7 +375,7 @@ namespace caDiy3D
 
 
             mat = Matrix4.CreateFromQuaternion(m_QuatManipulator);
-            pos = Vector3.Transform(vol, mat);
+            pos = Vector3.TransformPosition(vol, mat);
             pos += m_Location;
             m_DrawLocation[4] = pos;  //寸法値表示用座標配列に記録
 

@@ -5,7 +5,6 @@ namespace caDiy3D
     using System.Windows;
     using System.Windows.Controls;
     using MahApps.Metro.Controls;
-    using MahApps.Metro.Controls.Dialogs;
     using System.Text;
     using System.Management;
 

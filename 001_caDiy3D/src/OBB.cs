@@ -126,9 +126,9 @@ namespace caDiy3D
             // q is normalised.
             m = Matrix4.CreateFromQuaternion(q);
 
-            m_X = Vector3.Transform(new Vector3(1.0f, 0.0f, 0.0f), m);
-            m_Y = Vector3.Transform(new Vector3(0.0f, 1.0f, 0.0f), m);
-            m_Z = Vector3.Transform(new Vector3(0.0f, 0.0f, 1.0f), m);
+            m_X = Vector3.TransformPosition(new Vector3(1.0f, 0.0f, 0.0f), m);
+            m_Y = Vector3.TransformPosition(new Vector3(0.0f, 1.0f, 0.0f), m);
+            m_Z = Vector3.TransformPosition(new Vector3(0.0f, 0.0f, 1.0f), m);
          
         }
 

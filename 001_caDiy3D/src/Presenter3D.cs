@@ -4,9 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 
-using _3xDesign;
-using _2xDesign;
-using _3xSchema;
 using System.Management;
 using System.IO;
 using System.Text;
@@ -14,7 +11,6 @@ using System.Windows.Media.Media3D;
 using caDiy3D.Properties;
 using MaterialDesignThemes.Wpf;
 using System.Timers;
-using Dialog = _3xDesign.Dialog;
 
 namespace caDiy3D
 {

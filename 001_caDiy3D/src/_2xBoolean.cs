@@ -936,7 +936,7 @@ namespace caDiy3D
                     Vector3 v = m_MeshVertex[index];
                     if (nada != default(Quaternion))
                     {
-                        v = Vector3.Transform(v, m);
+                        v = Vector3.TransformPosition(v, m);
                     }
                     // Texture coordinates are the rotated Y and Z times 4, so one texture repeat
                     // spans 0.25 model units.
@@ -1086,7 +1086,7 @@ namespace caDiy3D
             // recentred mesh stays where it was drawn before.
             Matrix4 m = new Matrix4();
             m = Matrix4.CreateFromQuaternion(m_Quaternion);
-            Move = Vector3.Transform(Move, m);
+            Move = Vector3.TransformPosition(Move, m);
             m_Location = m_Location + Move;
 
         }

@@ -384,7 +384,7 @@ namespace caDiy3D
                 (eDrawOperation == ModelDrawOperation.eOperationDraw)
                 )
             {
-                Vector3 dirVec = Vector3.Transform(Vector3.UnitZ, mat);
+                Vector3 dirVec = Vector3.TransformPosition(Vector3.UnitZ, mat);
                 if (Object2DFaceView(dirVec, camera) == false)
                 {
                     return;

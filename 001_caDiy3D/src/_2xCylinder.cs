@@ -316,7 +316,7 @@ namespace caDiy3D
             WorldMatrix = Matrix4.CreateFromQuaternion(m_Quaternion);
             // The offset is in local axes, so it is rotated into world space before moving the
             // part.
-            Vector3 moveVectorWorld = Vector3.Transform(moveVector, WorldMatrix);
+            Vector3 moveVectorWorld = Vector3.TransformPosition(moveVector, WorldMatrix);
             m_Location = m_Location + moveVectorWorld;
 
             //スナップ表示用の値にぴったり合わせる
@@ -408,7 +408,7 @@ namespace caDiy3D
 
             Matrix4 WorldMatrix = new Matrix4();
             WorldMatrix = Matrix4.CreateFromQuaternion(m_Quaternion);
-            Vector3 moveVectorWorld = Vector3.Transform(moveVector, WorldMatrix);
+            Vector3 moveVectorWorld = Vector3.TransformPosition(moveVector, WorldMatrix);
             // スナップ差分を設定
             this.m_SnapVector = moveVectorWorld;
             // スナップ用OBB
@@ -561,7 +561,7 @@ namespace caDiy3D
             }
 
             //頂点位置を変換
-            changeVertex = Vector3.Transform(changeVertex, WorldMatrix);
+            changeVertex = Vector3.TransformPosition(changeVertex, WorldMatrix);
             //位置情報を付与
             changeVertex = changeVertex + m_Location;
 

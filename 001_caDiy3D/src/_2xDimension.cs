@@ -1,5 +1,3 @@
-using MsgBox;
-using MW;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using System;
@@ -450,7 +448,7 @@ namespace caDiy3D
 			rotate =  Matrix4.CreateFromQuaternion(this.m_Quaternion);
 			// The offset is computed in the object's local frame and rotated into world space
 			// before being added to the location.
-			Vector3 OffsetV = Vector3.Transform(offset, rotate);
+			Vector3 OffsetV = Vector3.TransformPosition(offset, rotate);
 			m_Location += OffsetV;
 
 			this.ResetText();
@@ -514,7 +512,7 @@ namespace caDiy3D
 
 			OpenTK.Matrix4 rotate = new OpenTK.Matrix4();
 			rotate =  Matrix4.CreateFromQuaternion(this.m_Quaternion);
-			Vector3 OffsetV = Vector3.Transform(offset, rotate);
+			Vector3 OffsetV = Vector3.TransformPosition(offset, rotate);
 
 			m_SnapVector = OffsetV;
 
@@ -548,7 +546,7 @@ namespace caDiy3D
 			if((m_Selected == false) && (m_Hot == false) && (eDrawOperation == ModelDrawOperation.eOperationNone))
 			{
 				//面→2Dの法線ベクトル計算→視線のベクトルと内積→0以下なら表示
-				OpenTK.Vector3 normalV = Vector3.Transform(OpenTK.Vector3.UnitY ,rotation); //上面法線ベクトル
+				OpenTK.Vector3 normalV = Vector3.TransformPosition(OpenTK.Vector3.UnitY ,rotation); //上面法線ベクトル
 				if(Object2DFaceView(normalV, camera) == false)
 				{
 					return;

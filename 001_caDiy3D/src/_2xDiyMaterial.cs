@@ -464,7 +464,7 @@ namespace caDiy3D
             // The shift is in local axes, so it is rotated into world space before it is added to
             // the location.
             matrix = Matrix4.CreateFromQuaternion(m_Quaternion);
-            Vector3 tmpSize = Vector3.Transform(changeSize, matrix);
+            Vector3 tmpSize = Vector3.TransformPosition(changeSize, matrix);
             m_Location += tmpSize;
 
             // 形状変更
@@ -579,7 +579,7 @@ namespace caDiy3D
             // センター位置移動分
             Matrix4 matrix = new Matrix4();
             matrix = Matrix4.CreateFromQuaternion(m_Quaternion);
-            Vector3 tmpSize = Vector3.Transform(changeSize, matrix);
+            Vector3 tmpSize = Vector3.TransformPosition(changeSize, matrix);
             // The centre shift is stored rather than applied, so cancelling a drag leaves the
             // object where it was.
             m_SnapVector = tmpSize;
@@ -665,7 +665,7 @@ namespace caDiy3D
 
             // Rotation first, then translation, so local offsets turn with the part before being
             // placed.
-            wVertex = Vector3.Transform(wVertex, trans) + this.m_Location;
+            wVertex = Vector3.TransformPosition(wVertex, trans) + this.m_Location;
             return wVertex;
         }
         // 各点を画面座標で求める

@@ -851,7 +851,7 @@ namespace caDiy3D
             for (int ii = 0; ii < 4; ii++)
             {
                 // Points are rotated and then offset by m_Location, so they are in world space.
-                pos[ii] = Vector3.Transform(m_Vertex[indices[index, ii]], mat);
+                pos[ii] = Vector3.TransformPosition(m_Vertex[indices[index, ii]], mat);
                 pos[ii] += m_Location;
             }
 

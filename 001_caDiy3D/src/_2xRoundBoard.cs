@@ -314,7 +314,7 @@ namespace caDiy3D
             Matrix4 WorldMatrix = new Matrix4();
             WorldMatrix = Matrix4.CreateFromQuaternion(m_Quaternion);
             // The local offset is rotated by the part's orientation before it is applied.
-            Vector3 moveVectorWorld = Vector3.Transform(moveVector, WorldMatrix);
+            Vector3 moveVectorWorld = Vector3.TransformPosition(moveVector, WorldMatrix);
             m_Location = m_Location + moveVectorWorld;
 
             //スナップ表示用の値にぴったり合わせる
@@ -405,7 +405,7 @@ namespace caDiy3D
 
             Matrix4 WorldMatrix = new Matrix4();
             WorldMatrix = Matrix4.CreateFromQuaternion(m_Quaternion);
-            Vector3 moveVectorWorld = Vector3.Transform(moveVector, WorldMatrix);
+            Vector3 moveVectorWorld = Vector3.TransformPosition(moveVector, WorldMatrix);
             // スナップ差分を設定
             this.m_SnapVector = moveVectorWorld;
             // スナップ用OBB
@@ -553,7 +553,7 @@ namespace caDiy3D
             }
 
             //頂点位置を変換
-            changeVertex = Vector3.Transform(changeVertex, WorldMatrix);
+            changeVertex = Vector3.TransformPosition(changeVertex, WorldMatrix);
             //位置情報を付与
             changeVertex = changeVertex + m_Location;
 

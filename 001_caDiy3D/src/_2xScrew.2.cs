@@ -74,7 +74,7 @@ namespace caDiy3D
 					// draw pass, the face view decides from the transformed local up axis.
 					if (!this.m_Selected && !this.m_Hot && eDrawOperation == ModelDrawOperation.eOperationDraw)
 					{
-						Vector3 normal = Vector3.Transform(Vector3.UnitY, matrix);
+						Vector3 normal = Vector3.TransformPosition(Vector3.UnitY, matrix);
 						drawDim = this.Object2DFaceView(normal, camera);
 					}
 					// The text display lists must exist before any layout calls them by list id.

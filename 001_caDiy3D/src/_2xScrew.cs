@@ -526,7 +526,7 @@ namespace caDiy3D {
             matrix = Matrix4.CreateFromQuaternion(m_Quaternion);
 
             // 移動先の点を計算
-            Vector3 destPos = Vector3.Transform(OffsetPosition, matrix);
+            Vector3 destPos = Vector3.TransformPosition(OffsetPosition, matrix);
             m_Location += destPos;
 
             ResetText();
@@ -563,7 +563,7 @@ namespace caDiy3D {
             matrix = Matrix4.CreateFromQuaternion(m_Quaternion);
 
             // 移動先の点を計算
-            Vector3 destPos = Vector3.Transform(OffsetPosition, matrix);
+            Vector3 destPos = Vector3.TransformPosition(OffsetPosition, matrix);
             // The shift is stored rather than applied, so the preview can be dropped without
             // moving the part.
             m_SnapVector = destPos;

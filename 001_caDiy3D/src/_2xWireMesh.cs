@@ -1100,16 +1100,16 @@ namespace caDiy3D
                     Matrix4 mat;
 
                     mat = Matrix4.CreateFromQuaternion(Quaternion.FromAxisAngle(new Vector3(0, 1, 0), 135.0f * (float)Math.PI / 180.0f));
-                    Vector3 leftTop = Vector3.Transform(retLine, mat);
+                    Vector3 leftTop = Vector3.TransformPosition(retLine, mat);
 
                     mat = Matrix4.CreateFromQuaternion(Quaternion.FromAxisAngle(new Vector3(0, 1, 0), -135.0f * (float)Math.PI / 180.0f));
-                    Vector3 leftBottom = Vector3.Transform(retLine, mat);
+                    Vector3 leftBottom = Vector3.TransformPosition(retLine, mat);
 
                     mat = Matrix4.CreateFromQuaternion(Quaternion.FromAxisAngle(new Vector3(0, 1, 0), -45.0f * (float)Math.PI / 180.0f));
-                    Vector3 rightTop = Vector3.Transform(retLine, mat);
+                    Vector3 rightTop = Vector3.TransformPosition(retLine, mat);
 
                     mat = Matrix4.CreateFromQuaternion(Quaternion.FromAxisAngle(new Vector3(0, 1, 0), 45.0f * (float)Math.PI / 180.0f));
-                    Vector3 rightBottom = Vector3.Transform(retLine, mat);
+                    Vector3 rightBottom = Vector3.TransformPosition(retLine, mat);
 
 
                     m_MeshVertex[perCount + 0] = vertex[i] + leftTop;

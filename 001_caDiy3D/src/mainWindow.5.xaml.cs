@@ -1,4 +1,3 @@
-using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Diagnostics;
 using System.Collections.Generic;
@@ -19,14 +18,11 @@ using Microsoft.Win32;
 using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using System.ServiceModel;
-using MaaS.Facility.Contracts;
 
 using System.Xml.Linq;
 using System.Windows.Media.Animation;
 
-using WPFapp2xScene._2xScene;
 
-using CoreTweet;
 using System.Windows.Resources;
 using System.Runtime.InteropServices;
 using System.Management;
@@ -34,7 +30,6 @@ using System.Management;
 
 using System.Drawing;
 
-using caDIY3D_ErrorLog;
 
 
 

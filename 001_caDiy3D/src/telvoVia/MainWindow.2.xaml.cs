@@ -1,4 +1,3 @@
-using CoreTweet;
 using MaterialDesignThemes.Wpf;
 using Microsoft.VisualBasic.FileIO;
 using Microsoft.Web.WebView2.Core;
@@ -16,11 +15,9 @@ using MahApps.Metro.Controls;
 using OpenTK;
 using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
-using SpecialEffect;
-using telvoVia.Economizer;
-using telvoVia.Properties;
+using caDiy3D.Properties;
 
-namespace telvoVia
+namespace caDiy3D
 {
   /// <summary>   Main window. </summary>
   public partial class MainWindow : MetroWindow

@@ -6,11 +6,10 @@ using System.Windows;
 using System.Windows.Controls;
 using OpenTK;
 using OpenTK.Graphics;
-using MahApps.Metro.Controls.Dialogs;
 
 using Net3dBool;
 
-namespace telvoVia
+namespace caDiy3D
 {
     public partial class MainWindow
     {
@@ -475,7 +474,7 @@ namespace telvoVia
                 // Multiplying on the left then applies the tilt after the part's own orientation.
                 // Reversing the product would tilt about the wrong axis.
                 rotMatrix = Matrix4.CreateFromQuaternion(obj.Quaternion);
-                vec = Vector3.Transform(vec, rotMatrix);
+                vec = Vector3.TransformPosition(vec, rotMatrix);
                 objModelQuaternion = Quaternion.FromAxisAngle(vec, (float)(theta * Math.PI / 180.0));
                 obj.Quaternion = objModelQuaternion * obj.Quaternion;
             }
@@ -499,7 +498,7 @@ namespace telvoVia
                 // current local Y (the face normal) so the screw rotates in the face plane. Doing
                 // it before the tilt would spin it about a different axis.
                 rotMatrix = Matrix4.CreateFromQuaternion(obj.Quaternion);
-                objModelQuaternion = Quaternion.FromAxisAngle(Vector3.Transform(Vector3.UnitY, rotMatrix), (float)(theta * Math.PI / 180.0));
+                objModelQuaternion = Quaternion.FromAxisAngle(Vector3.TransformPosition(Vector3.UnitY, rotMatrix), (float)(theta * Math.PI / 180.0));
                 obj.Quaternion = objModelQuaternion * obj.Quaternion;
             }
 
@@ -736,7 +735,7 @@ namespace telvoVia
                 // (1,1,-1) becomes (0.05,0.05,-0.05) before rotation.
                 Endpos *= 0.05f;
                 Matrix4 rotMatrix = Matrix4.CreateFromQuaternion(objHotModelFace.Quaternion);
-                Endpos = Vector3.Transform(Endpos, rotMatrix);
+                Endpos = Vector3.TransformPosition(Endpos, rotMatrix);
                 Endpos += Startpos;
                 objPreviewComment.SetCommentPosition(m_Camera, Startpos, Endpos);
             }
@@ -959,7 +958,7 @@ namespace telvoVia
             // This is the same face tilt as for screws. The axis is taken into world space by the
             // part's rotation and the tilt is applied on the left.
             Matrix4 rotMatrix = Matrix4.CreateFromQuaternion(obj_pic.Quaternion);
-            objModelQuaternion = Quaternion.FromAxisAngle(Vector3.Transform(vec, rotMatrix), (float)(theta * Math.PI / 180.0));
+            objModelQuaternion = Quaternion.FromAxisAngle(Vector3.TransformPosition(vec, rotMatrix), (float)(theta * Math.PI / 180.0));
             obj_pic.Quaternion = objModelQuaternion * obj_pic.Quaternion;
             Vector3[] aVertex = objHotModelFace.GetVerticesSelectFace();
             Vector3 vCenter = (aVertex[0] + aVertex[2]) / 2.0f;
@@ -987,7 +986,7 @@ namespace telvoVia
                 // The in-plane spin about local Y comes after the face tilt, for the same reason
                 // as with screws.
                 rotMatrix = Matrix4.CreateFromQuaternion(obj_pic.Quaternion);
-                objModelQuaternion = Quaternion.FromAxisAngle(Vector3.Transform(Vector3.UnitY, rotMatrix), (float)(theta * Math.PI / 180.0));
+                objModelQuaternion = Quaternion.FromAxisAngle(Vector3.TransformPosition(Vector3.UnitY, rotMatrix), (float)(theta * Math.PI / 180.0));
                 obj_pic.Quaternion = objModelQuaternion * obj_pic.Quaternion;
             }
             obj_pic.ResetText();

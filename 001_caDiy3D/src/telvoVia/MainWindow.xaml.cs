@@ -1,5 +1,4 @@
 using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
 using MaterialDesignThemes.Wpf;
 using OpenTK;
 using OpenTK.Graphics;
@@ -22,7 +21,7 @@ using System.Windows.Resources;
 using System.Windows.Shapes;
 using Path = System.IO.Path;
 
-namespace telvoVia
+namespace caDiy3D
 {
     /// <summary>
     /// MainWindow.xaml の相互作用ロジック
@@ -1292,8 +1291,8 @@ namespace telvoVia
                         this.Activate();        // ウィンドウを前面に表示して、アクティブにします。	
 
                         // 確認メッセージ
-                        var message = String.Format(telvoVia.Properties.Resources.mainmsgDropAdd, Path.GetFileNameWithoutExtension(dragFileName));
-                        var result = CustomMessageBox.Show(this, message, telvoVia.Properties.Resources.mainmsgTtlConf, MessageBoxButton.OKCancel, MessageBoxImage.Asterisk);
+                        var message = String.Format(caDiy3D.Properties.Resources.mainmsgDropAdd, Path.GetFileNameWithoutExtension(dragFileName));
+                        var result = CustomMessageBox.Show(this, message, caDiy3D.Properties.Resources.mainmsgTtlConf, MessageBoxButton.OKCancel, MessageBoxImage.Asterisk);
                         if (result != MessageBoxResult.OK)
                         {
                             // Cancelling stops the loop, so no later .cadiy file is offered

@@ -4,23 +4,23 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 
-namespace telvoVia
+namespace caDiy3D
 {
 
 	public static class MakerName
 	{
-		public static string NORRETRA_TAKA { get { return telvoVia.Properties.Resources.MakerName_NORRETRA_TAKA; } }
-		public static string PRIROVO { get { return telvoVia.Properties.Resources.MakerName_PRIROVO; } }
-		public static string TURNER { get { return telvoVia.Properties.Resources.MakerName_TURNER; } }
+		public static string NORRETRA_TAKA { get { return caDiy3D.Properties.Resources.MakerName_NORRETRA_TAKA; } }
+		public static string PRIROVO { get { return caDiy3D.Properties.Resources.MakerName_PRIROVO; } }
+		public static string TURNER { get { return caDiy3D.Properties.Resources.MakerName_TURNER; } }
 	}
 
 	public static class BrandName
 	{
-		public static string MILKPAINT { get { return telvoVia.Properties.Resources.BrandName_MILKPAINT; } }
-		public static string GARDENPAINT { get { return telvoVia.Properties.Resources.BrandName_GARDENPAINT; } }
-		public static string IRONPAINT { get { return telvoVia.Properties.Resources.BrandName_IRONPAINT; } }
-		public static string OLDWOODWAX { get { return telvoVia.Properties.Resources.BrandName_OLDWOODWAX; } }
-		public static string WATCOOIL { get { return telvoVia.Properties.Resources.BrandName_WATCOOIL; } }
+		public static string MILKPAINT { get { return caDiy3D.Properties.Resources.BrandName_MILKPAINT; } }
+		public static string GARDENPAINT { get { return caDiy3D.Properties.Resources.BrandName_GARDENPAINT; } }
+		public static string IRONPAINT { get { return caDiy3D.Properties.Resources.BrandName_IRONPAINT; } }
+		public static string OLDWOODWAX { get { return caDiy3D.Properties.Resources.BrandName_OLDWOODWAX; } }
+		public static string WATCOOIL { get { return caDiy3D.Properties.Resources.BrandName_WATCOOIL; } }
 	}
 	class _2xMakerLink
 	{

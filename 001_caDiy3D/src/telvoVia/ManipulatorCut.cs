@@ -3,9 +3,9 @@ using System.Windows;
 using OpenTK;
 using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
-using telvoVia.Properties;
+using caDiy3D.Properties;
 
-namespace telvoVia
+namespace caDiy3D
 {
     class ManipulatorCut : ManipulatorBase
     {
@@ -243,8 +243,8 @@ namespace telvoVia
                 // The marker's world position is the face-aligned offset rotated by the model
                 // orientation and then moved by m_Location, matching the GL transform order below
                 // (translate, rotate, translate by align).
-                pointOfProtractor = Vector3.Transform(align[(int)m_CuttingMode, index], matModel);
-                axis[0] = Vector3.Transform(axisFlag[(int)m_CuttingMode, index], matModel);
+                pointOfProtractor = Vector3.TransformPosition(align[(int)m_CuttingMode, index], matModel);
+                axis[0] = Vector3.TransformPosition(axisFlag[(int)m_CuttingMode, index], matModel);
 
                 pointOfProtractor += m_Location;
                 axis[0] += m_Location;
@@ -482,7 +482,7 @@ namespace telvoVia
                     rectMesh[2] = new Vector3(-halfModelX, -halfModelY, -halfModelZ);
                     rectMesh[3] = new Vector3(-halfModelX, -halfModelY, halfModelZ);
                 }
-                Vector3 orientCenter = Vector3.Transform(offset, Matrix4.CreateFromQuaternion(m_QuatModel)) + m_Location;
+                Vector3 orientCenter = Vector3.TransformPosition(offset, Matrix4.CreateFromQuaternion(m_QuatModel)) + m_Location;
 
                 SetCameraFixedSize(orientCenter, camera);
                 GL.PushMatrix();

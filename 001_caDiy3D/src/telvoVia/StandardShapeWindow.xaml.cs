@@ -8,7 +8,7 @@ using OpenTK;
 using OpenTK.Graphics;
 using MahApps.Metro.Controls;
 
-namespace telvoVia
+namespace caDiy3D
 {
     public partial class StandardShapeWindow : MetroWindow
     {

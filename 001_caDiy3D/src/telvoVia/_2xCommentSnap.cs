@@ -4,7 +4,7 @@ using OpenTK.Graphics.OpenGL;
 using System.Drawing.Imaging;
 using System.Windows;
 
-namespace telvoVia
+namespace caDiy3D
 {
     /// <summary>
     /// Preview-only snap for comments, so Draw draws nothing.

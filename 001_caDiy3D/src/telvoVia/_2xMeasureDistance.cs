@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows;
 
-namespace telvoVia
+namespace caDiy3D
 {
     /// <summary>
     /// Distance measurement snap. The markers depend on both the search mode and the draw mode, and
@@ -330,7 +330,7 @@ namespace telvoVia
         private bool IsDisplayable(_2xDimension objectDim, _2xCamera camera)
         {
             Matrix4 matrix = Matrix4.CreateFromQuaternion(objectDim.Quaternion);
-            Vector3 arrowDirection = Vector3.Transform(Vector3.UnitY, matrix);
+            Vector3 arrowDirection = Vector3.TransformPosition(Vector3.UnitY, matrix);
 
             bool visible = objectDim.Object2DFaceView(arrowDirection, camera);
             bool previewDim1 = objectDim.Equals(m_PreviewDimension1);

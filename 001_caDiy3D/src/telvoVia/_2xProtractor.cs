@@ -4,7 +4,7 @@ using System.Linq;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 
-namespace telvoVia
+namespace caDiy3D
 {
     public class _2xProtractor : _2xObject
     {
@@ -282,7 +282,7 @@ namespace telvoVia
             Vector3 zero = new Vector3(0f, 0f, 0f);
             Matrix4 matrix = new Matrix4();
             matrix = Matrix4.CreateFromQuaternion(m_Quaternion);
-            Vector3 point = Vector3.Transform(zero, matrix);
+            Vector3 point = Vector3.TransformPosition(zero, matrix);
             m_Location += point;
 
             // Display lists are rebuilt only when no preview size is active; while m_SnapSize is
@@ -317,7 +317,7 @@ namespace telvoVia
             Vector3 zero = new Vector3(0f, 0f, 0f);
             Matrix4 matrix = new Matrix4();
             matrix = Matrix4.CreateFromQuaternion(m_Quaternion);
-            Vector3 point = Vector3.Transform(zero, matrix);
+            Vector3 point = Vector3.TransformPosition(zero, matrix);
             m_SnapVector = point;
 
             Vector3[] vertexes = null;
@@ -404,9 +404,9 @@ namespace telvoVia
             ModelDrawMode DrawMode,
             ModelDrawOperation eDrawOperation,
             _2xCamera camera,
-            Boolean OmitMode,
+            bool OmitMode,
             OpenTK.Graphics.Color4 LayerColor = default(OpenTK.Graphics.Color4),
-            Boolean PaintModeFlg = false)
+            bool PaintModeFlg = false)
         {
             //影の描画の場合は対象外のものを描く必要がないので、ここから脱出する
             if (DrawMode == ModelDrawMode.eDrawShadow) return;
@@ -416,7 +416,7 @@ namespace telvoVia
             //2Dの場合正面から見た図のみ表示する
             if (!m_Selected && !m_Hot && eDrawOperation == ModelDrawOperation.eOperationNone)
             {
-                Vector3 yAxis = Vector3.Transform(Vector3.UnitY, matrix);
+                Vector3 yAxis = Vector3.TransformPosition(Vector3.UnitY, matrix);
                 bool blnDraw = Object2DFaceView(yAxis, camera);
                 if (!blnDraw)
                 {
@@ -843,7 +843,7 @@ namespace telvoVia
             // negative indices are not checked.
             if (no < m_Vertex.Count())
             {
-                ret = Vector3.Transform(m_Vertex[no], matrix);
+                ret = Vector3.TransformPosition(m_Vertex[no], matrix);
                 ret += m_Location;
                 result = true;
             }

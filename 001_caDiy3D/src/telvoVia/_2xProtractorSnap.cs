@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows;
 
-namespace telvoVia
+namespace caDiy3D
 {
     /// <summary>
     /// Screen-space marker for the protractor centre, drawn as a single textured square while

@@ -8,7 +8,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Data;
 
-namespace telvoVia
+namespace caDiy3D
 {
     public class _2xStandardManager
     {
@@ -221,7 +221,7 @@ namespace telvoVia
             // reached only when some conversion will run.
             if (bCnv_File || bCnv_Material || bCnv_Label)
             {
-                ((App)System.Windows.Application.Current).Splash.labelMessage.Content = telvoVia.Properties.Resources._2xobjectsplashlabelMsgCtn;
+                ((App)System.Windows.Application.Current).Splash.labelMessage.Content = caDiy3D.Properties.Resources._2xobjectsplashlabelMsgCtn;
 
                 if (bCnv_File)
                 {
@@ -282,9 +282,9 @@ namespace telvoVia
             }
             catch
             {
-                string strMsg = telvoVia.Properties.Resources._2xStandardManagerExmsgLoadFileRead;
+                string strMsg = caDiy3D.Properties.Resources._2xStandardManagerExmsgLoadFileRead;
                 CustomMessageBox.Show(System.Windows.Application.Current.MainWindow, strMsg,
-                telvoVia.Properties.Resources.mainmsgTtlConf,
+                caDiy3D.Properties.Resources.mainmsgTtlConf,
                 MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
@@ -539,9 +539,9 @@ namespace telvoVia
             }
             catch
             {
-                string strMsg = telvoVia.Properties.Resources._2xStandardManagerExmsgLoadFileRead;
+                string strMsg = caDiy3D.Properties.Resources._2xStandardManagerExmsgLoadFileRead;
                 CustomMessageBox.Show(System.Windows.Application.Current.MainWindow, strMsg,
-                telvoVia.Properties.Resources.mainmsgTtlConf,
+                caDiy3D.Properties.Resources.mainmsgTtlConf,
                 MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
@@ -597,9 +597,9 @@ namespace telvoVia
             }
             catch
             {
-                string strMsg = telvoVia.Properties.Resources._2xStandardManagerExmsgLoadFileRead;
+                string strMsg = caDiy3D.Properties.Resources._2xStandardManagerExmsgLoadFileRead;
                 CustomMessageBox.Show(System.Windows.Application.Current.MainWindow, strMsg,
-                telvoVia.Properties.Resources.mainmsgTtlConf,
+                caDiy3D.Properties.Resources.mainmsgTtlConf,
                 MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
