@@ -870,14 +870,14 @@ namespace caDiy3D
                 // These values are derived per entry from type, thickness and size, replacing the
                 // constructor values. Changing the literals above does not change the colour,
                 // weight, name or shine of a tube.
-                material.Color = Diy3DDrawTubeUtility.GetDiyTubeMaterialColor(material);
+                material.Color = _2xUtility.GetDiyTubeMaterialColor(material);
                 // The density is looked up by tube type and combined with wall thickness and outer
                 // size, so the weight follows the geometry rather than a table value.
-                material.Weight = Diy3DDrawTubeUtility.GetWeightDiyTubeMaterial(Diy3DDrawTubeUtility.GetDiyTubeMaterialDensity(material.Type), material.Thickness, material.Size);
+                material.Weight = _2xUtility.GetWeightDiyTubeMaterial(_2xUtility.GetDiyTubeMaterialDensity(material.Type), material.Thickness, material.Size);
                 // The name is taken from a multilanguage source by material. The label built in
                 // the switch can be replaced here.
                 material.Name = CsvDealingLanguage.GetDiyMatNameMultilanguage(material);
-                material.Speculer = Diy3DDrawTubeUtility.GetDiyTubeMaterialSpecular(material);
+                material.Speculer = _2xUtility.GetDiyTubeMaterialSpecular(material);
             }
 
             // A new list is returned each call, and the caller appends it.

@@ -195,6 +195,8 @@ namespace caDiy3D
         eCutPlusXZ,
         eCutMinusY,
         eCutMinusXZ,
+        left,
+        right,
     };
 
     public enum CuttingMode : int {
@@ -202,12 +204,16 @@ namespace caDiy3D
         eCutBack,
         eCutLeft,
         eCutRight,
+        eCutTop,
+        eCutBottom,
     };
 
     public enum DimSnapSearchMode : int {
         e_DimSearchStart = 0,
         e_DimSearchEnd,
         e_DimSearchLayout,
+        e_DimSearchEndCalc,
+        e_DimSearchNon,
     };
 
     /// <summary>
@@ -224,6 +230,7 @@ namespace caDiy3D
         waveBoard,
         squareBar,
         tube,
+        eNone,
     };
 
     public enum DiyMaterialType : int {
@@ -271,6 +278,19 @@ namespace caDiy3D
         diyTubeMaterialCustom2,
         diyTubeMaterialCustom3,
         diyTubeMaterialCustom4,
+        diyMatTypeWaveBoard3,
+        diyMatTypeMaterial,
+        diyMatTyepLumber,
+        diyMatTypeDowel,
+        diyMatTypeTwoPieceConnector,
+        diyMatTypeThreePieceConnector,
+        diyMatTypeBar1,
+        diyMatTypDiestBar21,
+        e3DWireDIYMat,
+        e3DRodDIYMat,
+        e3DGripDIYMat,
+        eDiyMaterialTypeStandardCustom,
+        eDiyMaterialTypeStandardTop100,
     };
 
     /// <summary>
@@ -331,6 +351,7 @@ namespace caDiy3D
     public enum MeasureDistSearchMode : int {
         MeasureStartPoint = 0,
         MeasureEndPoint,
+        MeasureStart = MeasureStartPoint,
     };
 
     internal enum MessageType : int {
@@ -352,6 +373,7 @@ namespace caDiy3D
     public enum ModelDrawOperation : int {
         eOperationDraw = 0,
         eOperationSelect,
+        eOperationNone,
     };
 
     public enum ModelDrawStyle : int {
@@ -375,6 +397,7 @@ namespace caDiy3D
         eTypeDiyMatCustom,
         eTypePolygon,
         eTypePolygonInport,
+        eTypeOther,
     };
 
     public enum ModelType : int {
@@ -391,6 +414,19 @@ namespace caDiy3D
         eModelTypeComment,
         eModelTypeScrew,
         eModelTypePicture,
+        eModelTypeObject,
+        eModelTypeCube,
+        eModelTypePlainBoard,
+        eModelTypeBlockBoard,
+        eModelTypePalLog,
+        eModelTypeConvex,
+        eModelTypeTetra,
+        eModelTypeTP,
+        eModelTypeTEXT,
+        eModelTypePictureStockShape,
+        eModelTypeClorQuery,
+        eModelTypeDrawPolyLine,
+        eModelTypeDrawFreeCurve,
     };
 
     /// <summary>
@@ -414,6 +450,10 @@ namespace caDiy3D
         eModelingCapture,
         eModelingPicture,
         eModelingMeasureDist,
+        eModelingNone = eModelingNon,
+        eModelingSelect,
+        eModelingManipulator,
+        eModelingMeasure,
     };
 
     /// <summary>
@@ -439,6 +479,7 @@ namespace caDiy3D
     public enum PaintInfoEditWindowMode : int {
         e_PAINT_INFO_NEW = 0,
         e_PAINT_INFO_CHANGE,
+        e_Regist,
     };
 
     public enum PaintSetWindowEditMode : int {
@@ -456,6 +497,8 @@ namespace caDiy3D
         PartsNameOnly,
         IDOnly,
         PartsNameAndID,
+        HIDE = NotDisplay,
+        eNameDisplayType_DoNotDisplay = NotDisplay,
     };
 
     /// <summary>
@@ -485,6 +528,7 @@ namespace caDiy3D
     public enum PrintDirection : int {
         pdLandscape = 0,
         pdPortrait,
+        pdPolatitV,
     };
 
     public enum PrintLayout : int {
@@ -586,6 +630,10 @@ namespace caDiy3D
         eStandardTypeDiyMaterial,
         eStandardTypePolygon,
         eStandardTypeSizePreset,
+        eStandardTypeBoard,
+        eStandardTypeCorrogetedSheet,
+        eStandardTypeStefure,
+        eStandardTypeBasicSet,
     };
 
     internal enum StumpItemType_Drop : int {
@@ -710,11 +758,15 @@ namespace caDiy3D
         eViewBottom,
         eViewPerspective,
         eViewOrtho,
+        FRONT = eViewFront,
+        BACK = eViewBack,
     };
 
     public enum ViewingMode : int {
         eViewingCamera = 0,
         eViewingEye,
+        eViewingFix,
+        eViewingWalk,
     };
 
     /// <summary>
@@ -753,6 +805,7 @@ namespace caDiy3D
     public enum eExportType : int {
         ExportSelection = 0,
         ExportAll,
+        ExportSelected = ExportSelection,
     };
 
     public enum eFaceSelectedPattern : int {
@@ -760,6 +813,7 @@ namespace caDiy3D
         Pattern2,
         Pattern3,
         Pattern4,
+        Pattern1 = Face_Default,
     };
 
     public enum eHistoryMenuItem : int {
@@ -771,6 +825,8 @@ namespace caDiy3D
     public enum eImportType : int {
         AdditionalImport = 0,
         NewImport,
+        AddingImport = AdditionalImport,
+        MergeImport = AdditionalImport,
     };
 
     /// <summary>

@@ -338,7 +338,7 @@ namespace caDiy3D
             bool isSearchSpecificGravity = false;
             List<_2xObject> objlist = new List<_2xObject>();
 
-            List<SpecificGravityMaterialsList> tmpSerch = GetRepairSearchList(File.listObject);
+            List<_2xObject> tmpSerch = GetRepairSearchList(File.listObject);
 
             foreach (_2xObject obj in File.listObject) {
                 // The offset is 0 on a fresh open, so folder numbers are kept as they are in the
@@ -526,9 +526,9 @@ namespace caDiy3D
 				// On a merge, this collects each pair of comment text and same-set ID that occurs
 				// more than once among the incoming objects. Those objects are then given set IDs
 				// from the current counter, so they do not join sets already in the scene.
-				List<t<string, int>> selectedData = objlist.GroupBy(x => new t<string, int>(x.CommentText, x.SameSetID))
+				var selectedData = objlist.GroupBy(x => new { x.CommentText, x.SameSetID })
                     .Where(x => x.Count() > 1)
-                    .Select(g => new t<string, int>(g.Key.CommentText, g.Key.SameSetID)).ToList();
+                    .Select(g => new { g.Key.CommentText, g.Key.SameSetID }).ToList();
 				foreach (var item in selectedData) {
                     // A same-set ID of 0 is left alone. Pairs that occur only once are not
                     // included in the list at all.

@@ -15,7 +15,6 @@ using MahApps.Metro.Controls;
 
 namespace caDiy3D
 {
-	using _2xObject = caDiy3D._2xObject;
 	public partial class MainWindow : MetroWindow
 	{
         #region Private Method

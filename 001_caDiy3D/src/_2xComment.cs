@@ -755,7 +755,7 @@ namespace caDiy3D
         private void DrawGuidanceFaceSelect()
         {
             GL.Begin(PrimitiveType.Triangles);
-            foreach (_2xObject.FaceInfo fInfo in m_GuidanceFaceInfo)
+            foreach (FaceInfo fInfo in m_GuidanceFaceInfo)
             {
                 GL.Normal3(_2xMath.GetNormal(m_GuidanceVertex[fInfo.indices[0]], m_GuidanceVertex[fInfo.indices[1]], m_GuidanceVertex[fInfo.indices[2]]));
                 GL.Vertex3(m_GuidanceVertex[fInfo.indices[0]]);

@@ -931,7 +931,7 @@ namespace caDiy3D
 					{
 						// In distance mode the caller supplies m_CommentText; otherwise the label
 						// is the symbol followed by the Z extent, since Z is the measured length.
-						this.m_CommentText = this.m_DimensionSymbol + MW._2xMath.ShowDisplayWithoutZero(size.Z);
+						this.m_CommentText = this.m_DimensionSymbol + _2xMath.ShowDisplayWithoutZero(size.Z);
 					}
 
 					m_TextMng.TextOutline(m_CommentText, f, ref m_TextSize, ref depth, out m_ListText);

@@ -6,41 +6,6 @@ namespace caDiy3D
 {
     public partial class _2xScrew : _2xObject
     {
-        /// <summary>
-        /// One display list base per label. Character i of label k is drawn from list m_ListText[k]
-        /// + i, so each label's lists must be consecutive.
-        /// </summary>
-        private uint[] m_ListText;
-        /// <summary>
-        /// Raw label extents, scaled by textZoomRate before use. Indexes 0 to 2 are the three pitch
-        /// labels along X and index 3 is the label along Z. All four entries must exist.
-        /// </summary>
-        private System.Drawing.PointF[] m_TextSize;
-        /// <summary>
-        /// Only the length of each string is read here: it sets how many consecutive display lists
-        /// are called for that label.
-        /// </summary>
-        private string[] m_SizeText;
-
-        private float m_Ymin;
-        private float m_Ymax;
-
-        private float m_Yposition;
-
-        private int m_LinePattern1;
-        private int m_LinePattern2;
-        private float m_LineWidth;
-        private Color4 m_LineColor;
-
-        private float m_ScrewPosition;
-        private bool m_DispDimension;
-
-        public float LineWidth
-        {
-            get { return m_LineWidth; }
-            set { m_LineWidth = value; }
-        }
-        public float ScrewHoleRadius { get; }
 
         /// <summary>
         /// Draws the three holes and screws of the layout, and, when dimensions are on, the guides,

@@ -3,7 +3,7 @@ using OpenTK.Graphics.OpenGL;
 
 namespace caDiy3D
 {
-    public class _2xScrew : _2xObject 
+    public partial class _2xScrew : _2xObject 
     { 
         private void DrawScrewLayout3B(_2xCamera camera, bool isDrawDim)
         {

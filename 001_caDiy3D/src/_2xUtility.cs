@@ -26,6 +26,10 @@ namespace caDiy3D
 		public const int OK_VAL_CROSS = 1288;
 		public const int OK_VAL_PLUS_CP = 6396;
 		public const int OK_VAL_CROSS_CP = 5323;
+		/// <summary>
+		/// インストール版の番号 (ProductMajorPart と同じ値)
+		/// </summary>
+		public enum INSTALL_VERSION { VERSIOIN_1 = 1, VERSIOIN_2, VERSIOIN_3 }
 
 		#region DLL START 
 		[System.Runtime.InteropServices.DllImport("wininet.dll")]
@@ -84,13 +88,13 @@ namespace caDiy3D
 		/// </summary>
 		/// <param name="model"></param>
 		/// <returns></returns>
-		public static bool IsMaterialModel(_2AxisCommon.Object3D.Model3D._2xObject model)
+		public static bool IsMaterialModel(_2xObject model)
 		{
-			if (model.ModelType == _2AxisCommon.Object3D.ModelType.eModelTypeDimension ||
-				model.ModelType == _2AxisCommon.Object3D.ModelType.eModelTypeProtractor ||
-				model.ModelType == _2AxisCommon.Object3D.ModelType.eModelTypeComment ||
-				model.ModelType == _2AxisCommon.Object3D.ModelType.eModelTypeScrew ||
-				model.ModelType == _2AxisCommon.Object3D.ModelType.eModelTypePicture)
+			if (model.ModelType == ModelType.eModelTypeDimension ||
+				model.ModelType == ModelType.eModelTypeProtractor ||
+				model.ModelType == ModelType.eModelTypeComment ||
+				model.ModelType == ModelType.eModelTypeScrew ||
+				model.ModelType == ModelType.eModelTypePicture)
 			{
 				return false;
 			}
@@ -102,13 +106,13 @@ namespace caDiy3D
 		/// </summary>
 		/// <param name="model"></param>
 		/// <returns></returns>
-		public static bool IsCutListBoolean(_2AxisCommon.Object3D.Model3D._2xObject model)
+		public static bool IsCutListBoolean(_2xObject model)
 		{
-			_2AxisCommon.Object3D.Model3D._2xBoolean boolModel = model as _2AxisCommon.Object3D.Model3D._2xBoolean;
+			_2xBoolean boolModel = model as _2xBoolean;
 			if (boolModel != null)
 			{
-				if (boolModel.OriginalModelType == _2AxisCommon.Object3D.ModelType.eModelTypeDiyMaterial ||
-					boolModel.OriginalModelType == _2AxisCommon.Object3D.ModelType.eModelTypePolygon)
+				if (boolModel.OriginalModelType == ModelType.eModelTypeDiyMaterial ||
+					boolModel.OriginalModelType == ModelType.eModelTypePolygon)
 				{
 					return false;
 				}

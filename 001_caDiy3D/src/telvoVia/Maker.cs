@@ -12,6 +12,7 @@ namespace caDiy3D
 		public static string NORRETRA_TAKA { get { return caDiy3D.Properties.Resources.MakerName_NORRETRA_TAKA; } }
 		public static string PRIROVO { get { return caDiy3D.Properties.Resources.MakerName_PRIROVO; } }
 		public static string TURNER { get { return caDiy3D.Properties.Resources.MakerName_TURNER; } }
+		public static string YOSHIDA_TAKA { get { return caDiy3D.Properties.Resources.MakerName_YOSHIDA_TAKA; } }
 	}
 
 	public static class BrandName
