@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
@@ -178,6 +179,62 @@ namespace caDiy3D
                 // Runs even if a GL call throws, so the bitmap is always released.
                 bmp.Dispose();
             }
+        }
+
+        /// <summary>
+        /// 1文字ごとにアウトライン文字の表示リストを作る（listBase + i が i 文字目、改行文字は空のリスト）。
+        /// 各リストは文字を描いて文字送り分 X へ進む。size は最長行の幅と行数分の高さ（em 単位）。
+        /// offsets は行ごとの開始位置で、X はそれまでの行の送り量を戻す値、Y は1行目を上にした行の高さ。
+        /// hDC の設定と GL コンテキストが必要。
+        /// </summary>
+        public void TextOutline(string text, Font font, ref PointF size, ref List<PointF> offsets, out uint listBase)
+        {
+            float space;
+            listBase = BuildOutlineLists(text, font, ref size, offsets, out space);
+        }
+
+        /// <summary>
+        /// 1行の文字列用。space には先頭文字の左の空き（グリフ原点の X）が入る。
+        /// </summary>
+        public void TextOutline(string text, Font font, ref PointF size, ref float space, out uint listBase)
+        {
+            listBase = BuildOutlineLists(text, font, ref size, new List<PointF>(), out space);
+        }
+
+        private uint BuildOutlineLists(string text, Font font, ref PointF size, List<PointF> offsets, out float space)
+        {
+            space = 0.0f;
+            uint listBase = (uint)GL.GenLists(Math.Max(text.Length, 1));
+            IntPtr hFont = font.ToHfont();
+            IntPtr oldFont = SelectObject(m_hDC, hFont);
+            List<float> lineWidths = new List<float> { 0.0f };
+            GLYPHMETRICSFLOAT gm = new GLYPHMETRICSFLOAT();
+            for (int i = 0; i < text.Length; i++)
+            {
+                if ((text[i] == '\r') || (text[i] == '\n'))
+                {
+                    GL.NewList(listBase + (uint)i, ListMode.Compile);
+                    GL.EndList();
+                    if (text[i] == '\n') lineWidths.Add(0.0f);
+                    continue;
+                }
+                wglUseFontOutlines(m_hDC, text[i], 1, listBase + (uint)i, 0.0f, 0.0f, WGL_FONT_POLYGONS, ref gm);
+                if (i == 0) space = gm.gmfptGlyphOrigin.x;
+                lineWidths[lineWidths.Count - 1] += gm.gmfCellIncX;
+            }
+            SelectObject(m_hDC, oldFont);
+            DeleteObject(hFont);
+
+            float lineHeight = (float)font.FontFamily.GetLineSpacing(font.Style) / font.FontFamily.GetEmHeight(font.Style);
+            float done = 0.0f;
+            offsets.Clear();
+            for (int k = 0; k < lineWidths.Count; k++)
+            {
+                offsets.Add(new PointF(-done, (lineWidths.Count - 1 - k) * lineHeight));
+                done += lineWidths[k];
+            }
+            size = new PointF(lineWidths.Max(), lineHeight * lineWidths.Count);
+            return listBase;
         }
 
         /// <summary>
