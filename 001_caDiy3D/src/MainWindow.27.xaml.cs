@@ -145,7 +145,9 @@ namespace caDiy3D
             /// <summary>
             /// カメラ回転
             /// </summary>
-            e_CameraRotate
+            e_CameraRotate,
+            e_None,
+            e_Move
         };
         /// <summary>
         /// 描画モード
@@ -167,7 +169,8 @@ namespace caDiy3D
             /// <summary>
             /// SNS投稿用
             /// </summary>
-            RENDER_SNS_POSTING
+            RENDER_SNS_POSTING,
+            RENDER_NONE
         };
         /// <summary>
         /// Paste時に扱うデータ形式
@@ -189,7 +192,8 @@ namespace caDiy3D
             /// <summary>
             /// それ以外
             /// </summary>
-            e_pdfOther
+            e_pdfOther,
+            e_pdfModel
         };
 
         /// <summary>
@@ -209,6 +213,7 @@ namespace caDiy3D
             e_NotifyBrogArticles,
             e_NotifyUpdate,
             e_Norvodex,
+            e_Kicoribin,
         }
 
         /// <summary>
