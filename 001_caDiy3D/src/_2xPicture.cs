@@ -167,7 +167,7 @@ namespace caDiy3D
         /// <summary>
         /// ImagePath があれば読み込んで ImageBase64 に入れ、縦横比を画像に合わせる。読めないときは画像なし。
         /// </summary>
-        public void LoadImage()
+        private void LoadImage()
         {
             if (!string.IsNullOrEmpty(m_ImagePath))
             {
