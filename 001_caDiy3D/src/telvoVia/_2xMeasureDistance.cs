@@ -339,8 +339,8 @@ namespace caDiy3D
             // need to pass the face test.
             switch (camera.viewMode)
             {
-                case ViewMode.BACK:
-                case ViewMode.FRONT:
+                case ViewMode.eViewBack:
+                case ViewMode.eViewFront:
                     if (previewDim1)
                     {
                         return true;
