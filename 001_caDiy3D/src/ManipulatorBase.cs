@@ -73,15 +73,16 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// Draw が記録したハンドル index（1 始まり）の位置。記録のない番号はハンドルの位置を返す。
+        /// Draw が記録したハンドル index（1 始まり）の位置。0 以下はハンドルの位置、記録枠を超える番号は
+        /// 最後の枠（サイズ変更の分度器の角度ハンドル、角丸の角マーカー）を返す。
         /// </summary>
         public Vector3 GetDrawLocation(int index)
         {
-            if (m_DrawLocation != null && index >= 1 && index <= m_DrawLocation.Length)
+            if (m_DrawLocation == null || m_DrawLocation.Length == 0 || index < 1)
             {
-                return m_DrawLocation[index - 1];
+                return m_Location;
             }
-            return m_Location;
+            return m_DrawLocation[Math.Min(index, m_DrawLocation.Length) - 1];
         }
 
         /// <summary>
