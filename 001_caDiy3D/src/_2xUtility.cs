@@ -84,13 +84,13 @@ namespace caDiy3D
 		/// </summary>
 		/// <param name="model"></param>
 		/// <returns></returns>
-		public static bool IsMaterialModel(_2AxisCommon.Object3D.Model3D._2xObject model)
+		public static bool IsMaterialModel(_2xObject model)
 		{
-			if (model.ModelType == _2AxisCommon.Object3D.ModelType.eModelTypeDimension ||
-				model.ModelType == _2AxisCommon.Object3D.ModelType.eModelTypeProtractor ||
-				model.ModelType == _2AxisCommon.Object3D.ModelType.eModelTypeComment ||
-				model.ModelType == _2AxisCommon.Object3D.ModelType.eModelTypeScrew ||
-				model.ModelType == _2AxisCommon.Object3D.ModelType.eModelTypePicture)
+			if (model.ModelType == ModelType.eModelTypeDimension ||
+				model.ModelType == ModelType.eModelTypeProtractor ||
+				model.ModelType == ModelType.eModelTypeComment ||
+				model.ModelType == ModelType.eModelTypeScrew ||
+				model.ModelType == ModelType.eModelTypePicture)
 			{
 				return false;
 			}
@@ -102,13 +102,13 @@ namespace caDiy3D
 		/// </summary>
 		/// <param name="model"></param>
 		/// <returns></returns>
-		public static bool IsCutListBoolean(_2AxisCommon.Object3D.Model3D._2xObject model)
+		public static bool IsCutListBoolean(_2xObject model)
 		{
-			_2AxisCommon.Object3D.Model3D._2xBoolean boolModel = model as _2AxisCommon.Object3D.Model3D._2xBoolean;
+			_2xBoolean boolModel = model as _2xBoolean;
 			if (boolModel != null)
 			{
-				if (boolModel.OriginalModelType == _2AxisCommon.Object3D.ModelType.eModelTypeDiyMaterial ||
-					boolModel.OriginalModelType == _2AxisCommon.Object3D.ModelType.eModelTypePolygon)
+				if (boolModel.OriginalModelType == ModelType.eModelTypeDiyMaterial ||
+					boolModel.OriginalModelType == ModelType.eModelTypePolygon)
 				{
 					return false;
 				}
