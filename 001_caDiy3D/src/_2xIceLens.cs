@@ -15,8 +15,10 @@ namespace caDiy3D
         public enum eAppDataMode { CommonData, UserData }
 
         /// <summary>試用情報のレジストリキー(HKCU)</summary>
-        internal static readonly string RegistryKeyPath =
-            @"Software\" + Path.GetFileNameWithoutExtension(System.Windows.Forms.Application.ExecutablePath);
+        public static string RegistryKeyPath
+        {
+            get { return @"Software\" + Path.GetFileNameWithoutExtension(System.Windows.Forms.Application.ExecutablePath); }
+        }
         internal const string REG_START_DATE = "StartDate";
         internal const string REG_MAJER_VERSION = "MajerVersion";
         internal const string REG_LAST_TIME = "LastTime";
