@@ -16,7 +16,6 @@ namespace caDiy3D
         /// <summary>ファイル履歴の保持数</summary>
         private const int INT_FILE_HISTORY_CNT = 10;
 
-        [XmlIgnore]
         public static _2xSettings Instance { get; set; }
 
         #region テーマ・言語
