@@ -1,7 +1,7 @@
 /*
  * Stand-in for the native licence library caDIYx86.dll / caDIYx64.dll that caDIYCtl.cs imports
  * (the real library is not part of the sources). It knows no key: every licence check returns
- * the NG value that caDIYCtl.cs and its callers treat as "not licensed", and the session calls
+ * the NG value that caDIYCtl.cs and its callers treat as "not licensed", and the other calls
  * report an error. So the program always stays in trial. Exports are cdecl (the C default),
  * strings UTF-16.
  */
