@@ -334,9 +334,23 @@ namespace caDiy3D {
             }
         }
         
+        internal static System.Drawing.Bitmap Maker_NorretraTaka {
+            get {
+                object obj = ResourceManager.GetObject("Maker_NorretraTaka", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         internal static System.Drawing.Bitmap Maker_YoshidaTaka {
             get {
                 object obj = ResourceManager.GetObject("Maker_YoshidaTaka", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Maker_Velronix {
+            get {
+                object obj = ResourceManager.GetObject("Maker_Velronix", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -610,6 +624,13 @@ namespace caDiy3D {
         internal static System.Drawing.Bitmap StumpViewChange {
             get {
                 object obj = ResourceManager.GetObject("StumpViewChange", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap telvovia_site {
+            get {
+                object obj = ResourceManager.GetObject("telvovia_site", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
