@@ -3817,7 +3817,7 @@ namespace caDiy3D
                 ctrl = base_control as CutBaseControl;
                 if (ctrl != null)
                 {
-                    if (ctrl.BaseCutListShapeType == eCutListShapeType.eCutListShapeTypeLongRod)
+                    if (ctrl.BaseCutListShapeType == CutListShapeType.bar)
                     {
                         if (!dicBasePartsCount.ContainsKey(base_control))
                         {
@@ -3836,7 +3836,7 @@ namespace caDiy3D
                 ctrl = base_control as CutBaseControl;
                 if (ctrl != null)
                 {
-                    if (ctrl.BaseCutListShapeType == eCutListShapeType.eCutListShapeTypeLongRod)
+                    if (ctrl.BaseCutListShapeType == CutListShapeType.bar)
                     {
                         if (dicBasePartsCountInfo.ContainsKey(base_control))
                         {

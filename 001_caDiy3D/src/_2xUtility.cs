@@ -307,7 +307,7 @@ namespace caDiy3D
 		/// <summary>
 		/// Returns true when the difference is exactly equal to the threshold too.
 		/// </summary>
-		public static Boolean floatEqual(float a, float b, float threshold)
+		public static Boolean floatEqual(float a, float b, float threshold = 0.00001f)
 		{
 			if (Math.Abs(a - b) > threshold)
 			{
