@@ -2,6 +2,7 @@ using System;
 
 using System.Collections.Generic;
 using System.Linq;
+using static caDiy3D.caDiy3D_ExportImportStandardDataInfo;
 
 
 

@@ -15,6 +15,7 @@ using Forms = System.Windows.Forms;
 
 using System.Windows.Media;
 using System.Windows.Media.Effects;
+using static caDiy3D.caDiy3D_ExportImportStandardDataInfo;
 
 namespace caDiy3D
 {

@@ -17,6 +17,16 @@ namespace caDiy3D
 	public partial class StandardEditWindow : MetroWindow
 	{
 		/// <summary>
+		/// 規格の形状区分(ModelType の木材～円盤材)。角形3種は幅×厚み×長さ、それ以外は円形で重さを計算する
+		/// </summary>
+		private static class defineStandard
+		{
+			public const ModelType eStandardTypeH = ModelType.eModelTypeLumber;
+			public const ModelType eStandardTypeL = ModelType.eModelTypePineBoard;
+			public const ModelType eStandardTypeRectTube = ModelType.eModelTypePlyWood;
+			public const ModelType eStandardTypeRoundBoard = ModelType.eModelTypeRoundBoard;
+		}
+		/// <summary>
 		/// Standardを格納するプロパティ
 		/// </summary>
 		private _2xStandard baseStandard;
