@@ -63,7 +63,7 @@ namespace caDiy3D
 
         /// <summary>
         /// パッケージのバイト列を作る。ExportAll はセット全体、選択エクスポートは SaveSelectionStandardFile で保存した規格。
-        /// 失敗時は result_text にメッセージを入れ、空の配列を返す
+        /// 失敗時は result_text にエラー文字列を入れ、空の配列を返す
         /// </summary>
         public static byte[] getStandardExportData(out string result_text, eExportType exportType, _2xStandardSetData stdSetData)
         {
@@ -91,9 +91,9 @@ namespace caDiy3D
                     return package.ToArray();
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                result_text = caDiy3D.Properties.Resources.mainWindowStandardExportFail;
+                result_text = ex.Message;
                 return new byte[] { };
             }
         }
@@ -103,27 +103,21 @@ namespace caDiy3D
         /// </summary>
         public static string StdImportProcess(string loadFilePath, bool isOverwrite)
         {
-            string stdFilePath = GetTemporaryStandardFilePath();
             try
             {
                 Directory.CreateDirectory(GetTemporaryFolder());
-                // 前回の規格ファイルが残っていると、規格ファイルを含まないパッケージでも読めてしまう
-                if (File.Exists(stdFilePath))
-                {
-                    File.Delete(stdFilePath);
-                }
                 using (ZipArchive archive = ZipFile.OpenRead(loadFilePath))
                 {
+                    if (archive.GetEntry(STANDARD_FILE_NAME) == null)
+                    {
+                        throw new InvalidDataException(STANDARD_FILE_NAME);
+                    }
                     archive.ExtractToDirectory(GetTemporaryFolder(), isOverwrite);
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                return caDiy3D.Properties.Resources.ErrorDatImportFailed;
-            }
-            if (!File.Exists(stdFilePath))
-            {
-                return caDiy3D.Properties.Resources.ErrorDatImportFailed;
+                return ex.Message;
             }
             return "";
         }
