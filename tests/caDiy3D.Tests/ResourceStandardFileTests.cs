@@ -6,6 +6,7 @@ using Xunit;
 
 namespace caDiy3D.Tests
 {
+    [Collection("Resources.Culture")]
     public class ResourceStandardFileTests
     {
         private static readonly string ShippedFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Standard.xml");

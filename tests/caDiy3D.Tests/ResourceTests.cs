@@ -5,6 +5,8 @@ using Xunit;
 
 namespace caDiy3D.Tests
 {
+    // Properties.Resources.Culture is shared: the classes that set it do not run side by side.
+    [Collection("Resources.Culture")]
     public class ResourceTests
     {
         private static string FormatIn(string culture)
