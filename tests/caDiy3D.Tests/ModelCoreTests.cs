@@ -64,18 +64,19 @@ namespace caDiy3D.Tests
             Assert.True(result.MeshFaceInfo == null || result.MeshFaceInfo.Count == 0);
         }
 
-        private static _2xFile SaveAndLoad(_2xFile file)
+        // _2xFile cannot load under Mono (its layer list holds a WPF brush), so its lists are written on their own,
+        // with the part types the file names in its XmlArrayItem attributes.
+        private static T SaveAndLoad<T>(T list, params System.Type[] itemTypes)
         {
-            XmlSerializer serializer = new XmlSerializer(typeof(_2xFile));
+            XmlSerializer serializer = new XmlSerializer(typeof(T), itemTypes);
             StringWriter writer = new StringWriter();
-            serializer.Serialize(writer, file);
-            return (_2xFile)serializer.Deserialize(new StringReader(writer.ToString()));
+            serializer.Serialize(writer, list);
+            return (T)serializer.Deserialize(new StringReader(writer.ToString()));
         }
 
         [Fact]
         public void SceneSavedAndReadBackHasTheSameObjects()
         {
-            _2xFile file = new _2xFile();
             _2xBoard board = Board(0.9f, 0.018f, 0.3f, new Vector3(0.1f, 0.2f, 0.3f));
             board.UniqueID = 7;
             board.CommentText = "天板";
@@ -83,18 +84,15 @@ namespace caDiy3D.Tests
             picture.ImageMode = false;
             picture.CommentText = "DIY";
             picture.ForeColor = System.Drawing.Color.Red;
-            file.listObject.Add(board);
-            file.listObject.Add(picture);
+            List<_2xObject> read = SaveAndLoad(new List<_2xObject> { board, picture }, typeof(_2xBoard), typeof(_2xPicture));
 
-            _2xFile read = SaveAndLoad(file);
-
-            Assert.Equal(2, read.listObject.Count);
-            _2xBoard b = Assert.IsType<_2xBoard>(read.listObject[0]);
+            Assert.Equal(2, read.Count);
+            _2xBoard b = Assert.IsType<_2xBoard>(read[0]);
             Assert.Equal(7, b.UniqueID);
             Assert.Equal("天板", b.CommentText);
             Assert.Equal(board.Size, b.Size);
             Assert.Equal(board.Location, b.Location);
-            _2xPicture p = Assert.IsType<_2xPicture>(read.listObject[1]);
+            _2xPicture p = Assert.IsType<_2xPicture>(read[1]);
             Assert.False(p.ImageMode);
             Assert.Equal("DIY", p.CommentText);
             Assert.Equal(System.Drawing.Color.Red.ToArgb(), p.ForeColor.ToArgb());
@@ -111,11 +109,9 @@ namespace caDiy3D.Tests
             Assert.Contains(new _2xPictureImageInfo(b), list);
             Assert.DoesNotContain(new _2xPictureImageInfo(c), list);
 
-            _2xFile file = new _2xFile();
-            file.listPictureImageInfo.Add(new _2xPictureImageInfo(a) { ImageBase64ID = 1 });
-            _2xFile read = SaveAndLoad(file);
-            Assert.Equal(1, read.listPictureImageInfo[0].ImageBase64ID);
-            Assert.Equal("iVBORw0K", read.listPictureImageInfo[0].ImageBase64);
+            List<_2xPictureImageInfo> read = SaveAndLoad(new List<_2xPictureImageInfo> { new _2xPictureImageInfo(a) { ImageBase64ID = 1 } });
+            Assert.Equal(1, read[0].ImageBase64ID);
+            Assert.Equal("iVBORw0K", read[0].ImageBase64);
         }
 
         [Fact]
