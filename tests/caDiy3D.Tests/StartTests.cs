@@ -113,17 +113,15 @@ namespace caDiy3D.Tests
         [Fact]
         public void EveryLicenceCheckRefusesAKey()
         {
-            // caDIYCtl は internal: Mono では InternalsVisibleTo 経由の参照が落ちるためリフレクションで呼ぶ
-            var type = typeof(_2xIceLens).Assembly.GetType("caDiy3D.caDIYCtl");
-            object ctl = Activator.CreateInstance(type);
-            Func<string, object> check = name => type.GetMethod(name).Invoke(ctl, new object[] { "user@example.com", "ABCD-EFGH-IJKL-MNOP" });
-            Assert.Equal(caDIYCtl.NG_VAL_V1, check("Get_caDIY"));
-            Assert.Equal(caDIYCtl.NG_VAL_V1_TO_PLUS, check("Get_caDIY_Add"));
-            Assert.Equal(caDIYCtl.NG_VAL_PLUS, check("Get_caDIY_Double"));
-            Assert.Equal(caDIYCtl.NG_VAL_PLUS_TO_CROSS, check("Get_caDIY_Multi"));
-            Assert.Equal(caDIYCtl.NG_VAL_CROSS, check("Get_caDIY_Triple"));
-            Assert.Equal(caDIYCtl.NG_VAL_PLUS_CP, check("Get_caDIY_Double_Hit"));
-            Assert.Equal(caDIYCtl.NG_VAL_CROSS_CP, check("Get_caDIY_Triple_Score"));
+            var ctl = new caDIYCtl();
+            string mail = "user@example.com", key = "ABCD-EFGH-IJKL-MNOP";
+            Assert.Equal(caDIYCtl.NG_VAL_V1, ctl.Get_caDIY(mail, key));
+            Assert.Equal(caDIYCtl.NG_VAL_V1_TO_PLUS, ctl.Get_caDIY_Add(mail, key));
+            Assert.Equal(caDIYCtl.NG_VAL_PLUS, ctl.Get_caDIY_Double(mail, key));
+            Assert.Equal(caDIYCtl.NG_VAL_PLUS_TO_CROSS, ctl.Get_caDIY_Multi(mail, key));
+            Assert.Equal(caDIYCtl.NG_VAL_CROSS, ctl.Get_caDIY_Triple(mail, key));
+            Assert.Equal(caDIYCtl.NG_VAL_PLUS_CP, ctl.Get_caDIY_Double_Hit(mail, key));
+            Assert.Equal(caDIYCtl.NG_VAL_CROSS_CP, ctl.Get_caDIY_Triple_Score(mail, key));
         }
     }
 }
