@@ -29,6 +29,8 @@ namespace caDiy3D
         #region 通知・メッセージ
         public bool IsVersionNotification { get; set; } = true;
         public bool IsWhatisNewNotification { get; set; } = true;
+        /// <summary>更新情報(最新版情報XML)の取得先。file:// も可</summary>
+        public string UpdateInfoURL { get; set; } = _2xUpdates.DEFAULT_UPDATE_INFO_URL;
         public bool ShowDeleteMessageBox { get; set; } = true;
         public bool ShowGuidanceMessageBox { get; set; } = true;
         public bool OverlapCheckSave { get; set; } = false;
