@@ -71,9 +71,17 @@ namespace caDiy3D
             var items = new List<KeyValuePair<PortableDevice, string>>();
             foreach (PortableDevice device in m_Devices)
             {
-                device.Connect();
-                items.Add(new KeyValuePair<PortableDevice, string>(device, device.GetModelName()));
-                device.Disconnect();
+                try
+                {
+                    device.Connect();
+                    items.Add(new KeyValuePair<PortableDevice, string>(device, device.GetModelName()));
+                    device.Disconnect();
+                }
+                catch (System.Runtime.InteropServices.COMException ex)
+                {
+                    // 接続を許可していない端末は選べない
+                    Log.GetInstance().WriteException(ex);
+                }
             }
             if (items.Count == 0)
             {
