@@ -143,8 +143,8 @@ namespace caDiy3D
             }
             catch (Exception ex) when (ex is WebException || ex is InvalidOperationException || ex is NotSupportedException)
             {
+                // 取得できない理由は GetLatestArticlesID が返す
                 m_LastError = ex.Message;
-                Log.GetInstance().WriteException(ex);
             }
         }
 
@@ -162,7 +162,15 @@ namespace caDiy3D
             {
                 return false;
             }
-            return latest > typeof(_2xUpdates).Assembly.GetName().Version;
+            return Normalize(latest) > Normalize(typeof(_2xUpdates).Assembly.GetName().Version);
+        }
+
+        /// <summary>
+        /// 省略した桁は0として比べる("3.0.0" と "3.0.0.0" は同じ)
+        /// </summary>
+        private static Version Normalize(Version v)
+        {
+            return new Version(v.Major, v.Minor, Math.Max(v.Build, 0), Math.Max(v.Revision, 0));
         }
 
         /// <summary>
