@@ -44,7 +44,7 @@ namespace caDiy3D
 		}
 		public GetNewArticleListEventArgs SetGetNewArticleListEventArgs(bool buttonClickFlag, _2xUpdates updates)
 		{
-			// Msg holds the latest article IDs returned by the update object, and ButtonClickFlag
+			// Msg is empty when the article list was fetched, otherwise the error text; ButtonClickFlag
 			// lets handlers tell a manual check from a background one.
 			return new GetNewArticleListEventArgs()
 			{

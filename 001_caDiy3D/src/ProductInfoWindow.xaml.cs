@@ -23,10 +23,8 @@ namespace caDiy3D
             var ver = _2xUtility.AppFileVersion();
             textVersionInfo.Text = ver.ProductName + Environment.NewLine + ver.ProductVersion + Environment.NewLine + ver.LegalCopyright;
 
-            App app = System.Windows.Application.Current as App;
             _2xIceLens license = _2xIceLens.Instance;
-            textLicenseInfo.Text = (app != null ? app.ExeMode.ToString() : "") + Environment.NewLine
-                + (license != null ? license.UserName + Environment.NewLine + license.MailAddress : "");
+            textLicenseInfo.Text = (license != null) ? license.UserName + Environment.NewLine + license.MailAddress : "";
 
             textSystemInfo.Text = Environment.OSVersion.VersionString + (Environment.Is64BitOperatingSystem ? " (64bit)" : " (32bit)")
                 + Environment.NewLine + ".NET CLR " + Environment.Version
