@@ -52,16 +52,20 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// 印刷の準備(ページ作成・描画のイベントを付ける)
+        /// 印刷の準備(印刷可能範囲が無ければプリンターの設定から)。プリンターが無くても画面外描画はできる。
         /// </summary>
         public void PrintFunctionInitialize()
         {
-            PrintDocument.BeginPrint -= PrintDocument_BeginPrint;
-            PrintDocument.BeginPrint += PrintDocument_BeginPrint;
-            PrintDocument.PrintPage -= PrintDocument_PrintPage;
-            PrintDocument.PrintPage += PrintDocument_PrintPage;
-            PrintDocument.EndPrint -= PrintDocument_EndPrint;
-            PrintDocument.EndPrint += PrintDocument_EndPrint;
+            if (PrintDocument == null || !PrintDocument.PrinterSettings.IsValid)
+            {
+                return;
+            }
+            PageSettings ps = PrintDocument.DefaultPageSettings;
+            if (PrintArea.Width <= 0 || PrintArea.Height <= 0)
+            {
+                PrintArea = ps.PrintableArea;
+                PrintPaperSize = new Rectangle(0, 0, ps.PaperSize.Width, ps.PaperSize.Height);
+            }
         }
 
         /// <summary>
@@ -145,7 +149,10 @@ namespace caDiy3D
             PrintDirection = (radioLandscape.IsChecked == true) ? PrintDirection.pdLandscape : PrintDirection.pdPortrait;
             PrintLayout = (radioMultiPage.IsChecked == true) ? PrintLayout.plMultiPage : PrintLayout.plSinglePage;
             CameraPosition = (radioCameraLeft.IsChecked == true) ? CameraPosition.Left : (radioCameraRight.IsChecked == true) ? CameraPosition.Right : CameraPosition.Normal;
-            PrintDocument.DefaultPageSettings.Landscape = PrintDirection == PrintDirection.pdLandscape;
+            if (PrintDocument.PrinterSettings.IsValid)
+            {
+                PrintDocument.DefaultPageSettings.Landscape = PrintDirection == PrintDirection.pdLandscape;
+            }
             UpdatePreview();
         }
 
@@ -253,7 +260,20 @@ namespace caDiy3D
             {
                 PrintDocument.DefaultPageSettings.Landscape = PrintDirection == PrintDirection.pdLandscape;
                 PrintDocument.DocumentName = string.IsNullOrEmpty(SceneName) ? Title : SceneName;
-                PrintDocument.Print();
+                // 文書は主画面と共有なので、印刷の間だけこの画面の処理を付ける
+                PrintDocument.BeginPrint += PrintDocument_BeginPrint;
+                PrintDocument.PrintPage += PrintDocument_PrintPage;
+                PrintDocument.EndPrint += PrintDocument_EndPrint;
+                try
+                {
+                    PrintDocument.Print();
+                }
+                finally
+                {
+                    PrintDocument.BeginPrint -= PrintDocument_BeginPrint;
+                    PrintDocument.PrintPage -= PrintDocument_PrintPage;
+                    PrintDocument.EndPrint -= PrintDocument_EndPrint;
+                }
                 Close();
             }
             catch (Exception ex) when (ex is InvalidPrinterException || ex is System.ComponentModel.Win32Exception)
