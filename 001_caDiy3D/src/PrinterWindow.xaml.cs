@@ -73,7 +73,7 @@ namespace caDiy3D
         /// </summary>
         public void CreateOffScreenRender(ref Bitmap bmp, _2xCamera camera)
         {
-            _2xOffScreen.Render(GLControl, SceneModels, camera, bmp, IsModelVisible, GetLayerColor, Color.White);
+            _2xOffScreen.Render(GLControl, SceneModels, camera, bmp, IsModelVisible, m => camera.LayerColorMode ? GetLayerColor(m) : default(Color4), Color.White);
         }
 
         private IEnumerable<LayerListItem> Layers
@@ -92,10 +92,11 @@ namespace caDiy3D
             return layer == null || layer.IsLayerVisible;
         }
 
+        /// <summary>フォルダ色で描くときの色</summary>
         private Color4 GetLayerColor(_2xObject model)
         {
             LayerListItem layer = Layers.FirstOrDefault(l => l.LayerID == model.Layer);
-            System.Windows.Media.SolidColorBrush brush = (layer != null && layer.LayerColorMode) ? layer.LayerColor as System.Windows.Media.SolidColorBrush : null;
+            System.Windows.Media.SolidColorBrush brush = (layer != null) ? layer.LayerColor as System.Windows.Media.SolidColorBrush : null;
             return (brush != null) ? new Color4(brush.Color.R, brush.Color.G, brush.Color.B, brush.Color.A) : default(Color4);
         }
 
