@@ -141,7 +141,7 @@ namespace caDiy3D
                     LatestVersion = (_2xUpdateVersionInfo)new XmlSerializer(typeof(_2xUpdateVersionInfo)).Deserialize(ms);
                 }
             }
-            catch (Exception ex) when (ex is WebException || ex is InvalidOperationException || ex is NotSupportedException)
+            catch (Exception ex) when (ex is WebException || ex is InvalidOperationException || ex is NotSupportedException || ex is UriFormatException)
             {
                 // 取得できない理由は GetLatestArticlesID が返す
                 m_LastError = ex.Message;
@@ -201,7 +201,7 @@ namespace caDiy3D
                 }
                 File.WriteAllText(listPath, html, System.Text.Encoding.UTF8);
             }
-            catch (Exception ex) when (ex is WebException || ex is IOException || ex is ArgumentException || ex is UnauthorizedAccessException)
+            catch (Exception ex) when (ex is WebException || ex is IOException || ex is ArgumentException || ex is UnauthorizedAccessException || ex is NotSupportedException || ex is UriFormatException)
             {
                 return ex.Message;
             }
