@@ -31,16 +31,26 @@ namespace caDiy3D
             InitializeComponent();
             buttonPrev.Content = Properties.Resources.TutorialBtnPrev;
             buttonNext.Content = Properties.Resources.TutorialBtnNext;
+        }
+
+        /// <summary>
+        /// 初めて表示する時、保存した位置と大きさにする
+        /// </summary>
+        protected override void OnSourceInitialized(EventArgs e)
+        {
+            base.OnSourceInitialized(e);
             System.Drawing.Point pos = Properties.Settings.Default.QuickStartPos;
             System.Drawing.Size size = Properties.Settings.Default.QuickStartSize;
             if (pos != System.Drawing.Point.Empty)
             {
-                WindowStartupLocation = WindowStartupLocation.Manual;
                 Left = pos.X;
                 Top = pos.Y;
             }
-            Width = size.Width;
-            Height = size.Height;
+            if (size.Width > 0 && size.Height > 0)
+            {
+                Width = size.Width;
+                Height = size.Height;
+            }
         }
 
         /// <summary>
