@@ -62,6 +62,7 @@ namespace caDiy3D
             string zipPath = _2xUpdates.GetDownloadContentsPath() + _2xUpdates.QUICKSTART_FILE;
             string folder = _2xUpdates.GetDownloadContentsPath() + QUICKSTART_FOLDER;
             _2xUpdateVersionInfo latest = updates?.LatestVersion;
+            bool reported = false;
 
             bool needDownload = !File.Exists(zipPath) ||
                 (latest != null && !updates.IsManualOrQuickStartChecksumEqual(_2xUtility.GetSHA256Checksum(zipPath), zipPath));
@@ -70,6 +71,7 @@ namespace caDiy3D
                 string netError = _2xUtility.IsNetworkAvailable();
                 if (!string.IsNullOrEmpty(netError))
                 {
+                    reported = true;
                     CustomMessageBox.Show(this.Owner, Properties.Resources.TutorialNetWorkError, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
                 else
@@ -96,6 +98,7 @@ namespace caDiy3D
                     }
                     catch (WebException)
                     {
+                        reported = true;
                         CustomMessageBox.Show(this.Owner, Properties.Resources.TutorialDownloadErrorTryAfter, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                     finally
@@ -107,6 +110,11 @@ namespace caDiy3D
 
             if (!File.Exists(zipPath))
             {
+                // 最新版情報が得られず取得もできなかった
+                if (!reported)
+                {
+                    CustomMessageBox.Show(this.Owner, Properties.Resources.TutorialDownloadErrorTryAfter, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Warning);
+                }
                 return;
             }
             try
