@@ -187,21 +187,59 @@ namespace caDiy3D
             }
         }
 
+        private bool IsThreeViews
+        {
+            get { return checkThreeViews.IsChecked == true; }
+        }
+
         private Bitmap RenderTarget(PrintListItem item, int width)
         {
             SizeF page = PageArea;
-            int pages = (PrintLayout == PrintLayout.plMultiPage) ? 2 : 1;
-            Bitmap bmp = new Bitmap(width * pages, Math.Max(1, (int)(width * page.Height / page.Width)) * pages, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            int pages = (PrintLayout == PrintLayout.plMultiPage && !IsThreeViews) ? 2 : 1;
+            int height = Math.Max(1, (int)(width * page.Height / page.Width));
+            Bitmap bmp = new Bitmap(width * pages, height * pages, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             m_RenderLayerVisibles = item.m_LayerVisibles;
             try
             {
-                CreateOffScreenRender(ref bmp, GetPrintCamera(item));
+                if (!IsThreeViews)
+                {
+                    CreateOffScreenRender(ref bmp, GetPrintCamera(item));
+                    return bmp;
+                }
+                // 三面図: 上に平面図とカメラ、下に正面図と右側面図
+                var views = new[]
+                {
+                    Tuple.Create((ViewMode?)ViewMode.eViewTop, Properties.Resources.PrinterWindow_ThreeViewImage_TopView),
+                    Tuple.Create((ViewMode?)null, Properties.Resources.PrinterWindow_ThreeViewImage_Camera),
+                    Tuple.Create((ViewMode?)ViewMode.eViewFront, Properties.Resources.PrinterWindow_ThreeViewImage_FrontView),
+                    Tuple.Create((ViewMode?)ViewMode.eViewRight, Properties.Resources.PrinterWindow_ThreeViewImage_RightView),
+                };
+                using (Graphics g = Graphics.FromImage(bmp))
+                using (Font font = new Font(Settings?.ObjectTextFont ?? "Meiryo UI", Math.Max(8, width / 60), GraphicsUnit.Pixel))
+                {
+                    for (int i = 0; i < views.Length; i++)
+                    {
+                        _2xCamera cam = GetPrintCamera(item);
+                        if (views[i].Item1.HasValue)
+                        {
+                            cam.viewMode = views[i].Item1.Value;
+                            cam.Position();
+                        }
+                        Bitmap part = new Bitmap(width / 2, height / 2, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                        CreateOffScreenRender(ref part, cam);
+                        int x = (i % 2) * width / 2, y = (i / 2) * height / 2;
+                        g.DrawImage(part, x, y);
+                        g.DrawRectangle(Pens.Gray, x, y, width / 2 - 1, height / 2 - 1);
+                        g.DrawString(views[i].Item2, font, Brushes.Black, x + 4, y + 4);
+                        part.Dispose();
+                    }
+                }
+                return bmp;
             }
             finally
             {
                 m_RenderLayerVisibles = null;
             }
-            return bmp;
         }
 
         private void UpdatePreview()
@@ -219,7 +257,7 @@ namespace caDiy3D
                     System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
                 DeleteObject(hbmp);
             }
-            int count = PrintTarget.Count(t => t.Checked) * ((PrintLayout == PrintLayout.plMultiPage) ? 4 : 1);
+            int count = PrintTarget.Count(t => t.Checked) * ((PrintLayout == PrintLayout.plMultiPage && !IsThreeViews) ? 4 : 1);
             textBlockPrintPages.Text = Properties.Resources.PrinterWindow_textBlockPrintPages + " " + count;
         }
 
@@ -295,7 +333,7 @@ namespace caDiy3D
             foreach (PrintListItem item in (PrintTarget ?? new List<PrintListItem>()).Where(t => t.Checked))
             {
                 Bitmap bmp = RenderTarget(item, width);
-                int n = (PrintLayout == PrintLayout.plMultiPage) ? 2 : 1;
+                int n = (PrintLayout == PrintLayout.plMultiPage && !IsThreeViews) ? 2 : 1;
                 int pw = bmp.Width / n, ph = bmp.Height / n;
                 for (int y = 0; y < n; y++)
                 {
@@ -316,7 +354,7 @@ namespace caDiy3D
             }
             var page = m_Pages[m_PageIndex++];
             RectangleF area = new RectangleF(e.MarginBounds.Left, e.MarginBounds.Top, e.MarginBounds.Width, e.MarginBounds.Height);
-            if (!Camera.RealPrintFrameMode)
+            if (!Camera.RealPrintFrameMode || IsThreeViews)
             {
                 // 比率を保って用紙に収める
                 float scale = Math.Min(area.Width / page.Item2.Width, area.Height / page.Item2.Height);
