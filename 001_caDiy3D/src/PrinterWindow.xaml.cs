@@ -128,7 +128,9 @@ namespace caDiy3D
             PrintTarget.Add(view);
             foreach (LayerListItem layer in Layers.Where(l => l.Camera != null))
             {
-                PrintListItem item = new PrintListItem { Title = layer.LayerText, Camera = layer.Camera };
+                _2xCamera adjusted = null;
+                bool has = DicCameraInfoNormalPrinting != null && DicCameraInfoNormalPrinting.TryGetValue(layer.LayerText, out adjusted);
+                PrintListItem item = new PrintListItem { Title = layer.LayerText, Camera = has ? adjusted : layer.Camera };
                 layer.SaveLayerVisible(out item.m_LayerVisibles);
                 PrintTarget.Add(item);
             }
@@ -260,6 +262,64 @@ namespace caDiy3D
             int count = PrintTarget.Count(t => t.Checked) * ((PrintLayout == PrintLayout.plMultiPage && !IsThreeViews) ? 4 : 1);
             textBlockPrintPages.Text = Properties.Resources.PrinterWindow_textBlockPrintPages + " " + count;
         }
+
+        #region 表示の調整(プレビューをドラッグで回転・ホイールで拡大縮小)
+        private System.Windows.Point? m_DragPoint;
+
+        /// <summary>調整した視点を対象(今の視点は空文字、フォルダはその名前)ごとに覚える</summary>
+        private void StoreAdjustedCamera(PrintListItem item)
+        {
+            if (DicCameraInfoNormalPrinting != null)
+            {
+                DicCameraInfoNormalPrinting[(PrintTarget.IndexOf(item) == 0) ? string.Empty : item.Title] = new _2xCamera(item.Camera);
+            }
+        }
+
+        private void preview_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            m_DragPoint = e.GetPosition(imagePreview);
+        }
+
+        private void preview_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            m_DragPoint = null;
+            UpdatePreview();
+        }
+
+        private void preview_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)
+        {
+            PrintListItem item = listBoxPrintTarget.SelectedItem as PrintListItem;
+            if (item == null || m_DragPoint == null || e.LeftButton != System.Windows.Input.MouseButtonState.Pressed)
+            {
+                return;
+            }
+            System.Windows.Point p = e.GetPosition(imagePreview);
+            item.Camera.Rotation((float)(p.X - m_DragPoint.Value.X), (float)(p.Y - m_DragPoint.Value.Y));
+            item.Camera.Position();
+            m_DragPoint = p;
+            StoreAdjustedCamera(item);
+        }
+
+        private void preview_MouseWheel(object sender, System.Windows.Input.MouseWheelEventArgs e)
+        {
+            PrintListItem item = listBoxPrintTarget.SelectedItem as PrintListItem;
+            if (item == null) return;
+            if (e.Delta > 0) item.Camera.ZoomIn(0.1f); else item.Camera.ZoomOut(0.1f);
+            item.Camera.Position();
+            StoreAdjustedCamera(item);
+            UpdatePreview();
+        }
+
+        private void buttonReset3DView_Click(object sender, RoutedEventArgs e)
+        {
+            PrintListItem item = listBoxPrintTarget.SelectedItem as PrintListItem;
+            if (item == null) return;
+            LayerListItem layer = Layers.FirstOrDefault(l => l.Camera != null && l.LayerText == item.Title);
+            item.Camera = (PrintTarget.IndexOf(item) == 0 || layer == null) ? Camera : layer.Camera;
+            StoreAdjustedCamera(item);
+            UpdatePreview();
+        }
+        #endregion
 
         [System.Runtime.InteropServices.DllImport("gdi32.dll")]
         private static extern bool DeleteObject(IntPtr hObject);
