@@ -45,6 +45,8 @@ namespace caDiy3D
         private void Window_Closed(object sender, EventArgs e)
         {
             m_TimeoutTimer.Dispose();
+            // 中止の指示は次の形状加工に持ち越さない
+            Net3dBool.global.cancel = false;
         }
     }
 }
