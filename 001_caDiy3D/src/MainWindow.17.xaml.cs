@@ -38,64 +38,6 @@ namespace caDiy3D
 
         private EPreCutServiceWindow m_EPreCutServiceWindow;
 
-        internal System.Windows.Controls.MenuItem MenuEditCut;
-
-        internal System.Windows.Controls.MenuItem MenuEditRound;
-
-        internal System.Windows.Controls.MenuItem MenuViewEdgeOnly;
-
-        internal System.Windows.Controls.MenuItem MenuViewFaceOnly;
-
-        internal System.Windows.Controls.MenuItem MenuViewFaceEdge;
-
-        internal System.Windows.Controls.MenuItem MenuViewFaceEdgeAll;
-
-        internal System.Windows.Controls.MenuItem MenuShadowEnable;
-
-        internal System.Windows.Controls.MenuItem MenuFloor;
-
-        internal System.Windows.Controls.MenuItem MenuOutlineStrong;
-
-        internal System.Windows.Controls.RadioButton tbButtonEditCut;
-
-        internal System.Windows.Controls.RadioButton tbButtonEditRound;
-
-        internal System.Windows.Controls.RadioButton tbRadioViewEdgeOnly;
-
-        internal System.Windows.Controls.RadioButton tbRadioViewFaceOnly;
-
-        internal System.Windows.Controls.RadioButton tbRadioViewFaceEdge;
-
-        internal System.Windows.Controls.RadioButton tbRadioViewFaceEdgeAll;
-
-
-
-        internal System.Windows.Controls.TextBox textboxPartsName;
-
-        internal System.Windows.Controls.ComboBox comboBoxLayer;
-
-        internal System.Windows.Controls.ListBox listBoxLayer;
-
-        internal System.Windows.Controls.CheckBox CheckBoxDimTextVisibled;
-
-        internal System.Windows.Controls.ComboBox comboLineType;
-
-        internal System.Windows.Controls.ComboBox comboLineType2;
-
-        internal System.Windows.Controls.ComboBox comboLineWidth;
-
-        internal System.Windows.Controls.ComboBox comboLineEndType;
-
-
-
-        internal System.Windows.Controls.Primitives.ToggleButton StatusBarToggleShadow;
-
-        internal System.Windows.Controls.Primitives.ToggleButton StatusBarToggleFloor;
-
-        internal System.Windows.Controls.Primitives.ToggleButton StatusBarToggleOutline;
-
-        private string m_DrawingFolder;
-
         /// <summary>
         /// Asks whether to save pending edits. Returns false when the caller should cancel its
         /// action: the user chose Cancel, or the save was abandoned.

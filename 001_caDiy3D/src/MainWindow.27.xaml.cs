@@ -196,14 +196,6 @@ namespace caDiy3D
             e_pdfModel
         };
 
-        /// <summary>
-        /// This sets which side the text is placed on.
-        /// </summary>
-        private enum TextLayout
-        {
-            e_TextLayoutLeft,
-            e_TextLayoutRight
-        };
 
         /// <summary>
         /// This selects which message is shown when WebView2 is needed for a feature.

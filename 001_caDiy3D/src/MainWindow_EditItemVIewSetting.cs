@@ -54,32 +54,9 @@ namespace caDiy3D
 
 		private GLControl glControl1;
 
-		private _2xCamera m_Camera;
-		private static _2xSettings m_Settings;
-
-		private List<_2xObject> m_SceneModels;
-		private List<_2xObject> m_SelectedModels;
 		private int[] m_Texture;
 
-		#region Controls ----------
-		internal System.Windows.Controls.ComboBoxItem tbMenuHome;
-        internal System.Windows.Controls.RadioButton tbRadioPaintMode;
-        internal System.Windows.Controls.Grid MainGrid;
-        internal System.Windows.Controls.Grid gridPaintsPanel;
-        internal System.Windows.Controls.ComboBox comboBoxPaintSet;
-        internal System.Windows.Controls.TextBox textBoxPaintSearch;
-        internal System.Windows.Controls.Button buttonPaintsAddItem;
-        internal System.Windows.Controls.Button buttonPaintsValueEdit;
-        internal System.Windows.Controls.Button buttonPaintsDel;
-        internal System.Windows.Controls.Button buttonPaintUp;
-        internal System.Windows.Controls.Button buttonPaintDown;
-        internal System.Windows.Controls.TreeView treeView_Paint;
-        internal System.Windows.Controls.GridSplitter gridSplitterPaintsPanel;
-        internal System.Windows.Controls.GridSplitter gridSplitterSidePanel;
         #endregion
-        #endregion
-
-        private int[] m_ArrayPaintTextureID; //178
 
         private void buttonPaintEdit_Clicked(object sender, RoutedEventArgs e)
 		{
