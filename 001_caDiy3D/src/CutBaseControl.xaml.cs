@@ -364,7 +364,7 @@ namespace caDiy3D {
 				Weight = (float)Math.Round(Size.X * Size.Y * size * 100 * 100 * 100 * SpecificGravity);
 			} else if (m_ModelType == ModelType.eModelTypeDiyMaterial) {
 				Vector3 sizeVector = new Vector3(Size.X, Size.Y, size);
-				Weight = MainWindow.GetWeightAndPriceValueAfterSizeChange(this, sizeVector, out price);
+				Weight = MainWindow.GetWeightAndPriceValueAfterSizeChange(this, sizeVector, ref price);
 			} else {
 				// The round case uses Size.Z, which is still the untrimmed length here because
 				// m_MaxSize.Z is only updated afterwards.

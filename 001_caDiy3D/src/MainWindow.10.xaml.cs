@@ -31,7 +31,7 @@ namespace caDiy3D
 		/// edit, layout, boolean, hide/show and quick-menu commands from the kind and count of what
 		/// remains. When execute is false the property panel is left as it was.
 		/// </summary>
-		private void SelectModelsChanged(bool execute)
+		private void SelectModelsChanged(bool execute = true)
 		{
 			// バルーン停止
 			BalloonDisable();

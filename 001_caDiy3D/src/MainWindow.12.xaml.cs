@@ -753,13 +753,13 @@ namespace caDiy3D
                 {
                     if (bMeasurementMode)
                     {
-                        _2xObject HotModel;
+                        _2xObject HotModel = null;
 
                         switch (m_Manipulator.Mode)
                         {
                             case ModelingMode.eModelingDimension://mm
                                 HotModel = null;
-                                bModelChanged = DimensionPickup(new System.Drawing.Point(MOUSE_X, MOUSE_Y), out HotModel);
+                                bModelChanged = DimensionPickup(new System.Drawing.Point(MOUSE_X, MOUSE_Y), ref HotModel);
 
                                 // A dimension needs two presses when it snaps to points. The first
                                 // press fixes the start point, and the second adds the dimension
@@ -834,7 +834,7 @@ namespace caDiy3D
 
                             case ModelingMode.eModelingMeasureDist:
                                 Vector3 HotPoint2 = new Vector3();
-                                bModelChanged = MeasureDistancePointPickup(new System.Drawing.Point(MOUSE_X, MOUSE_Y), out HotPoint2);
+                                bModelChanged = MeasureDistancePointPickup(new System.Drawing.Point(MOUSE_X, MOUSE_Y), ref HotPoint2);
 
                                 // The press that finds a point becomes the start of a new
                                 // measurement. The end is cleared until the next press sets it. A
@@ -860,7 +860,7 @@ namespace caDiy3D
 
                             case ModelingMode.eModelingScrew:
                                 HotModel = null;
-                                bModelChanged = ObbFaceSelect(new System.Drawing.Point(MOUSE_X, MOUSE_Y), out HotModel);
+                                bModelChanged = ObbFaceSelect(new System.Drawing.Point(MOUSE_X, MOUSE_Y), ref HotModel);
                                 // Screws, pictures and comments are attached only when a face of a
                                 // part is hot. The hot face is cleared afterward so the highlight
                                 // does not stay on the part.
@@ -899,7 +899,7 @@ namespace caDiy3D
 
                             case ModelingMode.eModelingPicture:
                                 HotModel = null;
-                                bModelChanged = ObbFaceSelect(new System.Drawing.Point(MOUSE_X, MOUSE_Y), out HotModel);
+                                bModelChanged = ObbFaceSelect(new System.Drawing.Point(MOUSE_X, MOUSE_Y), ref HotModel);
                                 if (HotModel != null && HotModel.HotFaceIndex != FaceIndex.Non)
                                 {
                                     AddPictureObjectToFace(HotModel);
@@ -919,7 +919,7 @@ namespace caDiy3D
 
                             case ModelingMode.eModelingComment:
                                 HotModel = null;
-                                bModelChanged = ObbFaceSelect(new System.Drawing.Point(MOUSE_X, MOUSE_Y), out HotModel);
+                                bModelChanged = ObbFaceSelect(new System.Drawing.Point(MOUSE_X, MOUSE_Y), ref HotModel);
                                 if (HotModel != null && HotModel.HotFaceIndex != FaceIndex.Non)
                                 {
                                     AddCommentObject(HotModel);
@@ -1024,7 +1024,7 @@ namespace caDiy3D
                     {
                         Vector3 ModelPos = new Vector3();
 
-                        if (this.ExecuteMoveSnap(out ModelPos))
+                        if (this.ExecuteMoveSnap(ref ModelPos))
                         {
                             ExecuteEffect(BalloonType.typeSnap, ModelPos, "");
                         }
@@ -1037,8 +1037,8 @@ namespace caDiy3D
                     if (m_Manipulator.Operation > 0)
                     {
 
-                        Vector3 HotPoint;
-                        if (this.ExecuteSizeSnap(out HotPoint))
+                        Vector3 HotPoint = new Vector3();
+                        if (this.ExecuteSizeSnap(ref HotPoint))
                         {
                             ExecuteEffect(BalloonType.typeSnap, HotPoint, "");
                         }

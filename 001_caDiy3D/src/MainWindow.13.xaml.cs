@@ -319,7 +319,7 @@ namespace caDiy3D
                             case ModelingMode.eModelingDimension:
                                 _2xObject clickDim = null;
                                 CameraMove = DimensionPickup(mousePoint, ref clickDim);
-                                if (m_SnapDimension.Mode == SnapMode.Start)
+                                if (m_SnapDimension.Mode == DimSnapSearchMode.e_DimSearchStart)
                                 {
                                     m_ScreenText = Properties.Resources.mainWSmsgStDimLine;
                                 }

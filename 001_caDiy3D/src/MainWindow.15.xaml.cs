@@ -41,13 +41,13 @@ namespace caDiy3D
 			{
 				// Double-clicks only act in plain select mode. Any hot setting, hot index or
 				// locked hot control ignores them.
-				if (m_Camera.ViewingMode == RenderMode.RENDER_NONE)
+				if (m_Camera.ViewingMode == ViewingMode.eViewingWalk)
 				{
 					return;
 				}
 
 				// モードは選択モードだけ
-				if (m_Navigation.HotSetting != eHotSetting.HOT_NONE)
+				if (m_Navigation.HotSetting != SettingIconType.settingTypeNone)
 				{
 					return;
 				}
@@ -59,7 +59,7 @@ namespace caDiy3D
 				}
 
 				// 操作はホットコントロールロック中全て受け付けません
-				if (m_Manipulator.Operation > 0 || m_Navigation.HotControl != eHotControlState.NONE)
+				if (m_Manipulator.Operation > 0 || m_Navigation.HotControl != ControlIconType.ctrlTypeNone)
 				{
 					return;
 				}

@@ -17,6 +17,7 @@ using WinInterop = System.Windows.Interop;
 using System.Windows.Controls;
 
 using OpenTK;
+using WindowState = System.Windows.WindowState;
 using System.IO;
 using System.Windows.Shapes;
 using Microsoft.Win32;
@@ -190,7 +191,7 @@ namespace caDiy3D
 
 		private DrawingOperationMode getSelectedDrawingMode()
 		{
-			if(m_Camera.ViewingMode == enumViewingMode.eVMWalkthrough)
+			if(m_Camera.ViewingMode == ViewingMode.eViewingWalk)
 				return DrawingOperationMode.WalkthroughMode;
 			else
 				return DrawingOperationMode.DrawMode;

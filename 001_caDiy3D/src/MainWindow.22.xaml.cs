@@ -10,6 +10,7 @@ using OpenTK.Graphics.OpenGL;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using OpenTK;
+using WindowState = System.Windows.WindowState;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using Forms = System.Windows.Forms;
@@ -742,7 +743,7 @@ namespace caDiy3D
             foreach (_2xObject model in m_SelectedModels)
             {
                 // テクスチャ設定対象のModelType以外は、テクスチャ設定を行わない
-                if (model.ModelType > Physical.Recessed) continue;
+                if (model.ModelType > ModelType.eModelTypePlyWood) continue;
 
                 // A model is changed only if either ID differs from the chosen index. Picking the
                 // index it already has in both leaves it untouched and pushes no undo step.
@@ -780,13 +781,13 @@ namespace caDiy3D
         /// <returns></returns>
         private int GetTextureComboIndex()
         {
-            // This returns -1 for mixed textures, for an empty selection, or when any room to
-            // strip item is selected. Otherwise it returns the one shared ObjectTextureID.
+            // This returns -1 for mixed textures, for an empty selection, or when any model without
+            // a texture (cylinder and later types) is selected. Otherwise it returns the one shared ObjectTextureID.
             int selectTextureIndex = -1;
             foreach (_2xObject model in m_SelectedModels)
             {
                 // テクスチャ設定対象のModelTypeのみ、テクスチャ取得を行う
-                if (model.ModelType <= Physical.Recessed)
+                if (model.ModelType <= ModelType.eModelTypePlyWood)
                 {
                     // -1 acts as "not yet seen", so the first texturable model sets the value that
                     // the rest must match.
@@ -802,8 +803,8 @@ namespace caDiy3D
                         }
                     }
                 }
-                else if (model.ModelType >= Physical.Room && model.ModelType <= Physical.FreeStrip)
-                {   //部屋から帯状アイテムまでは、テクスチャ取得を行わない
+                else if (model.ModelType >= ModelType.eModelTypeCylinder && model.ModelType <= ModelType.eModelTypeDrawFreeCurve)
+                {   //丸棒以降のタイプは、テクスチャ取得を行わない
                     return -1;
                 }
             }

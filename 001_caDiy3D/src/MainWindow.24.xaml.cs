@@ -5,6 +5,7 @@ using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
 using Net3dBool;
 using OpenTK;
+using WindowState = System.Windows.WindowState;
 using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using System;

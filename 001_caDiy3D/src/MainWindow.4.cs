@@ -772,7 +772,7 @@ namespace caDiy3D
                 string srcAngle = string.Format("{0:0.0}°", angle);
 
                 // Keeps the manipulator in protractor mode after the value is applied.
-                m_Manipulator.Operation = ManipulatorOperation.eOperationProtractor;
+                m_Manipulator.Operation = (int)ControlSizeParameter.ctrl_Size_Angle;
 
                 // The box is cleared, and the applied angle appears in a balloon instead.
                 textboxPartsName.Text = "";

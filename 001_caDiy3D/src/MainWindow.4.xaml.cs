@@ -55,7 +55,7 @@ namespace caDiy3D
 
                 m_CurrentSelectedSet = -1;
                 m_Settings.SelectedStandardSetID = 100;
-                InitStandardSetCombobox(blSetCurrentStdSetID:false, blWorkarea:true);
+                InitStandardSetCombobox(false, true);
             }
             finally
             {

@@ -222,7 +222,7 @@ namespace caDiy3D
         {
         }
 
-        private void ExecuteEffect(BalloonType type, Vector3 location, string infomation = "")
+        private void ExecuteEffect(BalloonType type, Vector3 location = default, string infomation = "")
         {
             // Stays at (0,0) for types the switch below does not set, such as typeSave, which uses
             // the control centre instead.

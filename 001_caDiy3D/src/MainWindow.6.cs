@@ -8,6 +8,7 @@ using System.Windows.Media.Media3D;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using OpenTK;
+using WindowState = System.Windows.WindowState;
 
 using System.Threading;
 using System.Windows.Threading;

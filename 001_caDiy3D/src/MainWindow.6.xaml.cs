@@ -5,6 +5,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using Net3dBool;
 using OpenTK;
+using WindowState = System.Windows.WindowState;
 using OpenTK.Graphics.OpenGL;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -589,11 +590,11 @@ namespace caDiy3D
                 this.Title = sTitle;
             }
         }
-        private void UndoPushExecute(bool ClearEdited)
+        private void UndoPushExecute(bool isStart = false)
         {
             // Every push starts a new branch of history, so redo is always disabled here.
             m_UndoManag.Push(m_SceneModels, m_SelectedModels);
-            if (ClearEdited)
+            if (isStart)
             {
                 m_UndoManag.Edited = false;
             }

@@ -561,7 +561,7 @@ namespace caDiy3D
 
             // Dimension values taken from the selected face are used only when a face pattern is
             // active.
-            if (m_FaceSelectedPattern != FaceSelectedDimPattern.Non)
+            if (m_FaceSelectedPattern != eFaceSelectedPattern.Face_Default)
             {
                 setFaceSelectedDimensionValue(obj, objHit, intPos);
             }

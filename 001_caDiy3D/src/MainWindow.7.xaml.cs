@@ -21,6 +21,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Reflection;
 using OpenTK;
+using WindowState = System.Windows.WindowState;
 
 namespace caDiy3D
 {
@@ -184,7 +185,7 @@ namespace caDiy3D
         /// Cursorの設定を行う
         /// </summary>
         /// <param name="cursor_name">Cursor名</param>
-        private void SetCursor(string cursor_name)
+        private void SetCursor(string cursor_name = "")
         {
             System.Windows.Forms.Cursor cursor = null;
             // An empty name sets a null cursor on the control; ResetCursor never passes an empty
@@ -314,7 +315,7 @@ namespace caDiy3D
                             {
                                 // returnが selableでYesのときは、シーンを回復させる.
                                 File.Copy(strTmpFlPath, m_SceneTemp, true);
-                                if ( SceneFileOpen( m_SceneTemp, ref m_SceneModels, ref m_Camera, false ) == true )
+                                if ( SceneFileOpen( m_SceneTemp, ref m_SceneModels, ref m_Camera, false, false, false ) == true )
                                 {
                                     RenderScene( RenderMode.RENDER_SCREEN, m_SceneModels, m_Camera );
                                     // The undo history restarts with the recovered scene as its
@@ -323,7 +324,7 @@ namespace caDiy3D
                                     m_UndoManag.Clear();
                                     UndoPushExecute( true );
                                     m_UndoManag.Edited = true;
-                                    if (m_Camera.ViewingMode != OriginalCamera._2xCameraCS.enumViewingMode.Walkthrough)
+                                    if (m_Camera.ViewingMode != ViewingMode.eViewingWalk)
                                     {
                                         m_Navigation.IsFigureMode = true;
                                         ChangeToolBar( tbMenuHome );

@@ -36,6 +36,45 @@ namespace caDiy3D
         private TextBox textBoxRound1, textBoxRound2, textBoxRound3, textBoxRound4;
         #endregion
 
+        #region Manipulator handle numbers ----------
+        // マニピュレータのハンドル番号（GL選択の名前。_2xManipulator.Operation の値）
+        private enum HotOperation
+        {
+            // 移動：矢印
+            hot_Move_Z = 1, hot_Move_Y = 2, hot_Move_X = 3,
+            // 回転：リング、回転矢印、90°回転ボタン
+            hot_Rot_Z = 1, hot_Rot_Y = 2, hot_Rot_X = 3,
+            hot_Rot_CWZ = 4, hot_Rot_CWY = 5, hot_Rot_CWX = 6,
+            hot_Rot_CCW = 7, hot_Rot_CW = 9,
+            // カット・角丸
+            hot_Cut_X1 = 1, hot_Cut_X2 = 2, hot_Cut_Y1 = 3, hot_Cut_Y2 = 4,
+            hot_Round_X1 = 1, hot_Round_X2 = 2, hot_Round_Y1 = 3, hot_Round_Y2 = 4
+        }
+
+        // サイズ変更のハンドル（+X, -X, +Z, -Z, Y, 分度器の角度）
+        private enum ControlSizeParameter
+        {
+            ctrl_Size_X1 = 1, ctrl_Size_X2, ctrl_Size_Z1, ctrl_Size_Z2, ctrl_Size_Y1, ctrl_Size_Y2, ctrl_Size_Angle
+        }
+
+        private static class Manipulator
+        {
+            // 移動：軸の矢印と、視点方向から見た面のドラッグ（正面・上・左、その反対側）
+            public enum eState
+            {
+                NONE = 0, Z, Y, X,
+                YZ_surface, XZ_surface, XY_surface,
+                YZ_surface_opp, XZ_surface_opp, XY_surface_opp
+            }
+
+            // コメントの操作位置（本体・文字・矢印の先）
+            public enum eManiLocate
+            {
+                ML_BODY = 0, ML_TEXT, ML_ARROW
+            }
+        }
+        #endregion
+
         #region Scene and models ----------
         private List<_2xObject> m_AddPreModel;              // ドラッグ＆ドロップで追加中のモデル
         private _2xObject m_AddPreModelReplaced;            // 置換対象のモデル
@@ -75,8 +114,8 @@ namespace caDiy3D
         private int m_ManipulatorOperation;
         private float m_ManipulatorMoved;
         private float m_TotalAngle;
-        private int m_RotationStartAngle;
-        private int m_CutStartAngle;
+        private double m_RotationStartAngle;
+        private double m_CutStartAngle;
         private bool m_IsRotated;
         private bool m_ShiftKey_Down;
         private Vector3 m_OldLocation;
@@ -179,10 +218,10 @@ namespace caDiy3D
         private System.Windows.UIElement m_elementCutList;
         private System.Windows.UIElement m_elementCutPartsControl;
         private System.Windows.UIElement m_dragsourceUIElement;
-        private System.Windows.Documents.Adorner m_overlayElement;
+        private AdornerCutParts m_overlayElement;
         private System.Windows.Point m_dragStartMousePoint;
         private System.Windows.Point m_MouseRightDownPoint;
-        private Vector3 m_startDragElementPoint;
+        private System.Windows.Point m_startDragElementPoint;
         private bool m_isDragging;
         private bool m_isMouseDown;
         private List<Canvas> m_CutListPrintData = new List<Canvas>();
@@ -191,12 +230,12 @@ namespace caDiy3D
 
         #region Drag and drop ----------
         private ListBoxItem m_dragFolderItem;
-        private System.Windows.Documents.Adorner m_dragFolderItemGhost;
+        private DragAdorner m_dragFolderItemGhost;
         private System.Windows.Point m_dragFolderStartPos;
         private double m_dragFolderNowPos;
         private System.Windows.Shapes.Rectangle m_rectDropPosition;
         private ModelListItem m_dragModelListItem;
-        private System.Windows.Documents.Adorner m_dragModelListItemGhost;
+        private DragAdorner m_dragModelListItemGhost;
         private System.Windows.Point m_dragModelListStartPos;
         private ModelListItem m_rectModelListDropPosition;
         #endregion

@@ -315,7 +315,7 @@ namespace caDiy3D
                     spanelDiyMaterialList.Children.Add(expander);
                 }
 
-                ModelListItem_DiyMat listItem = CreateDiyMaterialListItem(info, index);
+                ModelListItem_DiyMat listItem = CreateDiyMaterialListItem(info, index, false);
                 // The index passed is the item's position in diy_material_list and has to stay in
                 // step with it.
                 wp.Children.Add(listItem);

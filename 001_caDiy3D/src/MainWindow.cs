@@ -11,6 +11,7 @@ using System.Windows.Media.Imaging;
 using System.Xml.Serialization;
 using System.Drawing;
 using OpenTK;
+using WindowState = System.Windows.WindowState;
 using WF = System.Windows.Forms;
 using System.Text.RegularExpressions;
 using System.Text;

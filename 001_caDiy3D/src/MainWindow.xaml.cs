@@ -78,7 +78,7 @@ namespace caDiy3D
 
                         std.Size = size;
                         std.UnitPrice = unitPrice;
-                        if (std.Type <= _2xStandardType.eStdTypeEngineSling)
+                        if (std.Type <= ModelType.eModelTypePlyWood)
                         {
                             // Box volume in m³ times 1,000,000 gives cm³, so the stored gravity is
                             // weight per cm³. Example: 0.1 × 0.1 × 0.1 m is 1000 cm³, so a weight
@@ -87,7 +87,7 @@ namespace caDiy3D
                         }
                         else
                         {
-                            // Types above eStdTypeEngineSling are treated as round bars: Y is the
+                            // Types above eModelTypePlyWood are treated as round bars: Y is the
                             // diameter and Z the length. Example: Y = 0.1, Z = 0.1 gives
                             // π·0.05²·0.1·1e6 ≈ 785.4 cm³, so a weight of 100 gives about 0.127.
                             std.SpecificGravity = (float)(weight / (Math.Pow(size.Y / 2, 2) * Math.PI * size.Z * 1000000));
@@ -922,7 +922,7 @@ namespace caDiy3D
                     std.Size = size;
                     std.UnitPrice = unitPrice;
 
-                    if (std.Type <= _2xStandardType.eStdTypeEngineSling)
+                    if (std.Type <= ModelType.eModelTypePlyWood)
                     {
                         std.SpecificGravity = weight / (size.X * size.Y * size.Z * 1000000);
                     }

@@ -7,6 +7,7 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows;
 using OpenTK;
+using WindowState = System.Windows.WindowState;
 using OpenTK.Graphics;
 using System.Windows.Controls.Primitives;
 using System.IO;
@@ -380,8 +381,8 @@ namespace caDiy3D
                 return;
             }
 
-            // Relies on MODEL_TYPE ordering: only types up to BOOLEAN_V1_FLAT get a name marker.
-            if (model.ModelType <= MODEL_TYPE.BOOLEAN_V1_FLAT)
+            // Relies on ModelType ordering: only types up to eModelTypeBoolean get a name marker.
+            if (model.ModelType <= ModelType.eModelTypeBoolean)
             {
                 model.PartsName = new _2xMarker();
                 model.PartsName.SetHDC(m_ControlDC);

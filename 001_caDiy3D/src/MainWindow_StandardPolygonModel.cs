@@ -7,6 +7,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using OpenTK;
+using WindowState = System.Windows.WindowState;
 using OpenTK.Graphics.OpenGL;
 using OpenTK.Graphics;
 using MaterialDesignThemes.Wpf;

@@ -400,7 +400,7 @@ namespace caDiy3D
         /// added, false is returned and PaintSetID stays -1. An ID kept as given is not checked for
         /// duplicates.
         /// </summary>
-        public bool AddPaintSet(_2xPaintManager paintSet, bool newID)
+        public bool AddPaintSet(_2xPaintManager paintSet, bool newID = false)
         {            
             if ((newID == true) || (paintSet.PaintSetID < 0))
             {

@@ -134,7 +134,7 @@ namespace caDiy3D
 
                 if (_app != null)
                 {
-                    this.m_LimitMode = _app.LimitMode;
+                    m_LimitMode = _app.LimitMode;
                     this.m_AllLimitMode = _app.AllLimitMode;
                 }
 

@@ -883,7 +883,7 @@ namespace caDiy3D
     }
 
     //スクリュー名を作る
-    private string getScrewName(_2xScrew screw_obj, ComboBoxItem Item)
+    private string getScrewName(_2xScrew screw_obj, ComboBoxItem Item = null)
     {
       string name = "";
       string leng = "";
