@@ -518,7 +518,7 @@ namespace caDiy3D
         void initAndShowProgressWindow(ref ProgressWindow progress_window)
         {
             progress_window = new ProgressWindow();
-            progress_window.Title = Resources.mainFormatChanging;
+            progress_window.Title = Properties.Resources.mainFormatChanging;
             progress_window.Owner = this;
             progress_window.buttonCancel.Visibility = Visibility.Hidden;
             progress_window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
@@ -897,14 +897,14 @@ namespace caDiy3D
                     }
                     catch(Exception e)
                     {
-                        erromsg = Resources.mainErrorOnlineWindowOpen + Environment.NewLine + e.Message;
+                        erromsg = Properties.Resources.mainErrorOnlineWindowOpen + Environment.NewLine + e.Message;
                     }
                 }
             }
 
             if (!string.IsNullOrEmpty(erromsg))
             {
-                CustomMessageBox.Show(this, erromsg, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Error);
+                CustomMessageBox.Show(this, erromsg, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
 
@@ -963,13 +963,13 @@ namespace caDiy3D
             switch (ListView_Boolean.SelectedIndex)
             {
                 case 0:
-                    BooleanOperation("Union", Resources.mainMenuhomeprocessUnion);
+                    BooleanOperation("Union", Properties.Resources.mainMenuhomeprocessUnion);
                     break;
                 case 1:
-                    BooleanOperation("Difference", Resources.mainMenuhomeprocessdiff);
+                    BooleanOperation("Difference", Properties.Resources.mainMenuhomeprocessdiff);
                     break;
                 case 2:
-                    BooleanOperation("Intersection", Resources.mainMenuhomeprocessintersection);
+                    BooleanOperation("Intersection", Properties.Resources.mainMenuhomeprocessintersection);
                     break;
             }
         }
@@ -1040,7 +1040,7 @@ namespace caDiy3D
             else
             {
                 TweetDialog.Close();
-                CustomMessageBox.Show(this, Resources._2xUtilityNetworkErrorMsg, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Error);
+                CustomMessageBox.Show(this, Properties.Resources._2xUtilityNetworkErrorMsg, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Error);
             }
 
             //テキストラベルがツイート時に表示されないように再描画
@@ -1070,20 +1070,20 @@ namespace caDiy3D
 
             if (!string.IsNullOrWhiteSpace(msg))
             {
-                CustomMessageBox.Show(this, msg, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Error);
+                CustomMessageBox.Show(this, msg, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
 
             // Without parts from the pre-cut brand, the service window is closed and the user is
             // only shown links.
-            if (!m_CutListManager.MatchBrandName(Resources.ePreCut))
+            if (!m_CutListManager.MatchBrandName(Properties.Resources.ePreCut))
             {
                 if (m_EPreCutServiceWindow != null)
                 {
                     m_EPreCutServiceWindow.Close();
                 }
                 
-                var dlgResult = CustomMessageBox.Show(this, Resources.MsgMainWindowNoPrecutModels, Resources.mainmsgTtlConf, Resources.IdonotDownload, Resources.AboutVeldatixDeliveryService, Resources.UpdatebtnClose_OK);
+                var dlgResult = CustomMessageBox.Show(this, Properties.Resources.MsgMainWindowNoPrecutModels, Properties.Resources.mainmsgTtlConf, Properties.Resources.IdonotDownload, Properties.Resources.AboutVeldatixDeliveryService, Properties.Resources.UpdatebtnClose_OK);
 
                 switch (dlgResult)
                 {
@@ -1113,7 +1113,7 @@ namespace caDiy3D
                 {
                     m_EPreCutServiceWindow.Close();
                 }
-                var res = CustomMessageBox.Show(this, Resources.MsgMainWindowSaveCnfPrecutDrawing, Resources.mainmsgTtlConf, MessageBoxButton.YesNo, MessageBoxImage.Information);
+                var res = CustomMessageBox.Show(this, Properties.Resources.MsgMainWindowSaveCnfPrecutDrawing, Properties.Resources.mainmsgTtlConf, MessageBoxButton.YesNo, MessageBoxImage.Information);
                 if (res == MessageBoxResult.Yes)
                 {
                     // The flag is set only while the save runs and is cleared on both outcomes.

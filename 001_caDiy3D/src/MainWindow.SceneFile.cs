@@ -47,12 +47,12 @@ namespace caDiy3D
                 // A failure on the temporary recovery file is reported as a failed backup
                 // recovery, not as a bad user file.
                 if (filename != m_SceneTemp) {
-                    msg = string.Format(Resources.mainExmsgFileLoadProb, filename);
+                    msg = string.Format(Properties.Resources.mainExmsgFileLoadProb, filename);
                 } else
 				{
-                    msg = Resources.mainmsgFileBackupRecoverFailed;
+                    msg = Properties.Resources.mainmsgFileBackupRecoverFailed;
 				}
-                CustomMessageBox.Show(this, msg, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                CustomMessageBox.Show(this, msg, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 SceneStreamReader.Close();
                 if (Merge == false)
                 {
@@ -318,10 +318,10 @@ namespace caDiy3D
                         break;
                 }
 
-                string toolTopImgOnTitle = Resources.mainsPnlFldrTtipTtlColorOnObject;
-                string toolTopImgOnContents = Resources.mainsPnlFldrTtipTxtColorOnObject;
-                string toolTopImgOffTitle = Resources.mainsPnlFldrTtipTtlColorOffObject;
-                string toolTopImgOffContents = Resources.mainsPnlFldrTtipTxtColorOffObject;
+                string toolTopImgOnTitle = Properties.Resources.mainsPnlFldrTtipTtlColorOnObject;
+                string toolTopImgOnContents = Properties.Resources.mainsPnlFldrTtipTxtColorOnObject;
+                string toolTopImgOffTitle = Properties.Resources.mainsPnlFldrTtipTtlColorOffObject;
+                string toolTopImgOffContents = Properties.Resources.mainsPnlFldrTtipTxtColorOffObject;
 
                 if (Camera.LayerColorMode)
                 {
@@ -620,8 +620,8 @@ namespace caDiy3D
             }
             catch
             {
-                string msg = string.Format(Resources.mainExmsgFileLoadProb, filename);
-                CustomMessageBox.Show(this, msg, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                string msg = string.Format(Properties.Resources.mainExmsgFileLoadProb, filename);
+                CustomMessageBox.Show(this, msg, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return false;
             }
 
@@ -632,7 +632,7 @@ namespace caDiy3D
                 MessageBoxResult res = MessageBoxResult.Yes;
                 if (!isOnlineModel)
                 {
-                    res = CustomMessageBox.Show(this, Resources.mainSceneFileVersionCheckMsg, Resources.mainFormatChange, MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
+                    res = CustomMessageBox.Show(this, Properties.Resources.mainSceneFileVersionCheckMsg, Properties.Resources.mainFormatChange, MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
                 }
                 if (res == MessageBoxResult.Yes) {
                     string path = Path.GetDirectoryName(filename);
@@ -694,7 +694,7 @@ namespace caDiy3D
                     {
                         if (!isOnlineModel)
                         {
-                            res = CustomMessageBox.Show(this, Resources.mainSceneFileVersionCheckMsg, Resources.mainFormatChange, MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
+                            res = CustomMessageBox.Show(this, Properties.Resources.mainSceneFileVersionCheckMsg, Properties.Resources.mainFormatChange, MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
                         }
                     }
                     if (res == MessageBoxResult.Yes) {
@@ -741,7 +741,7 @@ namespace caDiy3D
                     {
                         if (!isOnlineModel)
                         {
-                            res = CustomMessageBox.Show(this, Resources.mainSceneFileVersionCheckMsg, Resources.mainFormatChange, MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
+                            res = CustomMessageBox.Show(this, Properties.Resources.mainSceneFileVersionCheckMsg, Properties.Resources.mainFormatChange, MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
                         }
                     }
                     if (res == MessageBoxResult.Yes) {
@@ -783,8 +783,8 @@ namespace caDiy3D
             // file.
             if (isResult == false)
 			{
-                string msg = string.Format(Resources.mainExmsgFileLoadProb, filename);
-                CustomMessageBox.Show(this, msg, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                string msg = string.Format(Properties.Resources.mainExmsgFileLoadProb, filename);
+                CustomMessageBox.Show(this, msg, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return false;
             }
             return true;

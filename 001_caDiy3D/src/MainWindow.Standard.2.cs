@@ -249,15 +249,15 @@ namespace caDiy3D
 
 					//鋼材名称から密度出す。
 					string[] splitName = matInfo.Group.Split(' ');
-					if (splitName[0] == Resources.MainWindowStandarddiyConstMatCustomSteel)		//「鋼材」
+					if (splitName[0] == Properties.Resources.MainWindowStandarddiyConstMatCustomSteel)		//「鋼材」
 					{
 						matInfo.Weight = (float)7.8;
 					}
-					else if (splitName[0] == Resources.MainWindowStandarddiyMatConstCustomAluminium)	//「アルミ」
+					else if (splitName[0] == Properties.Resources.MainWindowStandarddiyMatConstCustomAluminium)	//「アルミ」
 					{
 						matInfo.Weight = (float)2.7;
 					}
-					else if (matInfo.Group == Resources.grpdiyMatTube)	//「パイプ」
+					else if (matInfo.Group == Properties.Resources.grpdiyMatTube)	//「パイプ」
 					{
 						// Tube weight uses the values still in millimetres, converted locally to
 						// metres. The switch below computes it again from the stored metre values.
@@ -376,8 +376,8 @@ namespace caDiy3D
 				{
 					return;
 				}
-				string msg = string.Format(Resources.MainWindowStandardmsgDeleteconf, tvi.Header);
-				MessageBoxResult ret = CustomMessageBox.Show(this, msg, Resources.mainmsgTtlConf, MessageBoxButton.YesNo, MessageBoxImage.Warning);
+				string msg = string.Format(Properties.Resources.MainWindowStandardmsgDeleteconf, tvi.Header);
+				MessageBoxResult ret = CustomMessageBox.Show(this, msg, Properties.Resources.mainmsgTtlConf, MessageBoxButton.YesNo, MessageBoxImage.Warning);
 				if (ret != MessageBoxResult.Yes)
 				{
 					return;
@@ -434,12 +434,12 @@ namespace caDiy3D
 				// Items of type other and polygon cannot be deleted. The user is only told so.
 				if( li.Type == ModelListItemType.eTypeOther ||  li.Type == ModelListItemType.eTypePolygon)
 				{
-					msg = string.Format(Resources.MainWindowStandardmsgPresetOnly, strModelName);
-					MessageBoxResult ret3 = CustomMessageBox.Show(this, msg, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Stop);
+					msg = string.Format(Properties.Resources.MainWindowStandardmsgPresetOnly, strModelName);
+					MessageBoxResult ret3 = CustomMessageBox.Show(this, msg, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Stop);
 					return;
 				}
-				msg = string.Format(Resources.MainWindowStandardmsgDeleteconf, strModelName);
-				MessageBoxResult ret2 = CustomMessageBox.Show(this, msg, Resources.mainmsgTtlConf, MessageBoxButton.YesNo, MessageBoxImage.Warning);
+				msg = string.Format(Properties.Resources.MainWindowStandardmsgDeleteconf, strModelName);
+				MessageBoxResult ret2 = CustomMessageBox.Show(this, msg, Properties.Resources.mainmsgTtlConf, MessageBoxButton.YesNo, MessageBoxImage.Warning);
 				if (ret2 != MessageBoxResult.Yes)
 				{
 					return;

@@ -191,8 +191,8 @@ namespace caDiy3D
                 {
                     if (tgtGrid.Title == newName)
                     {
-                        strMessage = string.Format(Resources.MainWindowStandardmsgRegistered, newName);
-                        CustomMessageBox.Show(this, strMessage, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Warning);
+                        strMessage = string.Format(Properties.Resources.MainWindowStandardmsgRegistered, newName);
+                        CustomMessageBox.Show(this, strMessage, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Warning);
                         grid.EditMode = false;
                         return;
                     }
@@ -733,8 +733,8 @@ namespace caDiy3D
 
             if (blnExportSave == false)
             {
-                string strMessage = Resources.MainWindowStandardSaveConf;
-                CustomMessageBox.Show(this, strMessage, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Information);
+                string strMessage = Properties.Resources.MainWindowStandardSaveConf;
+                CustomMessageBox.Show(this, strMessage, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Information);
             }
 
 		}
@@ -746,8 +746,8 @@ namespace caDiy3D
 		private bool CheckStandardSaved(bool displaySavedMsg = false, bool islanguageChange = false)
 		{
             if (m_StandardEdited == false) return true;            
-            string strMessage = Resources.MainWindowStandardDatachangedNotify;
-            MessageBoxResult ret = CustomMessageBox.Show(this, strMessage, Resources.mainmsgTtlConf, Resources.mainSaveCnfBtnCancel, Resources.mainSaveCnfBtnNo, Resources.mainSaveCnfBtnYes);
+            string strMessage = Properties.Resources.MainWindowStandardDatachangedNotify;
+            MessageBoxResult ret = CustomMessageBox.Show(this, strMessage, Properties.Resources.mainmsgTtlConf, Properties.Resources.mainSaveCnfBtnCancel, Properties.Resources.mainSaveCnfBtnNo, Properties.Resources.mainSaveCnfBtnYes);
             if (ret == MessageBoxResult.Cancel) return false; //「キャンセル」が押されたらfalseを返す。
             if (ret == MessageBoxResult.Yes) //「はい」が押されたら標準部材のデータを保存する。
 			{
@@ -776,7 +776,7 @@ namespace caDiy3D
 
             if(selectedSet==null)
             {
-                CustomMessageBox.Show(this, Resources.MainWindowStandard_SelectExportSet, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Stop);            
+                CustomMessageBox.Show(this, Properties.Resources.MainWindowStandard_SelectExportSet, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Stop);            
                 return;
             }
 
@@ -795,7 +795,7 @@ namespace caDiy3D
             // 出力処理
             System.Windows.Controls.Button clickedExportButton = sender as System.Windows.Controls.Button;           
 
-            string filter = Resources.mainWindowStandardDatFilter;
+            string filter = Properties.Resources.mainWindowStandardDatFilter;
             eExportImportFileType exportType = eExportImportFileType.cadiy_std;
             string errorMsg = "";
             int standardRecordCount = 0;
@@ -842,7 +842,7 @@ namespace caDiy3D
                 }
                 catch
                 {
-                    errorMsg = Resources.mainWindowStandardExportFail + "\r\n";// "書き込みに失敗しました。";
+                    errorMsg = Properties.Resources.mainWindowStandardExportFail + "\r\n";// "書き込みに失敗しました。";
                 }
                 finally
                 {
@@ -854,21 +854,21 @@ namespace caDiy3D
                 }
                 if (!string.IsNullOrEmpty(errorMsg))
                 {
-                    CustomMessageBox.Show(this, errorMsg, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Stop);
+                    CustomMessageBox.Show(this, errorMsg, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Stop);
                     return;
                 }
                 // 出力完了メッセージを表示
-                errorMsg = Resources.mainWindowStandardExportFinished + "\r\n";
+                errorMsg = Properties.Resources.mainWindowStandardExportFinished + "\r\n";
                 if (exportType == eExportImportFileType.CsvFile)
                 {
                     errorMsg += "\r\n";
-                    errorMsg += Resources.mainWindowStandardExportCnt + standardRecordCount.ToString() + " " + Resources.ImportCsvWindowTBOKItems;
+                    errorMsg += Properties.Resources.mainWindowStandardExportCnt + standardRecordCount.ToString() + " " + Properties.Resources.ImportCsvWindowTBOKItems;
                 }
-                CustomMessageBox.Show(this, errorMsg, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Information);   
+                CustomMessageBox.Show(this, errorMsg, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Information);   
             }
             else
             {
-                CustomMessageBox.Show(this, errorMsg, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Stop);
+                CustomMessageBox.Show(this, errorMsg, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Stop);
             }
             return;
         }
@@ -880,19 +880,19 @@ namespace caDiy3D
         private void buttonStandardImport_Click(object sender, RoutedEventArgs e)
         {
             System.Windows.Controls.Button clickedImportButton = sender as System.Windows.Controls.Button;
-            string filter = Resources.mainWindowStandardDatFilter;
+            string filter = Properties.Resources.mainWindowStandardDatFilter;
             eExportImportFileType exportType = eExportImportFileType.cadiy_std;
             string fileExtension = _2xStandardExportImport.EXTENISION_FILE_EXPORT_IMPORT;
             string errorMsg = ""; 
             bool blnNewSetDataAdded = false;
             if (clickedImportButton.Name == buttonStandardImport.Name) //CSV
             {
-                filter = Resources.mainWindowStandardcsvFilter;
+                filter = Properties.Resources.mainWindowStandardcsvFilter;
                 exportType = eExportImportFileType.CsvFile;
                 fileExtension = ".csv";                
             }
             var dialog = new WF.OpenFileDialog();
-            dialog.Title = Resources.mainWindowStandarddltTitleImport;
+            dialog.Title = Properties.Resources.mainWindowStandarddltTitleImport;
             dialog.FileName = "";
             dialog.Filter = filter;
             dialog.InitialDirectory = _2xUtility.GetSoftExportDataFolder(true);
@@ -906,8 +906,8 @@ namespace caDiy3D
             {
                 //対象でないファイルを選択された
                 string datFileType = (exportType == eExportImportFileType.cadiy_std) ? "CADIY_STD" : "CSV";
-                errorMsg = String.Format(Resources.mainWindowStandardcsvFilenotExist, datFileType);
-                CustomMessageBox.Show(this, errorMsg, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Stop); //対象CSVでないファイルを選択
+                errorMsg = String.Format(Properties.Resources.mainWindowStandardcsvFilenotExist, datFileType);
+                CustomMessageBox.Show(this, errorMsg, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Stop); //対象CSVでないファイルを選択
                 return;
             }
             
@@ -970,8 +970,8 @@ namespace caDiy3D
                 eImportType importType = eImportType.AdditionalImport; //初期値として下部の追加ボタンが押された動作にする
 
                 MessageBoxResult mret = MessageBoxResult.Cancel;
-                string strMessage = Resources.MainWindowStandard_MsgStdSetImport;
-                mret = CustomMessageBox.Show(this, strMessage, Resources.mainSTDImportDlgTtl, Resources.mainSTDImportDlgBtnCancel, Resources.mainSTDImportDlgBtnAdd, Resources.mainSTDImportDlgBtnReplace);
+                string strMessage = Properties.Resources.MainWindowStandard_MsgStdSetImport;
+                mret = CustomMessageBox.Show(this, strMessage, Properties.Resources.mainSTDImportDlgTtl, Properties.Resources.mainSTDImportDlgBtnCancel, Properties.Resources.mainSTDImportDlgBtnAdd, Properties.Resources.mainSTDImportDlgBtnReplace);
                 // Yes or OK means replace (NewImport), No means add, and any other answer cancels.
                 if(mret == MessageBoxResult.Yes || mret == MessageBoxResult.OK)
                 {
@@ -991,8 +991,8 @@ namespace caDiy3D
 
             if (blnImportSuccess == true)
             {
-                errorMsg = Resources.mainWindowStandardImportFinished;
-                CustomMessageBox.Show(this, errorMsg, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Information);
+                errorMsg = Properties.Resources.mainWindowStandardImportFinished;
+                CustomMessageBox.Show(this, errorMsg, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
             }
             else
@@ -1000,8 +1000,8 @@ namespace caDiy3D
                 // When the import fails but a new set was still added, no error message is shown.
                 if (blnNewSetDataAdded == false)
                 {
-                    errorMsg = Resources.ErrorDatImportFailed; //インポートファイルエラー
-                    CustomMessageBox.Show(this, errorMsg, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Stop);
+                    errorMsg = Properties.Resources.ErrorDatImportFailed; //インポートファイルエラー
+                    CustomMessageBox.Show(this, errorMsg, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Stop);
                 }
             }
         }

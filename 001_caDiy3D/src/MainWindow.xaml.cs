@@ -239,15 +239,15 @@ namespace caDiy3D
                     // The Weight set here is a density in g/cm³ (7.8 for steel, 2.7 for
                     // aluminium). The profile cases below multiply it by the volume. Tube weights
                     // are computed directly instead.
-                    if (groups[0] == Resources.MainWindowStandarddiyConstMatCustomSteel)
+                    if (groups[0] == Properties.Resources.MainWindowStandarddiyConstMatCustomSteel)
                     {
                         newInfo.Weight = 7.8f;
                     }
-                    else if (groups[0] == Resources.MainWindowStandarddiyMatConstCustomAluminium)
+                    else if (groups[0] == Properties.Resources.MainWindowStandarddiyMatConstCustomAluminium)
                     {
                         newInfo.Weight = 2.7f;
                     }
-                    else if (newInfo.Group == Resources.grpdiyMatTube)
+                    else if (newInfo.Group == Properties.Resources.grpdiyMatTube)
                     {
                         // The helper takes metres, while the dialog values are still in
                         // millimetres at this point.
@@ -817,8 +817,8 @@ namespace caDiy3D
                 {
                     if (item.Header.ToString() == standardEdit.textStandardTypeName.Text.Trim())
                     {
-                        msg = string.Format(Resources.MainWindowStandardmsgRegistered, name);
-                        CustomMessageBox.Show(standardEdit, msg, Resources.mainmsgTtlConf,
+                        msg = string.Format(Properties.Resources.MainWindowStandardmsgRegistered, name);
+                        CustomMessageBox.Show(standardEdit, msg, Properties.Resources.mainmsgTtlConf,
                             MessageBoxButton.OK, MessageBoxImage.Warning);
                         standardEdit.EventResult = false;
                         return;
@@ -847,8 +847,8 @@ namespace caDiy3D
                     {
                         if (item.Header.ToString() == name)
                         {
-                            msg = string.Format(Resources.MainWindowStandardmsgRegistered, name);
-                            CustomMessageBox.Show(standardEdit, msg, Resources.mainmsgTtlConf,
+                            msg = string.Format(Properties.Resources.MainWindowStandardmsgRegistered, name);
+                            CustomMessageBox.Show(standardEdit, msg, Properties.Resources.mainmsgTtlConf,
                                 MessageBoxButton.OK, MessageBoxImage.Warning);
                             duplication = true;
 

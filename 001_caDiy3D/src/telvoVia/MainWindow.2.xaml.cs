@@ -177,8 +177,8 @@ namespace caDiy3D
       }
       else
       {
-        string message = Resources.mainmsgEditAllSelectObjectEmpty;
-        CustomMessageBox.Show(this, message, Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Information);
+        string message = Properties.Resources.mainmsgEditAllSelectObjectEmpty;
+        CustomMessageBox.Show(this, message, Properties.Resources.mainmsgTtlConf, MessageBoxButton.OK, MessageBoxImage.Information);
       }
     }
 
@@ -211,8 +211,8 @@ namespace caDiy3D
       {
         if(obj.Layer != NowLayerID())
         {
-          string message = string.Format(Resources.mainmsgFldrGrouping, NowLayerName());
-          if (CustomMessageBox.Show(this, message, Resources.mainmsgTtlConf,
+          string message = string.Format(Properties.Resources.mainmsgFldrGrouping, NowLayerName());
+          if (CustomMessageBox.Show(this, message, Properties.Resources.mainmsgTtlConf,
               MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
           {
             break;
@@ -611,7 +611,7 @@ namespace caDiy3D
       }
       m_SelectedModels.Clear();
       SelectModelsChanged();
-      m_ScreenText = Resources.mainWindowStatusMsg_ScrewAdd;
+      m_ScreenText = Properties.Resources.mainWindowStatusMsg_ScrewAdd;
       RenderScene(RenderMode.RENDER_SCREEN, m_SceneModels, m_Camera);
 
       m_drawingPartsMode = m_Manipulator.Mode;
@@ -978,7 +978,7 @@ namespace caDiy3D
       }
       m_SelectedModels.Clear();
       SelectModelsChanged();
-      m_ScreenText = Resources.mainWindowStatusMsg_PictureAdd;
+      m_ScreenText = Properties.Resources.mainWindowStatusMsg_PictureAdd;
       RenderScene(RenderMode.RENDER_SCREEN, m_SceneModels, m_Camera);
 
       m_drawingPartsMode = m_Manipulator.Mode;
