@@ -874,22 +874,17 @@ namespace caDiy3D
             }
         }
         /// <summary>
-        /// While limited mode is on, any attempt to enable a Button or ToggleButton is reversed.
-        /// The exact type is compared, so subclasses are not locked.
+        /// While limited mode is on, any attempt to enable a control this is wired to (buttons,
+        /// toggle buttons, menu items, radio buttons) is reversed.
         /// </summary>
         private void LmitModeControl_IsEnabledChanged(object sender, System.Windows.DependencyPropertyChangedEventArgs e)
         {
             if (m_LimitMode == true)
             {
-                Type objectType = sender.GetType();
-
-                if (objectType == typeof(System.Windows.Controls.Button))
+                UIElement element = sender as UIElement;
+                if (element != null && element.IsEnabled)
                 {
-                    ((Button)sender).IsEnabled = false;
-                }
-                else if (objectType == typeof(System.Windows.Controls.Primitives.ToggleButton))
-                {
-                    ((System.Windows.Controls.Primitives.ToggleButton)sender).IsEnabled = false;
+                    element.IsEnabled = false;
                 }
             }
         }
