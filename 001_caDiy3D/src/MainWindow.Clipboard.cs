@@ -90,11 +90,19 @@ namespace caDiy3D
             _2xClipboard clip = new _2xClipboard();
             clip.Version = CADIY_FILE_VERSION;
             clip.Handle = new WindowInteropHelper(this).Handle.ToString();
-            clip.listObject.AddRange(m_SelectedModels);
-            using (StringWriter writer = new StringWriter())
+            // 寸法の文字は寸法と一緒に作り直されるので入れない
+            clip.listObject.AddRange(m_SelectedModels.FindAll(model => !(model is _2xDimensionText)));
+            try
             {
-                new XmlSerializer(typeof(_2xClipboard)).Serialize(writer, clip);
-                Clipboard.SetData(CLIPBOARD_MODEL_FORMAT, writer.ToString());
+                using (StringWriter writer = new StringWriter())
+                {
+                    new XmlSerializer(typeof(_2xClipboard)).Serialize(writer, clip);
+                    Clipboard.SetData(CLIPBOARD_MODEL_FORMAT, writer.ToString());
+                }
+            }
+            catch (Exception ex) when (ex is InvalidOperationException || ex is COMException)
+            {
+                Log.GetInstance().WriteException(ex);
             }
         }
 
