@@ -90,7 +90,7 @@ namespace caDiy3D
             _2xClipboard clip = new _2xClipboard();
             clip.Version = CADIY_FILE_VERSION;
             clip.Handle = new WindowInteropHelper(this).Handle.ToString();
-            // 寸法の文字は寸法と一緒に作り直されるので入れない
+            // 寸法の文字の部品はクリップボードの形式に無いので入れない
             clip.listObject.AddRange(m_SelectedModels.FindAll(model => !(model is _2xDimensionText)));
             try
             {
