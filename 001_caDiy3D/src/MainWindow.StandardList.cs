@@ -303,8 +303,12 @@ namespace caDiy3D
                         RoutedEventHandler editHandler = (type == ModelType.eModelTypeDiyMaterial) ? (RoutedEventHandler)buttonStandardValueEdit_Click : buttonPolygonEdit_Click;
                         menu.Items.Add(NewStandardMenuItem(Properties.Resources.MainWindowStandardcontextMenuItemedit, "edit", editHandler));
                         menu.Items.Add(NewStandardMenuItem(Properties.Resources.MainWindowStandardcontextMenuItemDelete, "delete", buttonStandardDelete_Click));
-                        menu.Items.Add(NewStandardMenuItem(Properties.Resources.MainWindowStandardmenuItemMoveUp, "up", buttonModelGroupUp_Click));
-                        menu.Items.Add(NewStandardMenuItem(Properties.Resources.MainWindowStandardcontextMenuItemMoveDown, "down", buttonModelGroupDown_Click));
+                        if (type == ModelType.eModelTypePolygon)
+                        {
+                            // ジャンルの上下移動はパーツ一覧だけ
+                            menu.Items.Add(NewStandardMenuItem(Properties.Resources.MainWindowStandardmenuItemMoveUp, "up", buttonModelGroupUp_Click));
+                            menu.Items.Add(NewStandardMenuItem(Properties.Resources.MainWindowStandardcontextMenuItemMoveDown, "down", buttonModelGroupDown_Click));
+                        }
                     }
                     target.ContextMenu = menu;
                 }
