@@ -130,17 +130,13 @@ namespace caDiy3D
         #region 配置プレビュー
         /// <summary>
         /// 配置プレビューのポリゴンを画面中心に置く。モデルの原点と形の中心のずれ（PreviewOffset）は回転に合わせて足す。
-        /// セットの部品（NumberPerSet > 1）は index ごとの角度で中心の周りに並ぶ。
+        /// セットの部品（NumberPerSet > 1）は index ごとの角度だけ回り、中心の周りに並ぶ（呼ぶ前に回転を戻しておくこと）。
         /// onFloor が false のときは、落とすアニメーションのために床から 0.1 上げておく。
         /// </summary>
         private void AdjustPreviewModelPlacement(_2xObject model, int index, bool onFloor = false)
         {
-            Quaternion q = model.Quaternion;
-            if (model.NumberPerSet > 1)
-            {
-                q = SetMemberRotation(model, index) * q;
-            }
-            Vector3 offset = Vector3.Transform(model.PreviewOffset, q);
+            AdjustAngleOfModel(model, index);
+            Vector3 offset = Vector3.Transform(model.PreviewOffset, model.Quaternion);
             model.Location = new Vector3((float)m_Camera.vCenter.X + offset.X,
                                          model.Size.Y / 2 + offset.Y + (onFloor ? 0.0f : 0.1f),
                                          (float)m_Camera.vCenter.Z + offset.Z);
