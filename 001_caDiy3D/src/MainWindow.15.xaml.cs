@@ -39,8 +39,8 @@ namespace caDiy3D
 			// System.Windows.Forms.Keysで左右判定
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
-				// Double-clicks only act in plain select mode. Any hot setting, hot index or
-				// locked hot control ignores them.
+				// Double-clicks only act in plain select mode, not in walkthrough. Any hot setting,
+				// hot index or locked hot control ignores them.
 				if (m_Camera.ViewingMode == ViewingMode.eViewingWalk)
 				{
 					return;
