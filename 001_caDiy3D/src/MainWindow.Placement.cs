@@ -170,7 +170,7 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// 規格パネルに追加できる材料が一つでもあるか
+        /// 規格パネルに追加できる材料が一つでもあるか（自由材料とパーツは表示するものだけ数える）
         /// </summary>
         private bool HasAddableMaterial()
         {
@@ -180,8 +180,9 @@ namespace caDiy3D
             }
             return m_StandardManager.ListLumber.Count > 0 || m_StandardManager.ListPineBoard.Count > 0
                 || m_StandardManager.ListPlywood.Count > 0 || m_StandardManager.ListCylinder.Count > 0
-                || m_StandardManager.ListRoundBoard.Count > 0 || m_DiyMaterialList.Count > 0
-                || m_StandardManager.ListOtherObject.Count > 0;
+                || m_StandardManager.ListRoundBoard.Count > 0
+                || m_StandardManager.ListDiyMaterial.Exists(info => info.ItemVisibled)
+                || m_StandardManager.ListOtherObject.Exists(parts => parts.ItemVisibled);
         }
         #endregion
     }
