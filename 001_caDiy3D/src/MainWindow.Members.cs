@@ -80,7 +80,7 @@ namespace caDiy3D
         private _2xObject m_AddPreModelReplaced;            // 置換対象のモデル
         private List<_2xObject> m_CopySceneModels;
         private _2xObject m_HotModel;
-        private int m_nHotModelGroupMember = -1;
+        private int m_nHotModelGroupMember;
         private _2xObject m_DummyModel;
         private _2xCamera m_CameraBackup;
         private _2xMeshModel m_MeshModelMng;
