@@ -78,7 +78,7 @@ namespace caDiy3D
 
                         std.Size = size;
                         std.UnitPrice = unitPrice;
-                        if (std.Type <= _2xStandardType.eStdTypeEngineSling)
+                        if (std.Type <= ModelType.eModelTypePlyWood)
                         {
                             // Box volume in m³ times 1,000,000 gives cm³, so the stored gravity is
                             // weight per cm³. Example: 0.1 × 0.1 × 0.1 m is 1000 cm³, so a weight
@@ -87,7 +87,7 @@ namespace caDiy3D
                         }
                         else
                         {
-                            // Types above eStdTypeEngineSling are treated as round bars: Y is the
+                            // Types above eModelTypePlyWood are treated as round bars: Y is the
                             // diameter and Z the length. Example: Y = 0.1, Z = 0.1 gives
                             // π·0.05²·0.1·1e6 ≈ 785.4 cm³, so a weight of 100 gives about 0.127.
                             std.SpecificGravity = (float)(weight / (Math.Pow(size.Y / 2, 2) * Math.PI * size.Z * 1000000));
@@ -239,15 +239,15 @@ namespace caDiy3D
                     // The Weight set here is a density in g/cm³ (7.8 for steel, 2.7 for
                     // aluminium). The profile cases below multiply it by the volume. Tube weights
                     // are computed directly instead.
-                    if (groups[0] == Resources.MainWindowStandarddiyConstMatCustomSteel)
+                    if (groups[0] == Properties.Resources.MainWindowStandarddiyConstMatCustomSteel)
                     {
                         newInfo.Weight = 7.8f;
                     }
-                    else if (groups[0] == Resources.MainWindowStandarddiyMatConstCustomAluminium)
+                    else if (groups[0] == Properties.Resources.MainWindowStandarddiyMatConstCustomAluminium)
                     {
                         newInfo.Weight = 2.7f;
                     }
-                    else if (newInfo.Group == Resources.grpdiyMatTube)
+                    else if (newInfo.Group == Properties.Resources.grpdiyMatTube)
                     {
                         // The helper takes metres, while the dialog values are still in
                         // millimetres at this point.
@@ -817,8 +817,8 @@ namespace caDiy3D
                 {
                     if (item.Header.ToString() == standardEdit.textStandardTypeName.Text.Trim())
                     {
-                        msg = string.Format(Resources.MainWindowStandardmsgRegistered, name);
-                        CustomMessageBox.Show(standardEdit, msg, Resources.mainmsgTtlConf,
+                        msg = string.Format(Properties.Resources.MainWindowStandardmsgRegistered, name);
+                        CustomMessageBox.Show(standardEdit, msg, Properties.Resources.mainmsgTtlConf,
                             MessageBoxButton.OK, MessageBoxImage.Warning);
                         standardEdit.EventResult = false;
                         return;
@@ -847,8 +847,8 @@ namespace caDiy3D
                     {
                         if (item.Header.ToString() == name)
                         {
-                            msg = string.Format(Resources.MainWindowStandardmsgRegistered, name);
-                            CustomMessageBox.Show(standardEdit, msg, Resources.mainmsgTtlConf,
+                            msg = string.Format(Properties.Resources.MainWindowStandardmsgRegistered, name);
+                            CustomMessageBox.Show(standardEdit, msg, Properties.Resources.mainmsgTtlConf,
                                 MessageBoxButton.OK, MessageBoxImage.Warning);
                             duplication = true;
 
@@ -922,7 +922,7 @@ namespace caDiy3D
                     std.Size = size;
                     std.UnitPrice = unitPrice;
 
-                    if (std.Type <= _2xStandardType.eStdTypeEngineSling)
+                    if (std.Type <= ModelType.eModelTypePlyWood)
                     {
                         std.SpecificGravity = weight / (size.X * size.Y * size.Z * 1000000);
                     }
