@@ -213,7 +213,7 @@ namespace caDiy3D
                     foreach (TreeViewItem tvItem in group.Items)
                     {
                         CheckBox check = m_CadiyStdExportWindow.GetCheckBoxFromTreeViewItem(tvItem);
-                        CadiyStdExportImportData data = tvItem.Tag as CadiyStdExportImportData;
+                        var data = tvItem.Tag as caDiy3D_ExportImportStandardDataInfo.CadiyStdExportImportData;
                         if (check == null || check.IsChecked != true || data == null)
                         {
                             continue;

@@ -710,7 +710,12 @@ namespace caDiy3D
                         // the buffer behind Scan0 is still read after UnlockBits, so the bitmap
                         // must stay alive until XImage has copied it.
                         var imageSize = bitmap.Width * bitmap.Height * 4;
-                        var img = PdfSharp.Drawing.XImage.FromBitmapSource(BitmapSource.Create(bitmap.Width, bitmap.Height, bitmap.HorizontalResolution, bitmap.VerticalResolution, PixelFormats.Bgra32, null, bmpData.Scan0, imageSize, bmpData.Stride));
+                        var pngEncoder = new PngBitmapEncoder();
+                        pngEncoder.Frames.Add(BitmapFrame.Create(BitmapSource.Create(bitmap.Width, bitmap.Height, bitmap.HorizontalResolution, bitmap.VerticalResolution, PixelFormats.Bgra32, null, bmpData.Scan0, imageSize, bmpData.Stride)));
+                        var pngStream = new MemoryStream();
+                        pngEncoder.Save(pngStream);
+                        pngStream.Position = 0;
+                        var img = PdfSharp.Drawing.XImage.FromStream(pngStream);
 
                         xGrp.DrawImage(img,
                                                      margin,
