@@ -49,6 +49,8 @@ namespace caDiy3D
         public bool EffectSound { get; set; } = true;
         public bool Balloon { get; set; } = true;
         public bool StumpMenu { get; set; } = true;
+        /// <summary>切り株メニューの並び(先頭は「閉じる」。null は既定の並び)</summary>
+        public StumpItemType_Object[] StumpMenuItems { get; set; }
         #endregion
 
         #region 床グリッド

@@ -207,11 +207,16 @@ namespace caDiy3D
         public void Load(_2xSettings settings)
         {
             IsEnabled = settings.StumpMenu;
+            if (settings.StumpMenuItems != null && settings.StumpMenuItems.Length == DefaultItems.Length)
+            {
+                SetStumpMenuItem(settings.StumpMenuItems);
+            }
         }
 
         public void Save(ref _2xSettings settings)
         {
             settings.StumpMenu = IsEnabled;
+            settings.StumpMenuItems = StumpItemTypes.ToArray();
         }
     }
 }

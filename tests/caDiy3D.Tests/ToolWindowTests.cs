@@ -120,5 +120,23 @@ namespace caDiy3D.Tests
             updates.LocalVersion.ReferenceManualVersion = "2";
             Assert.False(updates.CompareToReferenceManualVersion(true));
         }
+
+        [Fact]
+        public void StumpMenuLayoutChosenInSettingsComesBackAtTheNextStart()
+        {
+            StumpItemType_Object[] layout = { StumpItemType_Object.Close, StumpItemType_Object.Delete, StumpItemType_Object.Copy,
+                StumpItemType_Object.Non, StumpItemType_Object.MoveMode, StumpItemType_Object.Non, StumpItemType_Object.SizeMode,
+                StumpItemType_Object.Non, StumpItemType_Object.RotateMode };
+            var menu = new _2xStumpMenu_Object();
+            menu.SetStumpMenuItem(layout);
+            var settings = _2xSettings.Instance;
+            menu.Save(ref settings);
+            settings.SaveToXmlFile();
+
+            new _2xSettings().LoadFromXmlFile();
+            var next = new _2xStumpMenu_Object();
+            next.Load(_2xSettings.Instance);
+            Assert.Equal(layout, next.StumpItemTypes.ToArray());
+        }
     }
 }
