@@ -19,7 +19,7 @@ namespace caDiy3D
     public partial class OpenListWindow : MetroWindow
     {
         //ホストURI
-        private static readonly String host = "https://online-models.example/";
+        private static readonly String host = (_2xSettings.Instance ?? new _2xSettings()).OnlineModelsURL;
 
         //ホストURI_WordPress
         private static readonly String host_wp = host + "wp/";

@@ -31,6 +31,8 @@ namespace caDiy3D
         public bool IsWhatisNewNotification { get; set; } = true;
         /// <summary>更新情報(最新版情報XML)の取得先。file:// も可</summary>
         public string UpdateInfoURL { get; set; } = _2xUpdates.DEFAULT_UPDATE_INFO_URL;
+        /// <summary>オンラインモデル(一覧のPHP・モデルファイル)のサーバー。末尾は /</summary>
+        public string OnlineModelsURL { get; set; } = "https://online-models.example/";
         public bool ShowDeleteMessageBox { get; set; } = true;
         public bool ShowGuidanceMessageBox { get; set; } = true;
         public bool OverlapCheckSave { get; set; } = false;
