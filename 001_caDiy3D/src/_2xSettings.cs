@@ -33,6 +33,8 @@ namespace caDiy3D
         public string UpdateInfoURL { get; set; } = _2xUpdates.DEFAULT_UPDATE_INFO_URL;
         /// <summary>オンラインモデル(一覧のPHP・モデルファイル)のサーバー。末尾は /</summary>
         public string OnlineModelsURL { get; set; } = "https://online-models.example/";
+        /// <summary>操作説明書(PDF)の置き場所。末尾は /</summary>
+        public string ManualURL { get; set; } = "http://vendor.example/wp/wp-content/uploads/manual/";
         public bool ShowDeleteMessageBox { get; set; } = true;
         public bool ShowGuidanceMessageBox { get; set; } = true;
         public bool OverlapCheckSave { get; set; } = false;

@@ -1154,8 +1154,8 @@ namespace caDiy3D
             // The culture picks both the download URL and the local file name. The two must stay
             // paired by language.
             var JapaneseLang = (Application.Current as App).curCulture.Equals(CultureResources.JapanCulture);
-            var DownLoadSite = JapaneseLang ? "http://vendor.example/wp/wp-content/uploads/manual/Product_Ver3_ReferenceManual.pdf":
-                                              "http://vendor.example/wp/wp-content/uploads/manual/Product_Ver3_ReferenceManual_US.pdf" ;
+            var DownLoadSite = JapaneseLang ? m_Settings.ManualURL + "Product_Ver3_ReferenceManual.pdf":
+                                              m_Settings.ManualURL + "Product_Ver3_ReferenceManual_US.pdf" ;
             var PdfFullPath = JapaneseLang ? Path.Combine(_2xUpdates.GetDownloadContentsPath(), PDF_JAPANESE) :
                                              Path.Combine(_2xUpdates.GetDownloadContentsPath(), PDF_ENGLISH);
 
@@ -1196,8 +1196,8 @@ namespace caDiy3D
         private void OpenUserManual()
         {
             var JapaneseLang = (Application.Current as App).curCulture.Equals(CultureResources.JapanCulture);
-            var DownLoadSite = JapaneseLang ? "http://vendor.example/wp/wp-content/uploads/manual/Product_Ver3_UsersManual.pdf" :
-                                              "http://vendor.example/wp/wp-content/uploads/manual/Product_Ver3_UsersManual_US.pdf";
+            var DownLoadSite = JapaneseLang ? m_Settings.ManualURL + "Product_Ver3_UsersManual.pdf" :
+                                              m_Settings.ManualURL + "Product_Ver3_UsersManual_US.pdf";
             var PdfFullPath = JapaneseLang ? Path.Combine(_2xUpdates.GetDownloadContentsPath(), PDF_JAPANESE_USER) :
                                              Path.Combine(_2xUpdates.GetDownloadContentsPath(), PDF_ENGLISH_USER);
 
