@@ -31,6 +31,10 @@ namespace caDiy3D
         public bool IsWhatisNewNotification { get; set; } = true;
         /// <summary>更新情報(最新版情報XML)の取得先。file:// も可</summary>
         public string UpdateInfoURL { get; set; } = _2xUpdates.DEFAULT_UPDATE_INFO_URL;
+        /// <summary>オンラインモデル(一覧のPHP・モデルファイル)のサーバー。末尾は /</summary>
+        public string OnlineModelsURL { get; set; } = "https://online-models.example/";
+        /// <summary>操作説明書(PDF)の置き場所。末尾は /</summary>
+        public string ManualURL { get; set; } = "http://vendor.example/wp/wp-content/uploads/manual/";
         public bool ShowDeleteMessageBox { get; set; } = true;
         public bool ShowGuidanceMessageBox { get; set; } = true;
         public bool OverlapCheckSave { get; set; } = false;
@@ -49,6 +53,8 @@ namespace caDiy3D
         public bool EffectSound { get; set; } = true;
         public bool Balloon { get; set; } = true;
         public bool StumpMenu { get; set; } = true;
+        /// <summary>切り株メニューの並び(先頭は「閉じる」。null は既定の並び)</summary>
+        public StumpItemType_Object[] StumpMenuItems { get; set; }
         #endregion
 
         #region 床グリッド
