@@ -153,7 +153,7 @@ namespace caDiy3D
                 {
                     // For the selected-only export, the selection has to be saved before the data
                     // is collected.
-                    SelectionStdSave();
+                    _2xStandardExportImport.SaveSelectionStandardFile(GetSelectedExportData(), stdSetData);
                 }
                 destination = _2xStandardExportImport.getStandardExportData(out result_text, latest_export_type, stdSetData);
                 return result_text;

@@ -124,7 +124,7 @@ namespace caDiy3D
         {
             m_PresetDataManager = new _2xStandardManager();
             string exePath = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
-            m_PresetDataManager.LoadFile(Path.Combine(exePath, _2xStandardManager.STANDARD_SAVE_FILE_V6));
+            m_PresetDataManager.LoadFile(Path.Combine(exePath, "Standard.xml"));
         }
 
         /// <summary>
@@ -194,11 +194,11 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// 書き出し画面でチェックした規格だけを一時ファイルの規格データにする（選択書き出し用）
+        /// 書き出し画面でチェックした規格の行（選択書き出し用）
         /// </summary>
-        private void SelectionStdSave()
+        private List<caDiy3D_ExportImportStandardDataInfo.CadiyStdExportImportData> GetSelectedExportData()
         {
-            _2xStandardManager selected = new _2xStandardManager();
+            List<caDiy3D_ExportImportStandardDataInfo.CadiyStdExportImportData> selected = new List<caDiy3D_ExportImportStandardDataInfo.CadiyStdExportImportData>();
             foreach (StandardType type in Enum.GetValues(typeof(StandardType)))
             {
                 StandardExportTreeView view = null;
@@ -206,34 +206,20 @@ namespace caDiy3D
                 {
                     continue;
                 }
-                List<_2xStandard> standards = null;
-                GetStdTreeViewInfo(type, selected, ref standards);
                 foreach (TreeViewItem group in view.treeviewStandard.Items)
                 {
                     foreach (TreeViewItem tvItem in group.Items)
                     {
                         CheckBox check = m_CadiyStdExportWindow.GetCheckBoxFromTreeViewItem(tvItem);
                         var data = tvItem.Tag as caDiy3D_ExportImportStandardDataInfo.CadiyStdExportImportData;
-                        if (check == null || check.IsChecked != true || data == null)
+                        if (check != null && check.IsChecked == true && data != null)
                         {
-                            continue;
-                        }
-                        if (data.StandardData is _2xStandard && standards != null)
-                        {
-                            standards.Add((_2xStandard)data.StandardData);
-                        }
-                        else if (data.StandardData is DiyMaterialInfo)
-                        {
-                            selected.ListDiyMaterial.Add((DiyMaterialInfo)data.StandardData);
-                        }
-                        else if (data.StandardData is _2xStandardInportModel)
-                        {
-                            selected.ListOtherObject.Add((_2xStandardInportModel)data.StandardData);
+                            selected.Add(data);
                         }
                     }
                 }
             }
-            selected.SaveFile(_2xStandardExportImport.GetTemporaryStandardFilePath());
+            return selected;
         }
 
         /// <summary>
