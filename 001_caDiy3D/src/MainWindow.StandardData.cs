@@ -12,12 +12,22 @@ namespace caDiy3D
     public partial class MainWindow : MahApps.Metro.Controls.MetroWindow
     {
         #region 自由材料（DIY材）
+        // 付属の材料表の種類と画像名（言語によらない）
+        private static HashSet<string> s_PresetDiyMaterialKeys;
+
         /// <summary>
-        /// ユーザーが寸法を決めて作った材料（鋼材・アルミ材のC系と、カスタムのパイプ）か
+        /// ユーザーが作った材料か：付属の材料表に同じ種類・画像名のものが無い。
+        /// 作った材料は元の材料の種類のまま、画像名だけ作った材料用になる（GetCustomDiyImage、CSV取込）。
         /// </summary>
         public static bool IsCustomDIYMaterial(DiyMaterialInfo info)
         {
-            return info.Type >= DiyMaterialType.diyMatTypeSteelMaterialC1 && info.Type <= DiyMaterialType.diyTubeMaterialCustom4;
+            if (s_PresetDiyMaterialKeys == null)
+            {
+                List<DiyMaterialInfo> table = new List<DiyMaterialInfo>();
+                DiyMaterialTable.SetMaterialTable(ref table);
+                s_PresetDiyMaterialKeys = new HashSet<string>(table.Select(item => item.Type + "\t" + item.ImageName));
+            }
+            return !s_PresetDiyMaterialKeys.Contains(info.Type + "\t" + info.ImageName);
         }
 
         /// <summary>
@@ -90,11 +100,20 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// 色はカスタム材料だけが選んだ色になり、付属の材料は元の色のまま
+        /// 選んだ色になるのは波板と金網だけ（編集画面で色を選べる種類。プレビューと同じ）。ほかは元の色のまま
         /// </summary>
         private Color4 DiyCustomColor(DiyMaterialInfo info, Color4 color)
         {
-            return IsCustomDIYMaterial(info) ? color : info.Color;
+            switch (info.Type)
+            {
+                case DiyMaterialType.diyMatTypeWaveBoard1:
+                case DiyMaterialType.diyMatTypeWaveBoard2:
+                case DiyMaterialType.diyMatTypeWireMesh1:
+                case DiyMaterialType.diyMatTypeWireMesh2:
+                case DiyMaterialType.diyMatTypeWireMesh3:
+                    return color;
+            }
+            return info.Color;
         }
 
         /// <summary>
