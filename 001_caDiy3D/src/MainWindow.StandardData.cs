@@ -12,12 +12,22 @@ namespace caDiy3D
     public partial class MainWindow : MahApps.Metro.Controls.MetroWindow
     {
         #region 自由材料（DIY材）
+        // 付属の材料表の種類と画像名（言語によらない）
+        private static HashSet<string> s_PresetDiyMaterialKeys;
+
         /// <summary>
-        /// ユーザーが寸法を決めて作った材料（鋼材・アルミ材のC系と、カスタムのパイプ）か
+        /// ユーザーが作った材料か：付属の材料表に同じ種類・画像名のものが無い。
+        /// 作った材料は元の材料の種類のまま、画像名だけ作った材料用になる（GetCustomDiyImage、CSV取込）。
         /// </summary>
         public static bool IsCustomDIYMaterial(DiyMaterialInfo info)
         {
-            return info.Type >= DiyMaterialType.diyMatTypeSteelMaterialC1 && info.Type <= DiyMaterialType.diyTubeMaterialCustom4;
+            if (s_PresetDiyMaterialKeys == null)
+            {
+                List<DiyMaterialInfo> table = new List<DiyMaterialInfo>();
+                DiyMaterialTable.SetMaterialTable(ref table);
+                s_PresetDiyMaterialKeys = new HashSet<string>(table.Select(item => item.Type + "\t" + item.ImageName));
+            }
+            return !s_PresetDiyMaterialKeys.Contains(info.Type + "\t" + info.ImageName);
         }
 
         /// <summary>
@@ -90,11 +100,20 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// 色はカスタム材料だけが選んだ色になり、付属の材料は元の色のまま
+        /// 選んだ色になるのは波板と金網だけ（編集画面で色を選べる種類。プレビューと同じ）。ほかは元の色のまま
         /// </summary>
         private Color4 DiyCustomColor(DiyMaterialInfo info, Color4 color)
         {
-            return IsCustomDIYMaterial(info) ? color : info.Color;
+            switch (info.Type)
+            {
+                case DiyMaterialType.diyMatTypeWaveBoard1:
+                case DiyMaterialType.diyMatTypeWaveBoard2:
+                case DiyMaterialType.diyMatTypeWireMesh1:
+                case DiyMaterialType.diyMatTypeWireMesh2:
+                case DiyMaterialType.diyMatTypeWireMesh3:
+                    return color;
+            }
+            return info.Color;
         }
 
         /// <summary>
@@ -124,7 +143,7 @@ namespace caDiy3D
         {
             m_PresetDataManager = new _2xStandardManager();
             string exePath = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
-            m_PresetDataManager.LoadFile(Path.Combine(exePath, _2xStandardManager.STANDARD_SAVE_FILE_V6));
+            m_PresetDataManager.LoadFile(Path.Combine(exePath, "Standard.xml"));
         }
 
         /// <summary>
@@ -194,11 +213,11 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// 書き出し画面でチェックした規格だけを一時ファイルの規格データにする（選択書き出し用）
+        /// 書き出し画面でチェックした規格の行（選択書き出し用）
         /// </summary>
-        private void SelectionStdSave()
+        private List<caDiy3D_ExportImportStandardDataInfo.CadiyStdExportImportData> GetSelectedExportData()
         {
-            _2xStandardManager selected = new _2xStandardManager();
+            List<caDiy3D_ExportImportStandardDataInfo.CadiyStdExportImportData> selected = new List<caDiy3D_ExportImportStandardDataInfo.CadiyStdExportImportData>();
             foreach (StandardType type in Enum.GetValues(typeof(StandardType)))
             {
                 StandardExportTreeView view = null;
@@ -206,34 +225,20 @@ namespace caDiy3D
                 {
                     continue;
                 }
-                List<_2xStandard> standards = null;
-                GetStdTreeViewInfo(type, selected, ref standards);
                 foreach (TreeViewItem group in view.treeviewStandard.Items)
                 {
                     foreach (TreeViewItem tvItem in group.Items)
                     {
                         CheckBox check = m_CadiyStdExportWindow.GetCheckBoxFromTreeViewItem(tvItem);
                         var data = tvItem.Tag as caDiy3D_ExportImportStandardDataInfo.CadiyStdExportImportData;
-                        if (check == null || check.IsChecked != true || data == null)
+                        if (check != null && check.IsChecked == true && data != null)
                         {
-                            continue;
-                        }
-                        if (data.StandardData is _2xStandard && standards != null)
-                        {
-                            standards.Add((_2xStandard)data.StandardData);
-                        }
-                        else if (data.StandardData is DiyMaterialInfo)
-                        {
-                            selected.ListDiyMaterial.Add((DiyMaterialInfo)data.StandardData);
-                        }
-                        else if (data.StandardData is _2xStandardInportModel)
-                        {
-                            selected.ListOtherObject.Add((_2xStandardInportModel)data.StandardData);
+                            selected.Add(data);
                         }
                     }
                 }
             }
-            selected.SaveFile(_2xStandardExportImport.GetTemporaryStandardFilePath());
+            return selected;
         }
 
         /// <summary>
