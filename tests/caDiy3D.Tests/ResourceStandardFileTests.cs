@@ -9,7 +9,7 @@ namespace caDiy3D.Tests
     [Collection("Resources.Culture")]
     public class ResourceStandardFileTests
     {
-        private static readonly string ShippedFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Standard.xml");
+        private static readonly string ShippedFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _2xStandardManager.STANDARD_SAVE_FILE_V6);
 
         [Fact]
         public void ShippedStandardFileLoads()
