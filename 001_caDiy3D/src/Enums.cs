@@ -452,8 +452,8 @@ namespace caDiy3D
         eModelingMeasureDist,
         eModelingNone = eModelingNon,
         eModelingSelect,
-        eModelingManipulator,
-        eModelingMeasure,
+        eModelingManipulator = eModelingMove,
+        eModelingMeasure = eModelingSize,
     };
 
     /// <summary>

@@ -56,6 +56,16 @@ namespace caDiy3D.Tests
         }
 
         [Fact]
+        public void MoveModeAsTheWindowNamesItUsesTheMoveHandles()
+        {
+            // 移動中の処理（スナップの確定、ホイール、Shift）は eModelingManipulator で移動モードを見る
+            var mani = new _2xManipulator { Mode = ModelingMode.eModelingMove };
+            Assert.Equal(ModelingMode.eModelingManipulator, mani.Mode);
+            mani.Mode = ModelingMode.eModelingManipulator;
+            Assert.Same(mani.ManipulatorMove, mani.Current);
+        }
+
+        [Fact]
         public void HiddenManipulatorIsNeverHot()
         {
             var mani = new _2xManipulator { Mode = ModelingMode.eModelingMove, Visible = false };
