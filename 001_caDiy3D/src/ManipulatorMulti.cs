@@ -47,7 +47,7 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// 外形の 8 頂点を差し替える。8 個でないときは外形を使わず、ModelSize の箱を描く。
+        /// 外形の 8 頂点を差し替える。複数選択とポリゴンだけが使い、8 個でないときは ModelSize の箱を描く。
         /// </summary>
         public void SetModelAABB(List<Vector3> vertices)
         {
@@ -69,7 +69,7 @@ namespace caDiy3D
 
         public override void DrawModelShape()
         {
-            if (m_ModelAABB.Count != 8 || !m_IsVisibled_AABB)
+            if (m_ModelAABB.Count != 8 || !m_IsVisibled_AABB || (!m_ModelMulti && m_ModelType != ModelType.eModelTypePolygon))
             {
                 base.DrawModelShape();
                 return;
