@@ -251,11 +251,16 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// OBB の 6 面を選択用に描く
+        /// OBB の 6 面を選択用に描く（名前は TagID、その下に FaceIndex）
         /// </summary>
         public virtual void DrawObbFaceSelect()
         {
             Vector3[] box = ObbVertex();
+            GL.PushMatrix();
+            GL.Translate(VirtualLocation);
+            Matrix4 m = Matrix4.CreateFromQuaternion(m_Quaternion);
+            GL.MultMatrix(ref m);
+            GL.PushName(m_TagID);
             for (int i = 0; i < BoxFaces.Length; i++)
             {
                 GL.PushName(i);
@@ -267,6 +272,8 @@ namespace caDiy3D
                 GL.End();
                 GL.PopName();
             }
+            GL.PopName();
+            GL.PopMatrix();
         }
 
         /// <summary>
