@@ -130,6 +130,7 @@ namespace caDiy3D
                     case ModelingMode.eModelingRotFree: return ManipulatorRotFree.Hint;
                     case ModelingMode.eModelingSize: return ManipulatorSize.Hint;
                     case ModelingMode.eModelingRound: return ManipulatorRound.Hint;
+                    case ModelingMode.eModelingCut: return ManipulatorCut.Hint;
                     default: return "";
                 }
             }

@@ -66,6 +66,14 @@ namespace caDiy3D.Tests
         }
 
         [Fact]
+        public void CutModeShowsTheCutHint()
+        {
+            var mani = new _2xManipulator { Mode = ModelingMode.eModelingCut };
+            Assert.False(string.IsNullOrEmpty(mani.Hint));
+            Assert.Equal(mani.ManipulatorCut.Hint, mani.Hint);
+        }
+
+        [Fact]
         public void HiddenManipulatorIsNeverHot()
         {
             var mani = new _2xManipulator { Mode = ModelingMode.eModelingMove, Visible = false };
