@@ -143,7 +143,7 @@ namespace caDiy3D
         {
             m_PresetDataManager = new _2xStandardManager();
             string exePath = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
-            m_PresetDataManager.LoadFile(Path.Combine(exePath, "Standard.xml"));
+            m_PresetDataManager.LoadFile(Path.Combine(exePath, _2xStandardManager.STANDARD_SAVE_FILE_V6));
         }
 
         /// <summary>
