@@ -333,6 +333,7 @@ namespace caDiy3D
                                 m_StumpMenuObject.DrawOpacity = 0;
                                 m_StumpMenuObject.IsVisibled = true;
                                 m_StumpMenuObject.IsOpning = true;
+                                m_StumpMenuObject.SelectItemIndex = 0;  // 押した所（中央の閉じる）
 
                                 /////////  
                                 m_StumpMenuObjectTimer.Interval = 300;

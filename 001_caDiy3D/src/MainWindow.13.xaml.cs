@@ -72,6 +72,7 @@ namespace caDiy3D
             {
                 m_MousePoint.X = e.X;
                 m_MousePoint.Y = e.Y;
+                m_StumpMenuObject.HotSelection(new System.Drawing.Point(e.X, e.Y), ref m_ScreenText);
             }
 
             bool CameraMove = false;

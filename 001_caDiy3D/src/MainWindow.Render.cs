@@ -133,6 +133,10 @@ namespace caDiy3D
                     SetupAmbient(mode, width, height, Camera);
                     m_Navigation.DrawNavigation(ModelDrawOperation.eOperationDraw, Camera, m_IsTabletMode);
                     m_MakerLink.DrawTexture(m_IsTrial);
+                    if (m_StumpMenuObject.IsVisibled)
+                    {
+                        m_StumpMenuObject.Draw(width, height);
+                    }
                     DrawInformationScreen();
                 }
 

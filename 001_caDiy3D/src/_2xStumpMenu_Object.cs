@@ -43,6 +43,148 @@ namespace caDiy3D
             SetStumpMenuItem(DefaultItems);
         }
 
+        public const int ITEM_RADIUS = 20;      // ボタンの半径（px）
+        public const int MENU_RADIUS = 60;      // 中央から周りのボタンの中心まで（px）
+        public const int OUTSIDE_INDEX = 10;    // メニューの外（10 以上は円形メニュー以外）
+
+        /// <summary>
+        /// ボタンの中心（画面座標、Y は下向き）。0 番は DrawPoint、1 番から真上を起点に時計回りに並べる。
+        /// </summary>
+        public PointF GetItemCenter(int index)
+        {
+            if (index <= 0 || StumpItem.Count <= 1)
+            {
+                return DrawPoint;
+            }
+            double angle = 2 * Math.PI * (index - 1) / (StumpItem.Count - 1);
+            return new PointF(DrawPoint.X + (float)(MENU_RADIUS * Math.Sin(angle)), DrawPoint.Y - (float)(MENU_RADIUS * Math.Cos(angle)));
+        }
+
+        /// <summary>
+        /// 画面座標（Y は下向き）の下にあるボタン番号。外は OUTSIDE_INDEX、表示しないボタンの上は -1。
+        /// </summary>
+        public int HitTest(Point point)
+        {
+            double dx = point.X - DrawPoint.X;
+            double dy = point.Y - DrawPoint.Y;
+            double len = Math.Sqrt(dx * dx + dy * dy);
+            if (len > MENU_RADIUS + ITEM_RADIUS)
+            {
+                return OUTSIDE_INDEX;
+            }
+            int index = 0;
+            if (len > ITEM_RADIUS && StumpItem.Count > 1)
+            {
+                int count = StumpItem.Count - 1;
+                double angle = Math.Atan2(dx, -dy);
+                index = 1 + ((int)Math.Round(angle * count / (2 * Math.PI)) + count) % count;
+            }
+            return StumpItem[index].IsVisibed ? index : -1;
+        }
+
+        /// <summary>
+        /// マウス位置で選択中のボタンを更新し、そのコマンド説明を text に返す。
+        /// </summary>
+        public bool HotSelection(Point point, ref string text)
+        {
+            SelectItemIndex = IsVisibled ? HitTest(point) : -1;
+            if (SelectedItem != null)
+            {
+                text = SelectedItem.CommandDescription;
+            }
+            return SelectItemIndex >= 0;
+        }
+
+        /// <summary>
+        /// DrawPoint を中心にメニューを描く。選択中は明るく、押下不能は灰色にし、全体を DrawOpacity で薄くする。
+        /// </summary>
+        public void Draw(int width, int height)
+        {
+            float alpha = Math.Min(Math.Max(DrawOpacity, 0), 100) / 100.0f;
+            GL.PushAttrib(AttribMask.AllAttribBits);
+            GL.Viewport(0, 0, width, height);
+            GL.MatrixMode(MatrixMode.Projection);
+            GL.PushMatrix();
+            GL.LoadIdentity();
+            GL.Ortho(0, width, height, 0, -1, 1);   // マウス座標と同じく Y は下向き
+            GL.MatrixMode(MatrixMode.Modelview);
+            GL.PushMatrix();
+            GL.LoadIdentity();
+            GL.Disable(EnableCap.Lighting);
+            GL.Disable(EnableCap.DepthTest);
+            GL.Disable(EnableCap.CullFace);
+            GL.Enable(EnableCap.Blend);
+            GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
+
+            // 切り株（土台）
+            GL.Color4(0.45f, 0.35f, 0.25f, 0.4f * alpha);
+            DrawCircle(PrimitiveType.Polygon, DrawPoint, MENU_RADIUS + ITEM_RADIUS);
+
+            for (int i = 0; i < StumpItem.Count; i++)
+            {
+                _2xStumpItem item = StumpItem[i];
+                if (!item.IsVisibed)
+                {
+                    continue;
+                }
+                PointF center = GetItemCenter(i);
+                bool select = (i == SelectItemIndex) && item.IsEnabled;
+                float[] diffuse = !item.IsEnabled ? item.DiffuseDisable : (select ? item.DiffuseSelect : item.DiffuseNormal);
+                float[] color = (diffuse.Length == 4) ? diffuse : (select ? new float[] { 1.0f, 0.8f, 0.3f, 1.0f } : new float[] { 1.0f, 1.0f, 1.0f, 0.9f });
+                GL.Color4(color[0], color[1], color[2], color[3] * alpha);
+                DrawCircle(PrimitiveType.Polygon, center, ITEM_RADIUS);
+                GL.Color4(item.DiffuseFrame[0], item.DiffuseFrame[1], item.DiffuseFrame[2], item.DiffuseFrame[3] * alpha);
+                GL.LineWidth(select ? 3.0f : 1.0f);
+                DrawCircle(PrimitiveType.LineLoop, center, ITEM_RADIUS);
+
+                float shade = item.IsEnabled ? 1.0f : 0.5f;
+                if (item.TextureID > 0)
+                {
+                    float w = item.TextureWidth / 2.0f;
+                    float h = item.TextureHeight / 2.0f;
+                    GL.Enable(EnableCap.Texture2D);
+                    GL.BindTexture(TextureTarget.Texture2D, item.TextureID);
+                    GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureMinFilter, (int)TextureMinFilter.Linear);
+                    GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureMagFilter, (int)TextureMagFilter.Linear);
+                    GL.Color4(shade, shade, shade, shade * alpha);
+                    GL.Begin(PrimitiveType.Quads);
+                    GL.TexCoord2(0, 0); GL.Vertex2(center.X - w, center.Y - h);
+                    GL.TexCoord2(0, 1); GL.Vertex2(center.X - w, center.Y + h);
+                    GL.TexCoord2(1, 1); GL.Vertex2(center.X + w, center.Y + h);
+                    GL.TexCoord2(1, 0); GL.Vertex2(center.X + w, center.Y - h);
+                    GL.End();
+                    GL.Disable(EnableCap.Texture2D);
+                }
+                else if (item.ItemType == StumpItemType_Object.Close)
+                {
+                    // 閉じるは絵がないので × を描く
+                    GL.Color4(0.3f, 0.3f, 0.3f, alpha);
+                    GL.LineWidth(2.0f);
+                    GL.Begin(PrimitiveType.Lines);
+                    GL.Vertex2(center.X - 6, center.Y - 6); GL.Vertex2(center.X + 6, center.Y + 6);
+                    GL.Vertex2(center.X + 6, center.Y - 6); GL.Vertex2(center.X - 6, center.Y + 6);
+                    GL.End();
+                }
+            }
+
+            GL.PopMatrix();
+            GL.MatrixMode(MatrixMode.Projection);
+            GL.PopMatrix();
+            GL.MatrixMode(MatrixMode.Modelview);
+            GL.PopAttrib();
+        }
+
+        private static void DrawCircle(PrimitiveType type, PointF center, float radius)
+        {
+            GL.Begin(type);
+            for (int i = 0; i < 32; i++)
+            {
+                double angle = 2 * Math.PI * i / 32;
+                GL.Vertex2(center.X + radius * Math.Cos(angle), center.Y + radius * Math.Sin(angle));
+            }
+            GL.End();
+        }
+
         public _2xStumpItem SelectedItem
         {
             get

@@ -158,5 +158,29 @@ namespace caDiy3D.Tests
             menu.SetStumpMenuItem(new[] { StumpItemType_Object.Close, StumpItemType_Object.Non });
             Assert.False(menu.StumpItem[1].IsVisibed);
         }
+
+        [Fact]
+        public void StumpMenuSlotUnderMouse()
+        {
+            var menu = new _2xStumpMenu_Object();
+            menu.DrawPoint = new System.Drawing.Point(100, 100);
+            int r = _2xStumpMenu_Object.MENU_RADIUS;
+            Assert.Equal(0, menu.HitTest(new System.Drawing.Point(105, 95)));       // 中央は閉じる
+            Assert.Equal(1, menu.HitTest(new System.Drawing.Point(100, 100 - r)));  // 真上から時計回り
+            Assert.Equal(3, menu.HitTest(new System.Drawing.Point(100 + r, 100)));
+            Assert.Equal(8, menu.HitTest(new System.Drawing.Point(60, 60)));       // 左上
+            Assert.Equal(10, menu.HitTest(new System.Drawing.Point(100, 100 + 2 * r)));
+            Assert.Equal(new System.Drawing.PointF(100 + r, 100), menu.GetItemCenter(3));
+
+            string text = "";
+            Assert.False(menu.HotSelection(new System.Drawing.Point(100, 100), ref text));
+            Assert.Equal(-1, menu.SelectItemIndex);
+            menu.IsVisibled = true;
+            Assert.True(menu.HotSelection(new System.Drawing.Point(100 + r, 100), ref text));
+            Assert.Equal(StumpItemType_Object.SizeMode, menu.SelectedItem.ItemType);
+            menu.SetStumpMenuItem(new[] { StumpItemType_Object.Close, StumpItemType_Object.Non, StumpItemType_Object.Copy });
+            Assert.Equal(-1, menu.HitTest(new System.Drawing.Point(100, 100 - r)));
+            Assert.Equal(2, menu.HitTest(new System.Drawing.Point(100, 100 + r)));
+        }
     }
 }
