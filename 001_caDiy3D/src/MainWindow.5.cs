@@ -181,6 +181,7 @@ namespace caDiy3D
                 m_Camera = new _2xCamera();
                 m_StumpMenuObject = new _2xStumpMenu_Object();
                 m_StumpMenuObject.SetDpiScale(m_DpiScale);
+                m_StumpMenuObject.Load(m_Settings);
                 m_StumpMenuObject.LoadTexture();
                 m_HyperLink.SetTextMng();
                 Axis_ValueChange((bool)tbRadioAxisWorld.IsChecked);
