@@ -76,6 +76,18 @@ namespace caDiy3D.Tests
         }
 
         [Fact]
+        public void PartTextShowsThePartNameNotTheMaterialName()
+        {
+            var lumber = Lumber(0.03f, 0.04f, 0.6f);
+            lumber.CommentText = "SPF 1x4";
+            lumber.LinkedCutPartsText = "Leg";
+            lumber.UniqueID = 12;
+            Assert.Equal("Leg", lumber.GetPartsNameText(PartsNameDisplayType.PartsNameOnly));
+            Assert.Equal("Leg(12)", lumber.GetPartsNameText(PartsNameDisplayType.PartsNameAndID));
+            Assert.Equal("12", lumber.GetPartsNameText(PartsNameDisplayType.IDOnly));
+        }
+
+        [Fact]
         public void BrokenSavedSizeOrLocationFailsToLoad()
         {
             Assert.Throws<IndexOutOfRangeException>(() => new CutListPartsBase { SizeStr = "0.089,1.82" });
