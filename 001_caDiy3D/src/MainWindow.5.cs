@@ -164,6 +164,7 @@ namespace caDiy3D
                 InitStandardSetCombobox(false, false);
 
                 initPaintsInformation();
+                m_CutListManager.UsingPaintSet = m_UsingPaintSet;
 
                 // The scene is discarded outright. The save checks above are what protect the
                 // user's work.
