@@ -68,11 +68,11 @@ namespace caDiy3D
         public Vector3 ShapeOffset { get; set; } = new Vector3(2, 2, 0);
 
         /// <summary>
-        /// 材のコントロール内での表示位置（px）
+        /// 材の矩形の上での位置（px）。Location × Zoom
         /// </summary>
         public Point Position
         {
-            get { return new Point(Location.X * m_Zoom - ShapeOffset.X, Location.Y * m_Zoom + BaseTopMargin - ShapeOffset.Y); }
+            get { return new Point(Location.X * m_Zoom, Location.Y * m_Zoom); }
         }
 
         public string PartsText
@@ -264,6 +264,8 @@ namespace caDiy3D
         private void draw()
         {
             canvasShape.Children.Clear();
+            // 余白と寸法表示の高さの分は Margin でずらす（Position は材の上の位置そのもの）
+            Margin = new Thickness(-ShapeOffset.X, BaseTopMargin - ShapeOffset.Y, 0, 0);
             Width = m_Size.X * m_Zoom + ShapeOffset.X * 2;
             Height = m_Size.Y * m_Zoom + ShapeOffset.Y * 2;
             if (m_Object == null)
