@@ -268,6 +268,7 @@ namespace caDiy3D
             CreateCutListPrintData(prwindow.listCanvas, width, height2, caDiy3D.Properties.Settings.Default.CutListPrint_DesignSize, false);
 
             prwindow.ShowDialog();
+            m_CutListManager.Zoom((int)sliderCutListZoom.Value); //カットリスト拡大率戻し
         }
         /// <summary>
         /// 印字用描画データを再作成する
