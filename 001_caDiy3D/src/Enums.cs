@@ -766,7 +766,7 @@ namespace caDiy3D
         eViewingCamera = 0,
         eViewingEye,
         eViewingFix,
-        eViewingWalk,
+        eViewingWalk = eViewingCamera,      // ウォークスルーはカメラ視点（eViewingCamera）で表す
     };
 
     /// <summary>
