@@ -88,7 +88,15 @@ namespace caDiy3D
 
                 // モデル。輪郭を強調するときはモデルの描いた所をステンシルに残し、その外側にだけ太線を描く
                 bool paintMode = ToolBarMaterial.IsVisible;
-                bool outline = m_Settings.SceneOutlineEnabled;
+                // 輪郭の線は面も描くので、線だけの表示では強調しない
+                bool outline = m_Settings.SceneOutlineEnabled && Camera.SceneDrawMode != ModelDrawMode.eDrawEdgeOnly;
+                // 寸法・注釈の文字の大きさ（カメラに合わせる）とビルボード表示
+                float dimRate = getDimDrawRate();
+                foreach (_2xObject obj in visible)
+                {
+                    obj.DimensionDrawRate = dimRate;
+                    obj.DimensionDrawBillboard = m_Settings.ObjectTextBillboard;
+                }
                 if (outline)
                 {
                     GL.Enable(EnableCap.StencilTest);
@@ -210,6 +218,8 @@ namespace caDiy3D
                     // 始めと終わりをゆっくりにする
                     double t = (1.0 - Math.Cos(Math.PI * i / steps)) / 2.0;
                     m_Camera.vCenter = start.vCenter + (camera.vCenter - start.vCenter) * t;
+                    // ウォークスルー（カメラ視点）では位置から注視点を求めるので、位置も補間する
+                    m_Camera.vPosition = start.vPosition + (camera.vPosition - start.vPosition) * t;
                     m_Camera.dist = start.dist + (camera.dist - start.dist) * t;
                     m_Camera.phai = start.phai + (camera.phai - start.phai) * t;
                     m_Camera.theta = start.theta + dTheta * t;
