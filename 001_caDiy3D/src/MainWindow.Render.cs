@@ -37,6 +37,8 @@ namespace caDiy3D
             bool screen = (mode == RenderMode.RENDER_SCREEN);
             int width = glControl1.Width;
             int height = glControl1.Height;
+            // 描画時間（360°回転の角度）と MinimumSleep はこの描画の始めから測る
+            m_StopWatch.Restart();
             try
             {
                 glControl1.MakeCurrent();
@@ -165,11 +167,6 @@ namespace caDiy3D
             catch (Exception ex)
             {
                 Log.GetInstance().WriteException(ex);
-            }
-            finally
-            {
-                // MinimumSleep はこの描画の終わりから測る
-                m_StopWatch.Restart();
             }
         }
 
