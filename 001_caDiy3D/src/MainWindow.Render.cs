@@ -92,13 +92,6 @@ namespace caDiy3D
                 bool paintMode = ToolBarMaterial.IsVisible;
                 // 輪郭の線は面も描くので、線だけの表示では強調しない
                 bool outline = m_Settings.SceneOutlineEnabled && Camera.SceneDrawMode != ModelDrawMode.eDrawEdgeOnly;
-                // 寸法・注釈の文字の大きさ（カメラに合わせる）とビルボード表示
-                float dimRate = getDimDrawRate();
-                foreach (_2xObject obj in visible)
-                {
-                    obj.DimensionDrawRate = dimRate;
-                    obj.DimensionDrawBillboard = m_Settings.ObjectTextBillboard;
-                }
                 if (outline)
                 {
                     GL.Enable(EnableCap.StencilTest);
