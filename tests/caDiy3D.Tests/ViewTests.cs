@@ -13,6 +13,13 @@ namespace caDiy3D.Tests
             camera.ViewingMode = ViewingMode.eViewingCamera;
             Assert.True(camera.ViewingMode == ViewingMode.eViewingWalk);
             Assert.False(new _2xCamera().ViewingMode == ViewingMode.eViewingWalk);
+
+            // A drawing saved in walkthrough reopens in walkthrough.
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(_2xCamera));
+            var text = new System.IO.StringWriter();
+            serializer.Serialize(text, camera);
+            var read = (_2xCamera)serializer.Deserialize(new System.IO.StringReader(text.ToString()));
+            Assert.True(read.ViewingMode == ViewingMode.eViewingWalk);
         }
     }
 }
