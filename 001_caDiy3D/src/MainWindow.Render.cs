@@ -37,6 +37,8 @@ namespace caDiy3D
             bool screen = (mode == RenderMode.RENDER_SCREEN);
             int width = glControl1.Width;
             int height = glControl1.Height;
+            // 描画時間（360°回転の角度）と MinimumSleep はこの描画の始めから測る
+            m_StopWatch.Restart();
             try
             {
                 glControl1.MakeCurrent();
@@ -88,7 +90,8 @@ namespace caDiy3D
 
                 // モデル。輪郭を強調するときはモデルの描いた所をステンシルに残し、その外側にだけ太線を描く
                 bool paintMode = ToolBarMaterial.IsVisible;
-                bool outline = m_Settings.SceneOutlineEnabled;
+                // 輪郭の線は面も描くので、線だけの表示では強調しない
+                bool outline = m_Settings.SceneOutlineEnabled && Camera.SceneDrawMode != ModelDrawMode.eDrawEdgeOnly;
                 if (outline)
                 {
                     GL.Enable(EnableCap.StencilTest);
@@ -158,11 +161,6 @@ namespace caDiy3D
             {
                 Log.GetInstance().WriteException(ex);
             }
-            finally
-            {
-                // MinimumSleep はこの描画の終わりから測る
-                m_StopWatch.Restart();
-            }
         }
 
         /// <summary>
@@ -210,6 +208,8 @@ namespace caDiy3D
                     // 始めと終わりをゆっくりにする
                     double t = (1.0 - Math.Cos(Math.PI * i / steps)) / 2.0;
                     m_Camera.vCenter = start.vCenter + (camera.vCenter - start.vCenter) * t;
+                    // ウォークスルー（カメラ視点）では位置から注視点を求めるので、位置も補間する
+                    m_Camera.vPosition = start.vPosition + (camera.vPosition - start.vPosition) * t;
                     m_Camera.dist = start.dist + (camera.dist - start.dist) * t;
                     m_Camera.phai = start.phai + (camera.phai - start.phai) * t;
                     m_Camera.theta = start.theta + dTheta * t;
