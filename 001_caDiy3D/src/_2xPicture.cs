@@ -165,7 +165,7 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// ImagePath があれば読み込んで ImageBase64 に入れ、縦横比を画像に合わせる。読めないときは画像なし。
+        /// ImagePath があれば読み込んで ImageBase64 に入れ、縦横比を画像に合わせる。読めないときは ImageBase64 のまま。
         /// </summary>
         private void LoadImage()
         {
@@ -177,7 +177,7 @@ namespace caDiy3D
                 }
                 catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException || ex is ArgumentException || ex is NotSupportedException)
                 {
-                    m_ImageBase64 = "";
+                    // 元の画像ファイルが無い（別の PC で開いた等）ときは図面に保存された画像を使う
                 }
             }
             using (Bitmap bmp = CreateImageBitmap())
@@ -310,6 +310,9 @@ namespace caDiy3D
             float x = size.X / 2, y = size.Y / 2 + 0.0001f, z = size.Z / 2;
             GL.Disable(EnableCap.Lighting);
             GL.Disable(EnableCap.CullFace);
+            // 半透明のプレビューと文字の透明な背景
+            GL.Enable(EnableCap.Blend);
+            GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
             GL.Color4(1.0f, 1.0f, 1.0f, alpha);
             if (m_PictureTextureID > 0)
             {
@@ -332,6 +335,7 @@ namespace caDiy3D
                 GL.Vertex3(-x, y, -z); GL.Vertex3(-x, y, z); GL.Vertex3(x, y, z); GL.Vertex3(x, y, -z);
                 GL.End();
             }
+            GL.Disable(EnableCap.Blend);
             GL.Enable(EnableCap.CullFace);
             GL.Enable(EnableCap.Lighting);
         }
