@@ -127,6 +127,7 @@ namespace caDiy3D
             m_ForeColor = picture.m_ForeColor;
             m_BackColor = picture.m_BackColor;
             m_BackColorMode = picture.m_BackColorMode;
+            m_HyperLink = picture.m_HyperLink;
         }
 
         /// <summary>
@@ -269,13 +270,26 @@ namespace caDiy3D
             GL.MultMatrix(ref mat);
             if (eDrawOperation == ModelDrawOperation.eOperationSelect)
             {
+                // m_TagID + 1 が画像、m_TagID + 2 がリンクの文字（選択処理で区別する）
                 GL.PushName(m_TagID);
+                GL.PushName(m_TagID + 1);
                 DrawFaceSelect();
+                GL.PopName();
+                if (m_HasGuidanceURL && m_HyperLink != null)
+                {
+                    GL.PushName(m_TagID + 2);
+                    DrawGuidance(true);
+                    GL.PopName();
+                }
                 GL.PopName();
             }
             else
             {
                 DrawPicture(1.0f);
+                if (m_HasGuidanceURL && m_HyperLink != null)
+                {
+                    DrawGuidance(false);
+                }
                 if (m_Selected || m_Hot)
                 {
                     GL.Disable(EnableCap.Lighting);
@@ -300,6 +314,36 @@ namespace caDiy3D
             Matrix4 mat = Matrix4.CreateFromQuaternion(m_Quaternion);
             GL.MultMatrix(ref mat);
             DrawPicture(0.5f);
+            GL.PopMatrix();
+        }
+
+        // リンクの文字を画像の手前（+Z）の辺の外に、奥行の 1/10 を1文字の大きさとして描く。select のときは文字の範囲の四角
+        private void DrawGuidance(bool select)
+        {
+            Vector3 size = m_SnapSize.Length != 0 ? m_SnapSize : m_Size;
+            PointF text = m_HyperLink.PictureTextSize;
+            float scale = size.Z * 0.1f;
+            GL.PushMatrix();
+            GL.Translate(-size.X / 2, size.Y / 2 + 0.0001f, size.Z / 2 + text.Y * scale);
+            GL.Rotate(-90.0f, 1.0f, 0.0f, 0.0f);
+            GL.Scale(scale, scale, scale);
+            GL.Disable(EnableCap.CullFace);
+            if (select)
+            {
+                GL.Rect(0.0f, 0.0f, text.X, text.Y);
+            }
+            else
+            {
+                GL.Disable(EnableCap.Lighting);
+                GL.Color4(0.0f, 0.2f, 0.8f, 1.0f);
+                uint list = m_GuidanceHot ? m_HyperLink.PictureHotListText : m_HyperLink.PictureListText;
+                for (int i = 0; i < m_HyperLink.TextLength; i++)
+                {
+                    GL.CallList(list + (uint)i);
+                }
+                GL.Enable(EnableCap.Lighting);
+            }
+            GL.Enable(EnableCap.CullFace);
             GL.PopMatrix();
         }
 
