@@ -409,11 +409,6 @@ namespace caDiy3D
         eModelTypeDiyMaterial,
         eModelTypePolygon,
         eModelTypeBoolean,
-        eModelTypeDimension,
-        eModelTypeProtractor,
-        eModelTypeComment,
-        eModelTypeScrew,
-        eModelTypePicture,
         eModelTypeObject,
         eModelTypeCube,
         eModelTypePlainBoard,
@@ -427,6 +422,11 @@ namespace caDiy3D
         eModelTypeClorQuery,
         eModelTypeDrawPolyLine,
         eModelTypeDrawFreeCurve,
+        eModelTypeDimension,
+        eModelTypeProtractor,
+        eModelTypeComment,
+        eModelTypeScrew,
+        eModelTypePicture,
     };
 
     /// <summary>

@@ -127,6 +127,7 @@ namespace caDiy3D
             m_ForeColor = picture.m_ForeColor;
             m_BackColor = picture.m_BackColor;
             m_BackColorMode = picture.m_BackColorMode;
+            m_HyperLink = picture.m_HyperLink;
         }
 
         /// <summary>
@@ -165,7 +166,7 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// ImagePath があれば読み込んで ImageBase64 に入れ、縦横比を画像に合わせる。読めないときは画像なし。
+        /// ImagePath があれば読み込んで ImageBase64 に入れ、縦横比を画像に合わせる。読めないときは ImageBase64 のまま。
         /// </summary>
         private void LoadImage()
         {
@@ -177,7 +178,7 @@ namespace caDiy3D
                 }
                 catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException || ex is ArgumentException || ex is NotSupportedException)
                 {
-                    m_ImageBase64 = "";
+                    // 元の画像ファイルが無い（別の PC で開いた等）ときは図面に保存された画像を使う
                 }
             }
             using (Bitmap bmp = CreateImageBitmap())
@@ -269,13 +270,26 @@ namespace caDiy3D
             GL.MultMatrix(ref mat);
             if (eDrawOperation == ModelDrawOperation.eOperationSelect)
             {
+                // m_TagID + 1 が画像、m_TagID + 2 がリンクの文字（選択処理で区別する）
                 GL.PushName(m_TagID);
+                GL.PushName(m_TagID + 1);
                 DrawFaceSelect();
+                GL.PopName();
+                if (m_HasGuidanceURL && m_HyperLink != null)
+                {
+                    GL.PushName(m_TagID + 2);
+                    DrawGuidance(true);
+                    GL.PopName();
+                }
                 GL.PopName();
             }
             else
             {
                 DrawPicture(1.0f);
+                if (m_HasGuidanceURL && m_HyperLink != null)
+                {
+                    DrawGuidance(false);
+                }
                 if (m_Selected || m_Hot)
                 {
                     GL.Disable(EnableCap.Lighting);
@@ -303,6 +317,36 @@ namespace caDiy3D
             GL.PopMatrix();
         }
 
+        // リンクの文字を画像の手前（+Z）の辺の外に、奥行の 1/10 を1文字の大きさとして描く。select のときは文字の範囲の四角
+        private void DrawGuidance(bool select)
+        {
+            Vector3 size = m_SnapSize.Length != 0 ? m_SnapSize : m_Size;
+            PointF text = m_HyperLink.PictureTextSize;
+            float scale = size.Z * 0.1f;
+            GL.PushMatrix();
+            GL.Translate(-size.X / 2, size.Y / 2 + 0.0001f, size.Z / 2 + text.Y * scale);
+            GL.Rotate(-90.0f, 1.0f, 0.0f, 0.0f);
+            GL.Scale(scale, scale, scale);
+            GL.Disable(EnableCap.CullFace);
+            if (select)
+            {
+                GL.Rect(0.0f, 0.0f, text.X, text.Y);
+            }
+            else
+            {
+                GL.Disable(EnableCap.Lighting);
+                GL.Color4(0.0f, 0.2f, 0.8f, 1.0f);
+                uint list = m_GuidanceHot ? m_HyperLink.PictureHotListText : m_HyperLink.PictureListText;
+                for (int i = 0; i < m_HyperLink.TextLength; i++)
+                {
+                    GL.CallList(list + (uint)i);
+                }
+                GL.Enable(EnableCap.Lighting);
+            }
+            GL.Enable(EnableCap.CullFace);
+            GL.PopMatrix();
+        }
+
         // 上面（Y = Size.Y / 2）にテクスチャを貼った四角と、指定があれば枠を描く
         private void DrawPicture(float alpha)
         {
@@ -310,6 +354,9 @@ namespace caDiy3D
             float x = size.X / 2, y = size.Y / 2 + 0.0001f, z = size.Z / 2;
             GL.Disable(EnableCap.Lighting);
             GL.Disable(EnableCap.CullFace);
+            // 半透明のプレビューと文字の透明な背景
+            GL.Enable(EnableCap.Blend);
+            GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
             GL.Color4(1.0f, 1.0f, 1.0f, alpha);
             if (m_PictureTextureID > 0)
             {
@@ -332,6 +379,7 @@ namespace caDiy3D
                 GL.Vertex3(-x, y, -z); GL.Vertex3(-x, y, z); GL.Vertex3(x, y, z); GL.Vertex3(x, y, -z);
                 GL.End();
             }
+            GL.Disable(EnableCap.Blend);
             GL.Enable(EnableCap.CullFace);
             GL.Enable(EnableCap.Lighting);
         }
