@@ -784,11 +784,11 @@ namespace caDiy3D
             switch (type)
             {
                 case PartsNameDisplayType.PartsNameOnly:
-                    return m_CommentText;
+                    return m_LinkedCutPartsText;
                 case PartsNameDisplayType.IDOnly:
                     return m_UniqueID.ToString();
                 case PartsNameDisplayType.PartsNameAndID:
-                    return m_UniqueID.ToString() + ":" + m_CommentText;
+                    return m_UniqueID.ToString() + ":" + m_LinkedCutPartsText;
                 default:
                     return "";
             }
