@@ -618,7 +618,7 @@ private void comboBoxObjectStyle_SelectionChanged(object sender, SelectionChange
     if (m_SelectedModels == null)
         return;
     foreach (_2xObject obj in m_SelectedModels) {
-        if (obj.ModelType == ModelType.eModelTypeObject
+        if (obj.ModelType == ModelType.eModelTypeLumber
             || obj.ModelType == ModelType.eModelTypePineBoard
             || obj.ModelType == ModelType.eModelTypePlyWood
             || obj.ModelType == ModelType.eModelTypeCylinder

@@ -855,7 +855,7 @@ namespace caDiy3D
             // Apply to all objects selected
             foreach (_2xObject model in m_SelectedModels)
             {
-                if (model.ModelType == ModelType.eModelTypePlainBoard)
+                if (model.ModelType == ModelType.eModelTypeLumber)
                 {
                     if (model.Dummy != (bool)checkBoxDummyModel.IsChecked)
                     {
