@@ -788,7 +788,7 @@ namespace caDiy3D
                 case PartsNameDisplayType.IDOnly:
                     return m_UniqueID.ToString();
                 case PartsNameDisplayType.PartsNameAndID:
-                    return m_UniqueID.ToString() + ":" + m_LinkedCutPartsText;
+                    return m_LinkedCutPartsText + "(" + m_UniqueID.ToString() + ")";
                 default:
                     return "";
             }

@@ -14,7 +14,8 @@ namespace caDiy3D.Tests
             board.UniqueID = 7;
 
             Assert.Equal("Shelf", board.GetPartsNameText(PartsNameDisplayType.PartsNameOnly));
-            Assert.Equal("7:Shelf", board.GetPartsNameText(PartsNameDisplayType.PartsNameAndID));
+            // textInfo_Edited と同じ「名前(ID)」
+            Assert.Equal("Shelf(7)", board.GetPartsNameText(PartsNameDisplayType.PartsNameAndID));
             Assert.Equal("7", board.GetPartsNameText(PartsNameDisplayType.IDOnly));
         }
     }
