@@ -79,10 +79,12 @@ namespace caDiy3D
                 {
                     continue;
                 }
-                // d だけ下げ、わずかに食い込ませて重なりを調べる
+                // d だけ下げ、わずかに食い込ませて重なりを調べる（GetOBB はスナップ用に大きいので実寸の箱で）
                 OBB moved = new OBB(obb);
                 moved.Position.Y -= d + 0.0005f;
-                if (CollisionOBB(moved, model.GetOBB()))
+                OBB below = new OBB();
+                below.Set(model.RealLocation, model.Quaternion, model.SizeOBB);
+                if (CollisionOBB(moved, below))
                 {
                     dist = d;
                 }
