@@ -209,7 +209,9 @@ namespace caDiy3D
                 {
                     // 始めと終わりをゆっくりにする
                     double t = (1.0 - Math.Cos(Math.PI * i / steps)) / 2.0;
+                    // 視点モードでは注視点から、ウォークスルーでは位置から Position() が残りを決める
                     m_Camera.vCenter = start.vCenter + (camera.vCenter - start.vCenter) * t;
+                    m_Camera.vPosition = start.vPosition + (camera.vPosition - start.vPosition) * t;
                     m_Camera.dist = start.dist + (camera.dist - start.dist) * t;
                     m_Camera.phai = start.phai + (camera.phai - start.phai) * t;
                     m_Camera.theta = start.theta + dTheta * t;
