@@ -729,10 +729,10 @@ namespace caDiy3D
 
                 foreach (var model in m_SelectedModels)
                 {
-                    // Only types ordered at or before cube can become the reference part, so
+                    // Only solid items (up to eModelTypeBoolean) can become the reference part, so
                     // comments, geotags and screws are skipped; if none qualify, no part is
                     // marked.
-                    if( (int)(model.ModelType) <= (int) ModelType.eModelTypeCube)//コメント、ジオタグスクリュー以外の物体を重心にする
+                    if( (int)(model.ModelType) <= (int) ModelType.eModelTypeBoolean)//コメント、ジオタグスクリュー以外の物体を重心にする
                     {
                         model.Criteria = true;
                         return;
