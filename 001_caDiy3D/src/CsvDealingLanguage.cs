@@ -267,9 +267,9 @@ namespace caDiy3D
             // The material type picks which table is searched. The same text can translate
             // differently, or not at all, depending on stdType. For example, "Stainless steel
             // pipe" is only translated for the material types listed here, not for part sets.
-            if (stdType == StandardType.eStandardTypeLumber || stdType == StandardType.eStandardTypeBoard || stdType == StandardType.eStandardTypeRoundBoard
-                || stdType == StandardType.eStandardTypeCorrogetedSheet || stdType == StandardType.eStandardTypeStefure
-                || stdType == StandardType.eStandardTypeBasicSet || stdType == StandardType.eStandardTypeSizePreset)
+            if (stdType == StandardType.eStandardTypeLumber || stdType == StandardType.eStandardTypePineBoard || stdType == StandardType.eStandardTypeRoundBoard
+                || stdType == StandardType.eStandardTypePlywood || stdType == StandardType.eStandardTypeCylinder
+                || stdType == StandardType.eStandardTypeSizePreset)
             {
                 // Each branch accepts the Japanese, English and German spellings of one item. For
                 // SPF lumber, the three forms written here differ only by the Japanese suffix 材.

@@ -357,7 +357,7 @@ namespace caDiy3D {
 			// Divides by the current stock length; a zero length yields infinity or NaN.
 			float price = (m_UnitPrice / m_MaxSize.Z) * size;
 			float Weight;
-			if (m_ModelType == ModelType.eModelTypeBlockBoard ||
+			if (m_ModelType == ModelType.eModelTypeLumber ||
 				m_ModelType == ModelType.eModelTypePineBoard ||
 				m_ModelType == ModelType.eModelTypePlyWood) {
 				// Board weight uses the trimmed length.

@@ -195,8 +195,8 @@ namespace caDiy3D
         eCutPlusXZ,
         eCutMinusY,
         eCutMinusXZ,
-        left,
-        right,
+        left = eCutPlusXZ,
+        right = eCutMinusXZ,
     };
 
     public enum CuttingMode : int {
@@ -204,16 +204,16 @@ namespace caDiy3D
         eCutBack,
         eCutLeft,
         eCutRight,
-        eCutTop,
-        eCutBottom,
+        eCutTop = eCutLeft,
+        eCutBottom = eCutRight,
     };
 
     public enum DimSnapSearchMode : int {
         e_DimSearchStart = 0,
         e_DimSearchEnd,
         e_DimSearchLayout,
-        e_DimSearchEndCalc,
         e_DimSearchNon,
+        e_DimSearchEndCalc = e_DimSearchEnd,
     };
 
     /// <summary>
@@ -284,11 +284,6 @@ namespace caDiy3D
         diyMatTypeDowel,
         diyMatTypeTwoPieceConnector,
         diyMatTypeThreePieceConnector,
-        diyMatTypeBar1,
-        diyMatTypDiestBar21,
-        e3DWireDIYMat,
-        e3DRodDIYMat,
-        e3DGripDIYMat,
         eDiyMaterialTypeStandardCustom,
         eDiyMaterialTypeStandardTop100,
     };
@@ -373,7 +368,7 @@ namespace caDiy3D
     public enum ModelDrawOperation : int {
         eOperationDraw = 0,
         eOperationSelect,
-        eOperationNone,
+        eOperationNone = eOperationDraw,
     };
 
     public enum ModelDrawStyle : int {
@@ -397,7 +392,7 @@ namespace caDiy3D
         eTypeDiyMatCustom,
         eTypePolygon,
         eTypePolygonInport,
-        eTypeOther,
+        eTypeOther = eTypeDiyMat,
     };
 
     public enum ModelType : int {
@@ -409,17 +404,11 @@ namespace caDiy3D
         eModelTypeDiyMaterial,
         eModelTypePolygon,
         eModelTypeBoolean,
-        eModelTypeObject,
-        eModelTypeCube,
-        eModelTypePlainBoard,
-        eModelTypeBlockBoard,
-        eModelTypePalLog,
         eModelTypeConvex,
         eModelTypeTetra,
         eModelTypeTP,
         eModelTypeTEXT,
         eModelTypePictureStockShape,
-        eModelTypeClorQuery,
         eModelTypeDrawPolyLine,
         eModelTypeDrawFreeCurve,
         eModelTypeDimension,
@@ -451,9 +440,9 @@ namespace caDiy3D
         eModelingPicture,
         eModelingMeasureDist,
         eModelingNone = eModelingNon,
-        eModelingSelect,
+        eModelingSelect = eModelingMove,
         eModelingManipulator = eModelingMove,
-        eModelingMeasure = eModelingSize,
+        eModelingMeasure = eModelingMove,
     };
 
     /// <summary>
@@ -479,7 +468,7 @@ namespace caDiy3D
     public enum PaintInfoEditWindowMode : int {
         e_PAINT_INFO_NEW = 0,
         e_PAINT_INFO_CHANGE,
-        e_Regist,
+        e_Regist = e_PAINT_INFO_NEW,
     };
 
     public enum PaintSetWindowEditMode : int {
@@ -528,7 +517,7 @@ namespace caDiy3D
     public enum PrintDirection : int {
         pdLandscape = 0,
         pdPortrait,
-        pdPolatitV,
+        pdPolatitV = pdPortrait,
     };
 
     public enum PrintLayout : int {
@@ -630,10 +619,6 @@ namespace caDiy3D
         eStandardTypeDiyMaterial,
         eStandardTypePolygon,
         eStandardTypeSizePreset,
-        eStandardTypeBoard,
-        eStandardTypeCorrogetedSheet,
-        eStandardTypeStefure,
-        eStandardTypeBasicSet,
     };
 
     internal enum StumpItemType_Drop : int {
@@ -758,14 +743,12 @@ namespace caDiy3D
         eViewBottom,
         eViewPerspective,
         eViewOrtho,
-        FRONT = eViewFront,
-        BACK = eViewBack,
     };
 
     public enum ViewingMode : int {
         eViewingCamera = 0,
         eViewingEye,
-        eViewingFix,
+        eViewingFix = eViewingCamera,
         eViewingWalk = eViewingCamera,      // ウォークスルーはカメラ視点（eViewingCamera）で表す
     };
 

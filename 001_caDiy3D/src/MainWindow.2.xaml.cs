@@ -72,9 +72,9 @@ namespace caDiy3D
         /// </summary>
         private void addToHistoryMenu()
         {
-            // Every model type ordered at or below eModelTypeClorQuery is treated as standard
+            // Every model type ordered at or below eModelTypeRoundBoard is treated as standard
             // lumber picked from a tree view.
-            if (m_AddPreModel[0].ModelType <= ModelType.eModelTypeClorQuery)
+            if (m_AddPreModel[0].ModelType <= ModelType.eModelTypeRoundBoard)
             {
                 TreeView select_tree = GetSelectedTreeView();
                 if (select_tree == null)

@@ -950,7 +950,7 @@ namespace caDiy3D
                     if (_2x_diy_mat != null)
                     {
                         DiyMaterialType matType = _2x_diy_mat.MaterialTypeStr;
-                        if (matType == DiyMaterialType.e3DWireDIYMat || matType == DiyMaterialType.e3DRodDIYMat || matType == DiyMaterialType.e3DGripDIYMat)
+                        if (matType == DiyMaterialType.diyMatTypeWireMesh1 || matType == DiyMaterialType.diyMatTypeWireMesh2 || matType == DiyMaterialType.diyMatTypeWireMesh3)
                         {
                             findWireDIY = true;
                         }

@@ -147,7 +147,7 @@ namespace caDiy3D
             /// </summary>
             e_CameraRotate,
             e_None,
-            e_Move
+            e_Move = e_Select
         };
         /// <summary>
         /// 描画モード
@@ -169,8 +169,7 @@ namespace caDiy3D
             /// <summary>
             /// SNS投稿用
             /// </summary>
-            RENDER_SNS_POSTING,
-            RENDER_NONE
+            RENDER_SNS_POSTING
         };
         /// <summary>
         /// Paste時に扱うデータ形式

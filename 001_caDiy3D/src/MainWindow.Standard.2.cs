@@ -215,9 +215,9 @@ namespace caDiy3D
 					string name = matInfo.Name.Split( '\n' )[0];
 					switch(matInfo.Type)
 					{
-						case DiyMaterialType.diyMatTypeBar1:
-						case DiyMaterialType.diyMatTypDiestBar21:
-							// For bar types, height and thickness come from the stored material,
+						case DiyMaterialType.diyMatTypeWaveBoard1:
+						case DiyMaterialType.diyMatTypeWaveBoard2:
+							// For wave boards, height and thickness come from the stored material,
 							// not from the dialog. They are scaled back to millimetres so the
 							// common conversion below treats them the same way.
 							height = matInfo.Size.Y * 1000f;

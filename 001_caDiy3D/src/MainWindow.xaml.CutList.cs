@@ -286,7 +286,7 @@ namespace caDiy3D
 							float newPrice = baseControl.UnitPrice / newsize.Z * thickness;
 							newsize.Z = thickness;
 							float newWeight;
-							if (baseControl.ModelType == ModelType.eModelTypePalLog || baseControl.ModelType == ModelType.eModelTypePineBoard || baseControl.ModelType == ModelType.eModelTypePlyWood)
+							if (baseControl.ModelType == ModelType.eModelTypeLumber || baseControl.ModelType == ModelType.eModelTypePineBoard || baseControl.ModelType == ModelType.eModelTypePlyWood)
 							{
 								// Size is in meters. Multiplying by 100 three times gives cubic
 								// centimeters, and multiplying by specific gravity gives grams,
