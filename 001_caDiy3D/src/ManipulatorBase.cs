@@ -59,10 +59,6 @@ namespace caDiy3D
             get { return m_IsVisibled_AABB; }
             set { m_IsVisibled_AABB = value; }
         }
-        public int[] TextureID
-        {
-            get { return m_TextureID; }
-        }
 
         /// <summary>
         /// 選択前に呼ぶ。JudgeHit は最初の候補を必ず採る。

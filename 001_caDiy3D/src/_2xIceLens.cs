@@ -145,14 +145,4 @@ namespace caDiy3D
         }
         #endregion
     }
-
-    /// <summary>
-    /// 製品のメジャーバージョン(FileVersionInfo.ProductMajorPart と比較する)
-    /// </summary>
-    public enum INSTALL_VERSION : int
-    {
-        VERSIOIN_1 = 1,
-        VERSIOIN_2 = 2,
-        VERSIOIN_3 = 3,
-    }
 }

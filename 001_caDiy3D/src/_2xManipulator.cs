@@ -147,10 +147,6 @@ namespace caDiy3D
             get { return m_LastHotIndex; }
             set { m_LastHotIndex = value; }
         }
-        public int HotIndex
-        {
-            get { return Current != null ? Current.HotIndex : -1; }
-        }
         public int SubIndex
         {
             get { return m_SubIndex; }

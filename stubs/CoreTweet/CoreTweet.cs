@@ -21,10 +21,6 @@ namespace CoreTweet
     {
         public class OAuthSession
         {
-            public string ConsumerKey { get; set; }
-            public string ConsumerSecret { get; set; }
-            public string RequestToken { get; set; }
-            public string RequestTokenSecret { get; set; }
             public Uri AuthorizeUri { get; set; }
         }
 
@@ -69,7 +65,6 @@ namespace CoreTweet
 
     public class StatusResponse
     {
-        public long Id { get; set; }
     }
 }
 

@@ -13,8 +13,6 @@ namespace OpenTK
         IWindowInfo m_WindowInfo;
         GraphicsContext m_Context;
 
-        public GLControl() : this(GraphicsMode.Default) { }
-
         public GLControl(GraphicsMode mode)
         {
             m_Mode = mode;
