@@ -227,13 +227,15 @@ namespace caDiy3D
             List<Vector3[]> triangles = new List<Vector3[]>();
             foreach (_2xObject model in SceneModels.Where(m => !m.Hide && _2xUtility.IsMaterialModel(m)))
             {
-                Net3dBool.Solid solid = model.ConvertCadiyToNet3dBoolSolid();
-                Net3dBool.Point3d[] points = solid.getVertices();
-                int[] indices = solid.getIndices();
+                // 部品モデル(メッシュ)は外形の箱でなく、表示しているメッシュの面を出す
+                MeshInfoItem mesh = (model is _2xPolygon && MeshModelMng != null) ? MeshModelMng.GetItem(((_2xPolygon)model).ListPolygon) : null;
+                Net3dBool.Solid solid = (mesh == null) ? model.ConvertCadiyToNet3dBoolSolid() : null;
+                Vector3[] points = (mesh != null) ? mesh.MeshVertex.ToArray() : solid.getVertices().Select(p => new Vector3((float)p.x, (float)p.y, (float)p.z)).ToArray();
+                int[] indices = (mesh != null) ? mesh.MeshFaceInfo.SelectMany(f => Enumerable.Range(1, Math.Max(0, f.nVertex - 2)).SelectMany(i => new[] { f.indices[0], f.indices[i], f.indices[i + 1] })).ToArray() : solid.getIndices();
                 Matrix4 rot = Matrix4.CreateFromQuaternion(model.Quaternion);
                 Vector3[] world = points.Select(p =>
                 {
-                    Vector3 v = Vector3.TransformPosition(new Vector3((float)p.x, (float)p.y, (float)p.z), rot) + model.Location;
+                    Vector3 v = Vector3.TransformPosition(p, rot) + model.Location;
                     return new Vector3(v.X, -v.Z, v.Y) * 1000f;
                 }).ToArray();
                 for (int i = 0; i + 2 < indices.Length; i += 3)
