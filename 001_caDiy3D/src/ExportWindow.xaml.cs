@@ -103,11 +103,18 @@ namespace caDiy3D
             return (dlg.ShowDialog(this) == true) ? dlg.FileName : null;
         }
 
+        /// <summary>主画面のフォルダ一覧で表示中のフォルダのモデルか</summary>
+        private bool IsModelVisible(_2xObject model)
+        {
+            LayerListItem layer = m_MainWindow?.listBoxLayer.Items.OfType<LayerListItem>().FirstOrDefault(l => l.LayerID == model.Layer);
+            return layer == null || layer.IsLayerVisible;
+        }
+
         private Bitmap RenderImage(int width, int height, _2xCamera camera)
         {
             Bitmap bmp = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             System.Drawing.Color back = (Settings != null && Settings.IsDark) ? System.Drawing.Color.FromArgb(255, 48, 48, 48) : System.Drawing.Color.White;
-            _2xOffScreen.Render(GLControl, SceneModels, camera, bmp, m => true, m => default(Color4), back);
+            _2xOffScreen.Render(GLControl, SceneModels, camera, bmp, IsModelVisible, m => default(Color4), back);
             return bmp;
         }
 
@@ -225,7 +232,7 @@ namespace caDiy3D
         private List<Vector3[]> GetTriangles()
         {
             List<Vector3[]> triangles = new List<Vector3[]>();
-            foreach (_2xObject model in SceneModels.Where(m => !m.Hide && _2xUtility.IsMaterialModel(m)))
+            foreach (_2xObject model in SceneModels.Where(m => !m.Hide && IsModelVisible(m) && _2xUtility.IsMaterialModel(m)))
             {
                 // 部品モデル(メッシュ)は外形の箱でなく、表示しているメッシュの面を出す
                 MeshInfoItem mesh = (model is _2xPolygon && MeshModelMng != null) ? MeshModelMng.GetItem(((_2xPolygon)model).ListPolygon) : null;
