@@ -106,8 +106,7 @@ namespace caDiy3D
         /// <summary>主画面のフォルダ一覧で表示中のフォルダのモデルか</summary>
         private bool IsModelVisible(_2xObject model)
         {
-            LayerListItem layer = m_MainWindow?.listBoxLayer.Items.OfType<LayerListItem>().FirstOrDefault(l => l.LayerID == model.Layer);
-            return layer == null || layer.IsLayerVisible;
+            return m_MainWindow.CheckVisibleLayer(model.Layer);
         }
 
         private Bitmap RenderImage(int width, int height, _2xCamera camera)

@@ -228,7 +228,7 @@ namespace caDiy3D
         /// <summary>
         /// レイヤ（フォルダ）が表示中かどうか。見つからないレイヤは表示しない。
         /// </summary>
-        private bool CheckVisibleLayer(int id)
+        internal bool CheckVisibleLayer(int id)
         {
             LayerListItem layer = FindLayerItem(id);
             return layer != null && layer.IsLayerVisible;
