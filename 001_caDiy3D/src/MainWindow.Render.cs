@@ -98,10 +98,14 @@ namespace caDiy3D
                     GL.StencilFunc(StencilFunction.Always, 1, 0xFF);
                     GL.StencilOp(StencilOp.Keep, StencilOp.Keep, StencilOp.Replace);
                 }
+                // 不透明度のある部品は半透明で描く。写真などは描いた後で合成を切るので部品ごとに入れ直す
+                GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
                 foreach (_2xObject obj in visible)
                 {
+                    GL.Enable(EnableCap.Blend);
                     obj.Draw(Camera.SceneDrawMode, ModelDrawOperation.eOperationDraw, Camera, false, GetFolderColor4(obj.Layer, false), paintMode);
                 }
+                GL.Disable(EnableCap.Blend);
                 if (outline)
                 {
                     GL.StencilFunc(StencilFunction.Notequal, 1, 0xFF);
@@ -175,7 +179,8 @@ namespace caDiy3D
                 foreach (_2xObject obj in models)
                 {
                     string text = obj.GetPartsNameText(type);
-                    if (string.IsNullOrEmpty(text))
+                    // 名前の印があるのは部品だけ（木取り表と同じ）
+                    if (obj.PartsName == null || string.IsNullOrEmpty(text))
                     {
                         continue;
                     }
