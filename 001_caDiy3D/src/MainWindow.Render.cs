@@ -43,8 +43,8 @@ namespace caDiy3D
             {
                 glControl1.MakeCurrent();
 
-                // 背景
-                switch (m_Settings.SceneBackgroundMode)
+                // 背景（部品アイコンの撮影中は白）
+                switch (m_CaptureWindowVisibled ? BackgroundMode.e_Background1 : m_Settings.SceneBackgroundMode)
                 {
                     case BackgroundMode.e_Background2:
                         GL.ClearColor(0.85f, 0.88f, 0.92f, 1.0f);
@@ -62,16 +62,16 @@ namespace caDiy3D
                 SetupAmbient(mode, width, height, Camera);
 
                 // 床とグリッド
-                if (m_Settings.SceneFloorEnabled)
+                if (m_Settings.SceneFloorEnabled && !m_CaptureWindowVisibled)
                 {
                     DrawFloor();
                 }
 
-                // 表示対象（非表示・非表示レイヤを除く）
+                // 表示対象（非表示・非表示レイヤを除く。部品アイコンの撮影中は配置中のモデルだけ）
                 List<_2xObject> visible = new List<_2xObject>();
                 foreach (_2xObject obj in Scene)
                 {
-                    if (!obj.Hide && CheckVisibleLayer(obj.Layer))
+                    if (!obj.Hide && CheckVisibleLayer(obj.Layer) && !m_CaptureWindowVisibled)
                     {
                         visible.Add(obj);
                     }
@@ -83,7 +83,7 @@ namespace caDiy3D
                 }
 
                 // 影（配置中のモデルは RenderShadow が加える）
-                if (m_Settings.SceneShadowEnabled)
+                if (m_Settings.SceneShadowEnabled && !m_CaptureWindowVisibled)
                 {
                     RenderShadow(visible.FindAll(o => !addPreview || !m_AddPreModel.Contains(o)));
                 }
@@ -118,13 +118,13 @@ namespace caDiy3D
                 }
 
                 // 現物大の印刷枠
-                if (Camera.RealPrintFrameMode)
+                if (Camera.RealPrintFrameMode && !m_CaptureWindowVisibled)
                 {
                     m_RealPrintFrame.Draw(Camera, m_PrintDirection, m_PrintLayout, m_PrintArea, GetGLMajerVersion(), width, height);
                     SetupAmbient(mode, width, height, Camera);
                 }
 
-                if (screen)
+                if (screen && !m_CaptureWindowVisibled)
                 {
                     // マニピュレータ、寸法・分度器・距離のプレビュー
                     RenderManipulator(getDimDrawRate());
