@@ -124,6 +124,10 @@ namespace caDiy3D
         /// </summary>
         private void glControl1_SizeChanged(object sender, EventArgs e)
         {
+            m_MakerLink.ViewWidth = glControl1.Width;
+            m_MakerLink.ViewHeight = glControl1.Height;
+            m_Navigation.ViewWidth = glControl1.Width;
+            m_Navigation.ViewHeight = glControl1.Height;
             RenderScene(RenderMode.RENDER_SCREEN, m_SceneModels, m_Camera);
 
             // This blocks the UI thread for 100 ms on every resize event.

@@ -190,6 +190,9 @@ namespace caDiy3D
                 m_MakerLink = new _2xMakerLink();
                 m_MakerLink.SetDpiScale(m_DpiScale);
                 m_MakerLink.SetTexture(m_ControlDC, m_Settings.SceneBackgroundMode);
+                m_MakerLink.CreateTextTexture(m_Settings.SceneBackgroundMode);
+                m_MakerLink.ViewWidth = glControl1.Width;
+                m_MakerLink.ViewHeight = glControl1.Height;
 
                 RenderScene(RenderMode.RENDER_SCREEN, m_SceneModels, m_Camera, drawAll: false);
                 SetWindowTitle(m_SceneName);

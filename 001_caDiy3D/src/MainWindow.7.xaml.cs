@@ -101,6 +101,12 @@ namespace caDiy3D
 
                 m_MessageManager.SetHDC( m_ControlDC );
                 m_MakerLink.SetTexture( m_ControlDC, m_Settings.SceneBackgroundMode );
+                m_MakerLink.CreateTextTexture( m_Settings.SceneBackgroundMode );
+                // アイコンとナビゲータの表示・当たり判定は GL コントロールの大きさで行う
+                m_MakerLink.ViewWidth = glControl1.Width;
+                m_MakerLink.ViewHeight = glControl1.Height;
+                m_Navigation.ViewWidth = glControl1.Width;
+                m_Navigation.ViewHeight = glControl1.Height;
                 m_HyperLink.SetHDC( m_ControlDC );
                 m_HyperLink.SetTextMng();
 

@@ -139,6 +139,16 @@ namespace caDiy3D
                     DrawSelectionArea();
                     SetupAmbient(mode, width, height, Camera);
                     m_Navigation.DrawNavigation(ModelDrawOperation.eOperationDraw, Camera, m_IsTabletMode);
+                    // 配置中のモデル、または一つだけ選んだ部品のメーカー
+                    _2xObject makerModel = (addPreview && m_AddPreModel.Count > 0) ? m_AddPreModel[0] : (m_SelectedModels.Count == 1 ? m_SelectedModels[0] : null);
+                    if (makerModel != null)
+                    {
+                        m_MakerLink.SetMakerInfo(makerModel.MakerName, makerModel.BrandName, makerModel.MakerURL, m_IsTrial);
+                    }
+                    else
+                    {
+                        m_MakerLink.UnSetMakerInfo();
+                    }
                     m_MakerLink.DrawTexture(m_IsTrial);
                     if (m_StumpMenuObject.IsVisibled)
                     {
