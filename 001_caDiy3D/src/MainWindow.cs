@@ -404,9 +404,9 @@ namespace caDiy3D
             ExecuteEffect(BalloonType.typeBump, pos, "");
 
             List<_2xObject> ReplaceModels = new List<_2xObject>();
-            // This relies on the order of ModelType: every type up to eModelTypeCylinder is
+            // This relies on the order of ModelType: every type up to eModelTypeRoundBoard is
             // rebuilt from m_Standard, using its size, gravity, price and texture.
-            if(m_AddPreModel[0].ModelType <= ModelType.eModelTypeCylinder)
+            if(m_AddPreModel[0].ModelType <= ModelType.eModelTypeRoundBoard)
             {
                 ReplaceModels.Add(null);
                 switch (m_Standard.StandardType)
