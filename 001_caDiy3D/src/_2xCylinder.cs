@@ -436,9 +436,6 @@ namespace caDiy3D
         private void SetCylinderVertex()
         {
             SetCylinderVertex(m_Size, ref m_Vertex, ref m_FaceInfo, true);
-            DrawFace(ModelDrawMode.eDrawFaceOnly, ref m_Vertex, m_FaceInfo);
-            DrawEdge(true, ref m_Vertex, m_FaceInfo);
-            DrawEdge(false, ref m_Vertex, m_FaceInfo);
         }
 
         public override void ResetShapeExec()

@@ -17,8 +17,11 @@ namespace caDiy3D
             get { return GraphicsContext.CurrentContext != null; }
         }
 
+        // 描画中に表示リストを作り直すときは作るだけにする（それ以外は作って描く）
+        private bool m_CompileOnly;
+
         /// <summary>
-        /// 面の表示リストを作る
+        /// 面の表示リストを作って描く
         /// </summary>
         public virtual void DrawFace(ModelDrawMode DrawMode, ref Vector3[] Vertexes, List<FaceInfo> Faces)
         {
@@ -30,7 +33,7 @@ namespace caDiy3D
             {
                 m_ModelFaceListID = GL.GenLists(1);
             }
-            GL.NewList(m_ModelFaceListID, ListMode.Compile);
+            GL.NewList(m_ModelFaceListID, m_CompileOnly ? ListMode.Compile : ListMode.CompileAndExecute);
             foreach (FaceInfo info in Faces)
             {
                 GL.Begin(PrimitiveType.Polygon);
@@ -61,7 +64,7 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// 辺の表示リストを作る。hardOnly=true は硬い辺（1）のみ、false は柔らかい辺（2）も。
+        /// 辺の表示リストを作って描く。hardOnly=true は硬い辺（1）のみ、false は柔らかい辺（2）も。
         /// </summary>
         public virtual void DrawEdge(bool hardOnly, ref Vector3[] Vertexes, List<FaceInfo> Faces)
         {
@@ -74,7 +77,7 @@ namespace caDiy3D
             {
                 id = GL.GenLists(1);
             }
-            GL.NewList(id, ListMode.Compile);
+            GL.NewList(id, m_CompileOnly ? ListMode.Compile : ListMode.CompileAndExecute);
             GL.Begin(PrimitiveType.Lines);
             foreach (FaceInfo info in Faces)
             {
@@ -149,7 +152,9 @@ namespace caDiy3D
         {
             if (m_ModelFaceListID <= 0)
             {
+                m_CompileOnly = true;
                 CreateDisplayList();
+                m_CompileOnly = false;
             }
             GL.PushMatrix();
             GL.Translate(VirtualLocation);
