@@ -597,7 +597,7 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// 選択面（index 省略時はホットな面）の頂点（世界座標）。面が無ければ空。
+        /// 選択面（index 省略時はホットな面、OBB の面）の頂点（世界座標）。面が無ければ空。
         /// </summary>
         public virtual Vector3[] GetVerticesSelectFace(int index = -1)
         {
@@ -605,11 +605,12 @@ namespace caDiy3D
             {
                 index = (int)m_HotFaceIndex;
             }
-            if (index < 0 || index >= m_FaceInfo.Count)
+            if (index < 0 || index >= BoxFaces.Length)
             {
                 return new Vector3[0];
             }
-            return m_FaceInfo[index].indices.Select(i => ToWorld(m_Vertex[i])).ToArray();
+            Vector3[] box = ObbVertex();
+            return BoxFaces[index].Select(i => ToWorld(box[i])).ToArray();
         }
 
         /// <summary>
@@ -694,7 +695,7 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// 表面積（描画メッシュの全面）と、回転後の頂点の AABB（Location からの相対）
+        /// 表面積（外形面の全面）と、回転後の頂点の AABB（Location からの相対）
         /// </summary>
         public virtual void SetSurfaceArea_AABB(bool area = true, bool aabb = true)
         {
@@ -706,7 +707,10 @@ namespace caDiy3D
             }
             if (area)
             {
-                m_SurfaceArea = faces.Sum(f => PolygonArea(f.indices.Select(i => vertexes[i]).ToList()));
+                List<Vector3> outline = new List<Vector3>();
+                List<FaceInfo> outlineFaces = new List<FaceInfo>();
+                GetOutlineFaceInfo(ref outline, ref outlineFaces);
+                m_SurfaceArea = outlineFaces.Sum(f => PolygonArea(f.indices.Select(i => outline[i]).ToList()));
             }
             if (aabb && vertexes.Length > 0)
             {

@@ -154,6 +154,26 @@ namespace caDiy3D.Tests
         }
 
         [Fact]
+        public void SurfaceAreaOfAMeshPartIsThatOfItsMesh()
+        {
+            // a regular tetrahedron on four corners of a 1 x 1 x 1 box: four faces of edge sqrt(2)
+            List<Vector3> v = new List<Vector3> { new Vector3(0.5f, 0.5f, 0.5f), new Vector3(0.5f, -0.5f, -0.5f), new Vector3(-0.5f, 0.5f, -0.5f), new Vector3(-0.5f, -0.5f, 0.5f) };
+            List<FaceInfo> faces = new List<FaceInfo>
+            {
+                new FaceInfo(3, new[] { 0, 1, 2 }, false, -1, new[] { 1, 1, 1 }),
+                new FaceInfo(3, new[] { 0, 3, 1 }, false, -1, new[] { 1, 1, 1 }),
+                new FaceInfo(3, new[] { 0, 2, 3 }, false, -1, new[] { 1, 1, 1 }),
+                new FaceInfo(3, new[] { 1, 3, 2 }, false, -1, new[] { 1, 1, 1 }),
+            };
+            _2xBoolean model = new _2xBoolean();
+            model.SetMesh(Vector3.One, v, faces);
+
+            model.SetSurfaceArea_AABB(true, false);
+
+            Assert.Equal(2 * (float)System.Math.Sqrt(3), model.SurfaceArea, 4);
+        }
+
+        [Fact]
         public void MeshFileThatIsMissingOrPointsOutsideItsVerticesIsRejected()
         {
             Assert.Null(_2xMeshModel.LoadItem(Path.Combine(Path.GetTempPath(), "no-such.dmesh")));

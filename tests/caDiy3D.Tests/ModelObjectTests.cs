@@ -158,5 +158,15 @@ namespace caDiy3D.Tests
             Assert.Equal(new Vector3(), lumber.GetWorldVertex(-1));
             Assert.Empty(lumber.GetVerticesSelectFace());
         }
+
+        [Fact]
+        public void SelectFaceOfAWireMeshIsItsBoxFace()
+        {
+            // a wire mesh has only two mesh faces; the face index is one of the box's six
+            var mesh = new _2xWireMesh();
+            Vector3[] left = mesh.GetVerticesSelectFace((int)FaceIndex.Left);
+            Assert.Equal(4, left.Length);
+            Assert.All(left, v => Assert.Equal(-mesh.Size.X / 2, v.X, 5));
+        }
     }
 }
