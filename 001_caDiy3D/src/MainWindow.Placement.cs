@@ -62,7 +62,7 @@ namespace caDiy3D
         #region 当たり判定
         /// <summary>
         /// 部品（obb）を真下に落としたとき、他の部品に当たるまでの距離。何にも当たらなければ floorHeight（床まで）。
-        /// 選択中の部品、exceptModels、隠れている部品は対象外。
+        /// 選択中の部品、exceptModels、隠れている部品、寸法・コメント・ネジなどの注記（PictureStockShape より後の種類）は対象外。
         /// </summary>
         private float GetCollisionDist(float floorHeight, OBB obb, List<_2xObject> exceptModels)
         {
@@ -70,7 +70,7 @@ namespace caDiy3D
             float bottom = obb.Position.Y - HalfHeightOfOBB(obb);
             foreach (_2xObject model in m_SceneModels)
             {
-                if (model.Selected || exceptModels.Contains(model) || model.Hide || !CheckVisibleLayer(model.Layer))
+                if (model.Selected || exceptModels.Contains(model) || model.Hide || !CheckVisibleLayer(model.Layer) || model.ModelType > ModelType.eModelTypePictureStockShape)
                 {
                     continue;
                 }
@@ -101,7 +101,7 @@ namespace caDiy3D
             float dist = height;
             foreach (_2xObject model in m_SceneModels)
             {
-                if (model.Hide || !CheckVisibleLayer(model.Layer))
+                if (model.Hide || !CheckVisibleLayer(model.Layer) || model.ModelType > ModelType.eModelTypePictureStockShape)
                 {
                     continue;
                 }
