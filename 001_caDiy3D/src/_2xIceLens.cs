@@ -14,10 +14,10 @@ namespace caDiy3D
     {
         public enum eAppDataMode { CommonData, UserData }
 
-        /// <summary>試用情報のレジストリキー(HKCU)</summary>
+        /// <summary>試用情報のレジストリキー(HKCU)。会社名\製品名で、exe のファイル名によらない</summary>
         public static string RegistryKeyPath
         {
-            get { return @"Software\" + Path.GetFileNameWithoutExtension(System.Windows.Forms.Application.ExecutablePath); }
+            get { var ver = _2xUtility.AppFileVersion(); return @"Software\" + ver.CompanyName + @"\" + ver.ProductName; }
         }
         internal const string REG_START_DATE = "StartDate";
         internal const string REG_MAJER_VERSION = "MajerVersion";

@@ -87,6 +87,12 @@ namespace caDiy3D.Tests
         }
 
         [Fact]
+        public void TrialRecordKeyIsTheCompanyAndProductNotTheExeName()
+        {
+            Assert.Equal(@"Software\Northwind Softworks Co., Ltd\caDiy3D", _2xIceLens.RegistryKeyPath);
+        }
+
+        [Fact]
         public void BrokenTrialStartCountsAsExpired()
         {
             using (var key = Registry.CurrentUser.CreateSubKey(_2xIceLens.RegistryKeyPath))
