@@ -115,11 +115,11 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// ローカル情報を読む。無い・壊れている時は空の情報。
+        /// ローカル情報を読む。無い・壊れている時は空の情報。このプロセスで変えた値はそのまま残す。
         /// </summary>
         public void GetLocalUpdateInfo()
         {
-            LocalVersion = ReadInfo(Path.Combine(GetDownloadContentsPath(), LOCAL_INFO_FILE)) ?? new _2xUpdateVersionInfo();
+            LocalVersion = SetValuesOver(ReadInfo(Path.Combine(GetDownloadContentsPath(), LOCAL_INFO_FILE)) ?? new _2xUpdateVersionInfo());
         }
 
         /// <summary>
@@ -304,14 +304,7 @@ namespace caDiy3D
         public void TakesPrecedenceLocalVersion()
         {
             string path = Path.Combine(GetDownloadContentsPath(), LOCAL_INFO_FILE);
-            _2xUpdateVersionInfo info = ReadInfo(path) ?? LocalVersion ?? new _2xUpdateVersionInfo();
-            if (SetBlogArticlesID != null) info.BlogArticlesID = SetBlogArticlesID;
-            if (SetReferenceManualVersion != null) info.ReferenceManualVersion = SetReferenceManualVersion;
-            if (SetEnglishReferenceManualVersion != null) info.ReferenceManualVersionEng = SetEnglishReferenceManualVersion;
-            if (SetUserManualVersion != null) info.UserManualVersion = SetUserManualVersion;
-            if (SetEnglishUserManualVersion != null) info.UserManualVersionEng = SetEnglishUserManualVersion;
-            if (m_SetNotNotify.HasValue) info.NotNotify = m_SetNotNotify.Value;
-            if (m_SetNotNotify_BlogArticlesID.HasValue) info.BlogArticlesNotNotify = m_SetNotNotify_BlogArticlesID.Value;
+            _2xUpdateVersionInfo info = SetValuesOver(ReadInfo(path) ?? LocalVersion ?? new _2xUpdateVersionInfo());
             LocalVersion = info;
             try
             {
@@ -324,6 +317,21 @@ namespace caDiy3D
             {
                 Log.GetInstance().WriteException(ex);
             }
+        }
+
+        /// <summary>
+        /// このプロセスで変えた値(Set～)を読み直した情報に上書きする
+        /// </summary>
+        private _2xUpdateVersionInfo SetValuesOver(_2xUpdateVersionInfo info)
+        {
+            if (SetBlogArticlesID != null) info.BlogArticlesID = SetBlogArticlesID;
+            if (SetReferenceManualVersion != null) info.ReferenceManualVersion = SetReferenceManualVersion;
+            if (SetEnglishReferenceManualVersion != null) info.ReferenceManualVersionEng = SetEnglishReferenceManualVersion;
+            if (SetUserManualVersion != null) info.UserManualVersion = SetUserManualVersion;
+            if (SetEnglishUserManualVersion != null) info.UserManualVersionEng = SetEnglishUserManualVersion;
+            if (m_SetNotNotify.HasValue) info.NotNotify = m_SetNotNotify.Value;
+            if (m_SetNotNotify_BlogArticlesID.HasValue) info.BlogArticlesNotNotify = m_SetNotNotify_BlogArticlesID.Value;
+            return info;
         }
 
         private static _2xUpdateVersionInfo ReadInfo(string path)

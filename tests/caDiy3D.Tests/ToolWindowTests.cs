@@ -87,6 +87,18 @@ namespace caDiy3D.Tests
         }
 
         [Fact]
+        public void ArticlesMarkedReadStayReadWhenTheLocalInfoIsReadAgain()
+        {
+            ServeLatest("1.0", "<a href='https://blog.example/?p=101'></a><a href='https://blog.example/?p=105'></a>");
+            var updates = new _2xUpdates();
+            updates.SetBlogArticlesID = "105";
+            updates.GetLocalUpdateInfo();
+
+            Assert.Equal("", updates.GetLatestArticlesID());
+            Assert.Equal(0, updates.Number_NewArticles);
+        }
+
+        [Fact]
         public void UnreachableOrBrokenUpdateInfoMeansNoNotificationAndAnErrorText()
         {
             var updates = new _2xUpdates();
