@@ -855,7 +855,7 @@ namespace caDiy3D
                         pipeType,
                         new Vector3(0.0254f, 0.0254f, 2.0f), 0.0012f,
                         color, spcular, velocity, 610160.1f, 600.0f, 0.0f, "", "", ""));
-                    materialInfoArrlist.Add(new DiyMaterialInfo("diyTubeMaterial4_2", grpName,
+                    materialInfoArrlist.Add(new DiyMaterialInfo("diyTubeMaterial4_3", grpName,
                         strMatName + "\nΦ31.8mm 1.6mm厚",
                         pipeType,
                         new Vector3(0.0318f, 0.0318f, 2.0f), 0.0016f,
