@@ -626,7 +626,7 @@ namespace caDiy3D
                 // When a match is found, the weight and price come from there.
                 if (orginalModelType == stdModelType && comment == strCompare)
                 {
-                    string _standardsizestr = model.StandardSizeStr;
+                    string _standardsizestr = stdModel.StandardSizeStr;
                     if (standardsizestr == _standardsizestr)
                     {
                         model.SpecificGravity = stdModel.SpecificGravity;
