@@ -795,11 +795,13 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// 木取り表での形：板は board、角材と丸棒は bar、他は other
+        /// 木取り表での形：板は board、角材と丸棒は bar、他は other。ブーリアン部品は元の種類で、
+        /// DIY 素材は CutListManager.IsPartsDisplayTypeLongRodType と同じ規則で長尺材なら bar、他は board
         /// </summary>
         public virtual CutListShapeType GetCutListShapeType()
         {
-            switch (m_ModelType)
+            _2xBoolean boolean = this as _2xBoolean;
+            switch (boolean == null ? m_ModelType : boolean.OriginalModelType)
             {
                 case ModelType.eModelTypePineBoard:
                 case ModelType.eModelTypePlyWood:
@@ -808,6 +810,18 @@ namespace caDiy3D
                 case ModelType.eModelTypeLumber:
                 case ModelType.eModelTypeCylinder:
                     return CutListShapeType.bar;
+                case ModelType.eModelTypeDiyMaterial:
+                    {
+                        _2xDiyMaterial diy = this as _2xDiyMaterial;
+                        if (diy != null)
+                        {
+                            DiyMaterialType diyMatType = diy.MaterialTypeStr;
+                            return (diyMatType == DiyMaterialType.diyMatTypeAlumiMaterial1 || diyMatType == DiyMaterialType.diyMatTypeAlumiMaterialC1 || diyMatType == DiyMaterialType.diyMatTypeSteelMaterial1
+                                || diyMatType == DiyMaterialType.diyMatTypeSteelMaterialC1 || diyMatType == DiyMaterialType.diyMatTypeWaveBoard1 || diyMatType == DiyMaterialType.diyMatTypeWaveBoard2 || diyMatType == DiyMaterialType.diyMatTypeWaveBoard3)
+                                ? CutListShapeType.board : CutListShapeType.bar;
+                        }
+                        return (boolean != null && CsvDealingLanguage.IsLongRodTypeDiyMaterial(boolean)) ? CutListShapeType.bar : CutListShapeType.board;
+                    }
                 default:
                     return CutListShapeType.other;
             }

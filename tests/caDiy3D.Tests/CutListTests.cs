@@ -76,6 +76,14 @@ namespace caDiy3D.Tests
         }
 
         [Fact]
+        public void DiyPlatesAndProcessedPartsAreLaidOutByTheirShape()
+        {
+            // a wave board is a plate; a processed part keeps the shape of what it was cut from
+            Assert.Equal(CutListShapeType.board, new _2xDiyMaterial().GetCutListShapeType());
+            Assert.Equal(CutListShapeType.bar, new _2xBoolean { OriginalModelType = ModelType.eModelTypeLumber }.GetCutListShapeType());
+        }
+
+        [Fact]
         public void PartTextShowsThePartNameNotTheMaterialName()
         {
             var lumber = Lumber(0.03f, 0.04f, 0.6f);
