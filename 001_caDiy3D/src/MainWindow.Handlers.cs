@@ -74,12 +74,18 @@ namespace caDiy3D
         private void canvasCutList_ContextMenuOpening(object sender, ContextMenuEventArgs e)
         {
             UIElement baseElement = null;
-            CutPartsControl parts = m_CutListManager.SearchParts(new Point(e.CursorLeft, e.CursorTop), ref baseElement) as CutPartsControl;
+            Point mouse = System.Windows.Input.Mouse.GetPosition(canvasCutList);
+            CutPartsControl parts = m_CutListManager.SearchParts(mouse, ref baseElement) as CutPartsControl;
             if (parts != null)
             {
                 m_CutPartsControl = parts;
                 m_elementCutList = baseElement;
                 m_CutListManager.Select(parts);
+            }
+            else
+            {
+                // SearchParts が消した木取り指示・コメント・改ページの強調を戻す
+                m_CutListManager.SearchElement(mouse);
             }
             CutBaseControl baseControl = m_elementCutList as CutBaseControl;
 
