@@ -183,11 +183,18 @@ namespace caDiy3D
             CutBaseControl baseControl = m_elementCutList as CutBaseControl;
             if (baseControl != null && m_CutPartsControl != null)
             {
-                // 空になった木取り指示も消える
+                // 部品を集計外にして（作り直しでも戻らない）、空になった木取り指示も消える
+                _2xObject model = getPartsSelectedModel(m_CutPartsControl);
+                if (model != null && !model.NoAggregated)
+                {
+                    model.NoAggregated = true;
+                    UndoPushExecute(false);
+                }
                 m_CutListManager.Delete(m_CutPartsControl.Object);
                 m_CutPartsControl = null;
                 m_elementCutList = null;
                 m_CutListManager.RefreshAggregateList(m_SceneModels);
+                SetProperty();
                 updateConfirmationFlag();
             }
         }
