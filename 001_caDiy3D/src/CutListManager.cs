@@ -262,6 +262,10 @@ namespace caDiy3D
                             {
                                 parts_ctrl.ArrangeTB = list_parts.ArrangeTB;
                                 parts_ctrl.ArrangeLR = list_parts.ArrangeLR;
+                                if (list_parts.Rotated)
+                                {
+                                    parts_ctrl.PartsRotation();
+                                }
                                 parts_ctrl.PartsText = list_parts.PartsText;
                                 parts_ctrl.LayerColor = GetFolderColor4(parts_ctrl.Object.Layer);
                                 // Weight and gravity are taken from each found part, so the last

@@ -81,6 +81,11 @@ namespace caDiy3D
             set { m_PartsText = value; }
         }
         /// <summary>
+        /// True when the part is turned 90° on its board. Files without it load unturned.
+        /// </summary>
+        [XmlElement]
+        public bool Rotated { get; set; }
+        /// <summary>
         /// Location is saved only through LocationStr, as "X,Y".
         /// </summary>
         [XmlIgnore]
@@ -110,6 +115,7 @@ namespace caDiy3D
             this.m_PartsText = parts.PartsText;
             this.ArrangeTB = parts.ArrangeTB;
             this.ArrangeLR = parts.ArrangeLR;
+            this.Rotated = parts.Rotated;
             this.Location = parts.Location;
             this.m_CutID = parts.CutID;
         }
@@ -122,6 +128,7 @@ namespace caDiy3D
             this.m_PartsText = parts.PartsText;
             this.ArrangeTB = parts.ArrangeTB;
             this.ArrangeLR = parts.ArrangeLR;
+            this.Rotated = parts.Rotated;
             this.Location = parts.Location;
             this.m_CutID = parts.CutID;
         }

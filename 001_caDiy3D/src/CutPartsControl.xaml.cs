@@ -101,6 +101,14 @@ namespace caDiy3D
             }
         }
 
+        /// <summary>
+        /// 90°回転しているか（PartsRotation で切り替える）
+        /// </summary>
+        public bool Rotated
+        {
+            get { return m_Rotated; }
+        }
+
         public float Zoom
         {
             get { return m_Zoom; }
