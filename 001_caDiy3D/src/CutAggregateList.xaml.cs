@@ -24,6 +24,11 @@ namespace caDiy3D
     TotalValue m_TotalValues = new TotalValue();
 
     /*
+     * 単価が変えられた（図面の変更として知らせる）.
+     */
+    public event EventHandler<EventArgs> UnitPriceChanged;
+
+    /*
      * 総額. 設定する値は float.Parse できる文字列で、円表記で表示する.
      */
     public string CostText
@@ -162,6 +167,7 @@ namespace caDiy3D
         total.Weight += item.Weight;
       }
       SetTotalValueText(total);
+      if (UnitPriceChanged != null) UnitPriceChanged(this, e);
     }
 
     /*

@@ -169,6 +169,7 @@ namespace caDiy3D
         {
             m_CutListManager = new CutListManager();
             m_CutListManager.Initialize(stackPanelCutList, canvasCutList, cutAggregateList, listBoxLayer, paintAggregateList);
+            cutAggregateList.UnitPriceChanged += (s, e) => updateConfirmationFlag();
         }
 
         /// <summary>
