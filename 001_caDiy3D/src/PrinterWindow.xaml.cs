@@ -420,6 +420,11 @@ namespace caDiy3D
                 float scale = Math.Min(area.Width / page.Item2.Width, area.Height / page.Item2.Height);
                 area = new RectangleF(area.X, area.Y, page.Item2.Width * scale, page.Item2.Height * scale);
             }
+            else
+            {
+                // 実寸: カメラを合わせた印刷可能範囲(原点はその左上)に描く
+                area = new RectangleF(PointF.Empty, PageArea);
+            }
             e.Graphics.DrawImage(page.Item1, area, page.Item2, GraphicsUnit.Pixel);
             string header = string.Join("  ", new[] { SceneName, page.Item3, UserAccount }.Where(s => !string.IsNullOrEmpty(s)).Distinct());
             using (Font font = new Font(Settings?.ObjectTextFont ?? "Meiryo UI", 9))
