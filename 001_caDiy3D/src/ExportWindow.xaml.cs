@@ -233,11 +233,15 @@ namespace caDiy3D
             List<Vector3[]> triangles = new List<Vector3[]>();
             foreach (_2xObject model in SceneModels.Where(m => !m.Hide && IsModelVisible(m) && _2xUtility.IsMaterialModel(m)))
             {
-                // 部品モデル(メッシュ)は外形の箱でなく、表示しているメッシュの面を出す
+                // 部品モデル(メッシュ)・加工済み・ワイヤーメッシュは外形の箱でなく、形状加工と同じメッシュの面を出す
                 MeshInfoItem mesh = (model is _2xPolygon && MeshModelMng != null) ? MeshModelMng.GetItem(((_2xPolygon)model).ListPolygon) : null;
-                Net3dBool.Solid solid = (mesh == null) ? model.ConvertCadiyToNet3dBoolSolid() : null;
-                Vector3[] points = (mesh != null) ? mesh.MeshVertex.ToArray() : solid.getVertices().Select(p => new Vector3((float)p.x, (float)p.y, (float)p.z)).ToArray();
-                int[] indices = (mesh != null) ? mesh.MeshFaceInfo.SelectMany(f => Enumerable.Range(1, Math.Max(0, f.nVertex - 2)).SelectMany(i => new[] { f.indices[0], f.indices[i], f.indices[i + 1] })).ToArray() : solid.getIndices();
+                _2xBoolean boolean = model as _2xBoolean;
+                _2xWireMesh wireMesh = model as _2xWireMesh;
+                Vector3[] meshVertex = (boolean != null) ? boolean.MeshVertex : (wireMesh != null) ? wireMesh.MeshVertex : mesh?.MeshVertex.ToArray();
+                List<FaceInfo> meshFaces = (boolean != null) ? boolean.MeshFaceInfo : (wireMesh != null) ? wireMesh.MeshFaceInfo : mesh?.MeshFaceInfo;
+                Net3dBool.Solid solid = (meshFaces == null) ? model.ConvertCadiyToNet3dBoolSolid() : null;
+                Vector3[] points = (meshFaces != null) ? meshVertex : solid.getVertices().Select(p => new Vector3((float)p.x, (float)p.y, (float)p.z)).ToArray();
+                int[] indices = (meshFaces != null) ? meshFaces.SelectMany(f => Enumerable.Range(1, Math.Max(0, f.nVertex - 2)).SelectMany(i => new[] { f.indices[0], f.indices[i], f.indices[i + 1] })).ToArray() : solid.getIndices();
                 Matrix4 rot = Matrix4.CreateFromQuaternion(model.Quaternion);
                 Vector3[] world = points.Select(p =>
                 {
