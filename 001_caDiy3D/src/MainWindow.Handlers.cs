@@ -74,12 +74,18 @@ namespace caDiy3D
         private void canvasCutList_ContextMenuOpening(object sender, ContextMenuEventArgs e)
         {
             UIElement baseElement = null;
-            CutPartsControl parts = m_CutListManager.SearchParts(new Point(e.CursorLeft, e.CursorTop), ref baseElement) as CutPartsControl;
+            Point mouse = System.Windows.Input.Mouse.GetPosition(canvasCutList);
+            CutPartsControl parts = m_CutListManager.SearchParts(mouse, ref baseElement) as CutPartsControl;
             if (parts != null)
             {
                 m_CutPartsControl = parts;
                 m_elementCutList = baseElement;
                 m_CutListManager.Select(parts);
+            }
+            else
+            {
+                // SearchParts が消した木取り指示・コメント・改ページの強調を戻す
+                m_CutListManager.SearchElement(mouse);
             }
             CutBaseControl baseControl = m_elementCutList as CutBaseControl;
 
@@ -177,11 +183,18 @@ namespace caDiy3D
             CutBaseControl baseControl = m_elementCutList as CutBaseControl;
             if (baseControl != null && m_CutPartsControl != null)
             {
-                // 空になった木取り指示も消える
+                // 部品を集計外にして（作り直しでも戻らない）、空になった木取り指示も消える
+                _2xObject model = getPartsSelectedModel(m_CutPartsControl);
+                if (model != null && !model.NoAggregated)
+                {
+                    model.NoAggregated = true;
+                    UndoPushExecute(false);
+                }
                 m_CutListManager.Delete(m_CutPartsControl.Object);
                 m_CutPartsControl = null;
                 m_elementCutList = null;
                 m_CutListManager.RefreshAggregateList(m_SceneModels);
+                SetProperty();
                 updateConfirmationFlag();
             }
         }
