@@ -506,6 +506,8 @@ namespace caDiy3D
         public virtual void LocationMove(Vector3 vect)
         {
             m_Location += vect;
+            // 移動サンプル表示のずれは移動で使い切る
+            m_SnapVector = new Vector3();
             SetOBB();
         }
 

@@ -76,6 +76,21 @@ namespace caDiy3D.Tests
         }
 
         [Fact]
+        public void SnappedMoveUsesUpItsOffset()
+        {
+            var board = TurnedBoard();
+            Vector3 start = board.Location;
+            board.SnapVector = new Vector3(0.01f, 0, 0);     // SearchMoveSnap
+
+            // 移動モードのマウスアップは毎回 LocationMove(SnapVector)
+            board.LocationMove(board.SnapVector);
+            board.LocationMove(board.SnapVector);
+
+            Near(start + new Vector3(0.01f, 0, 0), board.Location);
+            Near(board.Location, board.VirtualLocation);     // 描画・ピック位置
+        }
+
+        [Fact]
         public void TopFaceOfATurnedBoardLiesOnItsTop()
         {
             var board = TurnedBoard();
