@@ -660,6 +660,9 @@ namespace caDiy3D
             m_Vertex = vertexes.ToArray();
             m_FaceInfo = faces;
             m_WorldVertex = null;
+            // 丸め込みの描画メッシュは元の形のもの。以後はこの頂点と面を使う
+            m_ArrayRoundVertex = null;
+            m_ListRoundFaceInfo = null;
         }
 
         /// <summary>

@@ -24,6 +24,11 @@ namespace caDiy3D.Tests
         {
             _2xObject faceA = new _2xObject(a);
             faceA.SetOutlineFaceInfo();
+            return ProcessFace(faceA, b, mode);
+        }
+
+        private static _2xBoolean ProcessFace(_2xObject faceA, _2xObject b, string mode)
+        {
             _2xObject faceB = new _2xObject(b);
             faceB.SetOutlineFaceInfo();
             _2xObject baseModel = new _2xObject(faceA);
@@ -51,6 +56,19 @@ namespace caDiy3D.Tests
             Assert.NotEmpty(result.MeshFaceInfo);
             Assert.Equal(expectedX, result.Size.X, 3);
             Assert.Equal(0.1f, result.Size.Z, 3);
+        }
+
+        [Fact]
+        public void SecondDifferenceCutsTheProcessedPart()
+        {
+            _2xBoolean first = Process(Board(0.2f, 0.02f, 0.1f, Vector3.Zero), Board(0.2f, 0.02f, 0.1f, new Vector3(0.1f, 0, 0)), "Difference");
+
+            // GetFaceModel: a processed part goes in as its stored mesh
+            _2xObject face = new _2xObject(first);
+            face.SetPolygonFaceInfo(first.MeshVertex.ToList(), first.MeshFaceInfo);
+            _2xBoolean second = ProcessFace(face, Board(0.1f, 0.02f, 0.1f, new Vector3(-0.1f, 0, 0)), "Difference");
+
+            Assert.Equal(0.05f, second.Size.X, 3);
         }
 
         [Fact]
