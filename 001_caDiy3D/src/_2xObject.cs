@@ -215,6 +215,8 @@ namespace caDiy3D
             m_GuidanceURL = model.m_GuidanceURL;
             m_HasGuidanceURL = model.m_HasGuidanceURL;
             m_PreviewOffset = model.m_PreviewOffset;
+            m_GroupCriteria = model.m_GroupCriteria;
+            m_PartsName = model.m_PartsName;
             m_SurfaceArea = model.m_SurfaceArea;
             m_AABB_Min = model.m_AABB_Min;
             m_AABB_Max = model.m_AABB_Max;

@@ -160,6 +160,24 @@ namespace caDiy3D.Tests
         }
 
         [Fact]
+        public void UndoKeepsTheReferencePartAndItsNameMarker()
+        {
+            _2xUndoManager undo = new _2xUndoManager();
+            _2xBoard board = Board(0.5f, 0.02f, 0.2f, Vector3.Zero);
+            board.GroupCriteria = true;
+            board.PartsName = new _2xMarker();
+            List<_2xObject> scene = new List<_2xObject> { board };
+            undo.Push(scene, new List<_2xObject>());
+            undo.Push(scene, new List<_2xObject>());
+
+            undo.Pop(scene, new List<_2xObject>());
+
+            _2xObject back = Assert.Single(scene);
+            Assert.True(back.GroupCriteria);
+            Assert.NotNull(back.PartsName);
+        }
+
+        [Fact]
         public void UndoWithNothingToGoBackToLeavesTheSceneAlone()
         {
             _2xUndoManager undo = new _2xUndoManager();
