@@ -21,6 +21,7 @@ namespace caDiy3D
         private Font m_InfoFont;
         private System.Windows.Point m_DpiScale;
         private bool m_InputMode;
+        private System.Drawing.Point m_DrawPoint;
 
         public event EventHandler<EventArgs> EnterKeyDown;
         public event EventHandler<EventArgs> EscapeKeyDown;
@@ -42,6 +43,8 @@ namespace caDiy3D
             m_InputWindow.ShowInTaskbar = false;
             m_InputWindow.WindowStyle = System.Windows.WindowStyle.None;
             m_InputWindow.ResizeMode = System.Windows.ResizeMode.NoResize;
+            // ホバーで出すだけではビューからフォーカスを奪わない（最初の数字キーでビュー側が移す）
+            m_InputWindow.ShowActivated = false;
             m_InputWindow.EnterKeyDown += (s, e) => EnterKeyDown?.Invoke(this, e);
             m_InputWindow.EscapeKeyDown += (s, e) => EscapeKeyDown?.Invoke(this, e);
             m_InputWindow.TextBoxLostFocus += (s, e) => LostFocus?.Invoke(this, e);
@@ -49,7 +52,21 @@ namespace caDiy3D
 
         public BalloonType DrawType { get; set; }
         public int DrawRate { get; set; }
-        public System.Drawing.Point DrawPoint { get; set; }
+        /// <summary>
+        /// 入力ウィンドウの表示中は、位置が変わるとウィンドウもついて動く
+        /// </summary>
+        public System.Drawing.Point DrawPoint
+        {
+            get { return m_DrawPoint; }
+            set
+            {
+                m_DrawPoint = value;
+                if (m_InputMode)
+                {
+                    PlaceInputWindow();
+                }
+            }
+        }
         /// <summary>
         /// 入力値が確定済み（表示位置を操作中ハンドルに固定する）
         /// </summary>
@@ -79,7 +96,7 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// true で DrawPoint の位置に入力ウィンドウを出し、テキストボックスにフォーカスを移す。false で隠す。
+        /// true で DrawPoint の位置に入力ウィンドウを出す（フォーカスは移さない）。false で隠す。
         /// </summary>
         public bool InputMode
         {
@@ -89,14 +106,8 @@ namespace caDiy3D
                 m_InputMode = value;
                 if (value)
                 {
-                    if (m_GLControl != null)
-                    {
-                        System.Drawing.Point scr = m_GLControl.PointToScreen(DrawPoint);
-                        m_InputWindow.Left = scr.X / m_DpiScale.X;
-                        m_InputWindow.Top = scr.Y / m_DpiScale.Y - m_InputWindow.Height;
-                    }
+                    PlaceInputWindow();
                     m_InputWindow.Show();
-                    m_InputWindow.textBoxNum.Focus();
                     m_InputWindow.textBoxNum.SelectAll();
                 }
                 else
@@ -104,6 +115,16 @@ namespace caDiy3D
                     InputFixed = false;
                     m_InputWindow.Hide();
                 }
+            }
+        }
+
+        private void PlaceInputWindow()
+        {
+            if (m_GLControl != null)
+            {
+                System.Drawing.Point scr = m_GLControl.PointToScreen(DrawPoint);
+                m_InputWindow.Left = scr.X / m_DpiScale.X;
+                m_InputWindow.Top = scr.Y / m_DpiScale.Y - m_InputWindow.Height;
             }
         }
 
