@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
@@ -163,6 +164,7 @@ namespace caDiy3D
                 obj.Hide = false;
                 obj.Selected = true;
                 MakePartsName(obj);
+                updatePasteModelPaintColor(obj);
                 m_SceneModels.Add(obj);
                 m_SelectedModels.Add(obj);
             }
@@ -170,6 +172,16 @@ namespace caDiy3D
             {
                 return;
             }
+            // 貼り付けたセットは元のセットと別の番号にする（フォルダの複写と同じ）
+            foreach (var group in m_SelectedModels.GroupBy(x => new { x.CommentText, x.SameSetID }).Where(x => x.Count() > 1 && x.Key.SameSetID != 0).ToList())
+            {
+                m_ObjectSameSetID++;
+                foreach (_2xObject model in group)
+                {
+                    model.SameSetID = GetObjectSameSetID();
+                }
+            }
+            m_ObjectSameSetID++;
             FinishPaste();
         }
 
@@ -250,6 +262,11 @@ namespace caDiy3D
 
         private void PastePicture(string path, string base64)
         {
+            // 制限モードでは写真の追加ツールと同じく写真を足さない
+            if (m_LimitMode)
+            {
+                return;
+            }
             _2xPicture picture = AddPictureObject();
             picture.ImageMode = true;
             picture.ImagePath = path;
