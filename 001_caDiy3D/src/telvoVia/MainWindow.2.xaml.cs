@@ -93,8 +93,7 @@ namespace caDiy3D
             Model.ModelType == ModelType.eModelTypePicture ||
             Model.ModelType == ModelType.eModelTypePolygon ||
             Model.ModelType == ModelType.eModelTypeBoolean) {
-              // A zero delta makes SetLength write back the current Size.Z, so skipped models do
-              // not change during the animation.
+              // A zero delta marks a skipped model, which the animation leaves alone.
               fDelta = 0.0f;
             } else {
               fDelta = Model.Size.Z - fAnyLength;
@@ -114,6 +113,10 @@ namespace caDiy3D
               {
                 _2xObject Model_ = m_SelectedModels[i];
                 fDelta = delta_size[i];
+                if (fDelta == 0.0f)
+                {
+                  continue;
+                }
                 float zDelta = m_Settings.Animation ? fDelta / 4.0f : fDelta;
                 Model_.SetLength(Model_.Size.Z - zDelta, 2);
               }
