@@ -128,7 +128,7 @@ namespace caDiy3D
 				toolBarHome_ListViewItem_ProcessUnion.IsEnabled = nBooleanModel > 1;
 				toolBarHome_ListViewItem_ProcessDifference.IsEnabled = nBooleanModel > 1;
 				toolBarHome_ListViewItem_ProcessIntersection.IsEnabled = nBooleanModel > 1;
-				MenuEditBoolean.IsEnabled = (nBooleanModel > 1);
+				MenuEditBoolean.IsEnabled = (nBooleanModel > 1) && !m_LimitMode;
 
 				// モデル整列
 				int nLayoutModelCount = CountSlectedModelsNum();

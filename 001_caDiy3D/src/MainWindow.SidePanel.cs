@@ -774,7 +774,7 @@ namespace caDiy3D {
             toolBarHome_ListViewItem_ProcessUnion.IsEnabled = IsMultiModelSelected && isProperty;
             toolBarHome_ListViewItem_ProcessDifference.IsEnabled = IsMultiModelSelected && isProperty;
             toolBarHome_ListViewItem_ProcessIntersection.IsEnabled = IsMultiModelSelected && isProperty;
-            MenuEditBoolean.IsEnabled = IsMultiModelSelected && isProperty;
+            MenuEditBoolean.IsEnabled = IsMultiModelSelected && isProperty && (!m_LimitMode);
             tbButtonEditContentCut.IsEnabled = IsModelSelected;
             MenuEditContentCut.IsEnabled = IsModelSelected;
             MenuEditDelete.IsEnabled = IsModelSelected;
