@@ -506,6 +506,8 @@ namespace caDiy3D
         public virtual void LocationMove(Vector3 vect)
         {
             m_Location += vect;
+            // 移動サンプル表示のずれは移動で使い切る
+            m_SnapVector = new Vector3();
             SetOBB();
         }
 
@@ -659,6 +661,9 @@ namespace caDiy3D
             m_Vertex = vertexes.ToArray();
             m_FaceInfo = faces;
             m_WorldVertex = null;
+            // 丸め込みの描画メッシュは元の形のもの。以後はこの頂点と面を使う
+            m_ArrayRoundVertex = null;
+            m_ListRoundFaceInfo = null;
         }
 
         /// <summary>
