@@ -3564,48 +3564,7 @@ namespace caDiy3D
         /// </summary>
         public static bool IsPartsDisplayTypeLongRodType(_2xObject partsObject)
         {
-            bool isLongRodType = false;
-            ModelType modelType = GetObjectModelType(partsObject);
-            switch (modelType)
-            {
-                case ModelType.eModelTypeLumber:
-                    isLongRodType = true;
-                    break;
-                case ModelType.eModelTypeCylinder:
-                    isLongRodType = true;
-                    break;
-                case ModelType.eModelTypeDiyMaterial:
-                    {
-                        _2xDiyMaterial diyControlModel = partsObject as _2xDiyMaterial;
-                        if (diyControlModel != null)
-                        {
-                            DiyMaterialType diyMatType = diyControlModel.MaterialTypeStr;
-                            if (diyMatType == DiyMaterialType.diyMatTypeAlumiMaterial1 || diyMatType == DiyMaterialType.diyMatTypeAlumiMaterialC1 || diyMatType == DiyMaterialType.diyMatTypeSteelMaterial1
-                                || diyMatType == DiyMaterialType.diyMatTypeSteelMaterialC1 || diyMatType == DiyMaterialType.diyMatTypeWaveBoard1 || diyMatType == DiyMaterialType.diyMatTypeWaveBoard2 || diyMatType == DiyMaterialType.diyMatTypeWaveBoard3
-                                )
-                            {
-                                isLongRodType = false;
-                            }
-                            else
-                            {
-                                isLongRodType = true;
-                            }
-                        }
-                        else
-                        {
-                            _2xBoolean diyBooleanModelControlModel = partsObject as _2xBoolean;
-                            if(diyBooleanModelControlModel != null)
-                            {
-                                isLongRodType = CsvDealingLanguage.IsLongRodTypeDiyMaterial(diyBooleanModelControlModel);
-                            }
-                        }
-                    }
-                    break;
-                default:
-                    isLongRodType = false;
-                    break;
-            }
-            return isLongRodType;
+            return partsObject.GetCutListShapeType() == CutListShapeType.bar;
         }
 
         public static bool IsSameBasedDiyMaterail(_2xObject partsObject, _2xDiyMaterial baseDIYMaterail)

@@ -798,7 +798,7 @@ namespace caDiy3D
 
         /// <summary>
         /// 木取り表での形：板は board、角材と丸棒は bar、他は other。ブーリアン部品は元の種類で、
-        /// DIY 素材は CutListManager.IsPartsDisplayTypeLongRodType と同じ規則で長尺材なら bar、他は board
+        /// DIY 素材はアルミ・スチール板と波板が board、他の長尺材は bar（CutListManager.IsPartsDisplayTypeLongRodType もこれによる）
         /// </summary>
         public virtual CutListShapeType GetCutListShapeType()
         {
