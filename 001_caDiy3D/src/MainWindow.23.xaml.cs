@@ -1219,10 +1219,7 @@ namespace caDiy3D
         private void setUpdateButton(_2xUpdates updateInfo)
         {
             // Shown while the downloaded installer of a newer version is ready, to install it later.
-            Version latest;
-            bool blnNewer = updateInfo.LatestVersion != null && Version.TryParse(updateInfo.LatestVersion.Version, out latest)
-                && latest > typeof(_2xUpdates).Assembly.GetName().Version;
-            tbInstaller.Visibility = (blnNewer && isInstallerUptodate(updateInfo)) ? Visibility.Visible : Visibility.Collapsed;
+            tbInstaller.Visibility = (updateInfo.IsLatestVersionNewer() && isInstallerUptodate(updateInfo)) ? Visibility.Visible : Visibility.Collapsed;
         }
         
         /// <summary>

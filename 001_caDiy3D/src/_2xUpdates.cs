@@ -153,7 +153,15 @@ namespace caDiy3D
         /// </summary>
         public bool Exists_NotificationOfVersionUpdate()
         {
-            if (LatestVersion == null || GetNotNotify_Version)
+            return !GetNotNotify_Version && IsLatestVersionNewer();
+        }
+
+        /// <summary>
+        /// 最新版が実行中のバージョンより新しければ true
+        /// </summary>
+        public bool IsLatestVersionNewer()
+        {
+            if (LatestVersion == null)
             {
                 return false;
             }
