@@ -162,9 +162,9 @@ namespace caDiy3D
             try
             {
                 var result = dt.Compute(formula, "").ToString();
-                float num_result = 0;
+                double num_result = 0;
 
-                if (!float.TryParse(result, out num_result))
+                if (!double.TryParse(result, out num_result))
                 {
                     Formula.Text = formula;
                     Calculation.Text = "Error";
