@@ -24,8 +24,6 @@ namespace caDiy3D
             set
             {
                 m_CommentText = value;
-                // The setter is the only place, besides the copy constructor, that pushes the text
-                // into the text block.
                 textBlockComment.Text = m_CommentText;
             }
         }
@@ -71,6 +69,7 @@ namespace caDiy3D
             InitializeComponent();
             // Starts with the placeholder prompt text.
             m_CommentText = caDiy3D.Properties.Resources.CutBaseCommentAddComment;
+            textBlockComment.Text = m_CommentText;
             m_CommentEditing = false;
         }
 
