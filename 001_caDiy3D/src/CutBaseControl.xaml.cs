@@ -366,9 +366,9 @@ namespace caDiy3D {
 				Vector3 sizeVector = new Vector3(Size.X, Size.Y, size);
 				Weight = MainWindow.GetWeightAndPriceValueAfterSizeChange(this, sizeVector, ref price);
 			} else {
-				// The round case uses Size.Z, which is still the untrimmed length here because
-				// m_MaxSize.Z is only updated afterwards.
-				Weight = (float)Math.Round(Math.Pow((Size.X / 2), 2) * Math.PI * Size.Z * 100 * 100 * 100 * SpecificGravity);
+				// The round case uses the trimmed length, since Size.Z is still the untrimmed
+				// length here because m_MaxSize.Z is only updated afterwards.
+				Weight = (float)Math.Round(Math.Pow((Size.X / 2), 2) * Math.PI * size * 100 * 100 * 100 * SpecificGravity);
 			}
 			// Assigned after the weight and price are computed because the formulas above read the
 			// old values.
@@ -1150,9 +1150,11 @@ namespace caDiy3D {
 							return true;
 						}
 					}
-					// CheckLineCross as written only ever returns 0 or 1, so the
+					// The crossing is counted with a half-open rule on the edge heights, so a
+					// vertex on the ray is counted once; it only ever yields 0 or 1, so the
 					// PointShareTwo/PointShareThree branch below is never reached from here.
-					int crossPt = CheckLineCross(line1[0], line1[1], line2[0], line2[1]);
+					int crossPt = ((line1[0].Y > p.Y) != (line1[1].Y > p.Y) &&
+						p.X < line1[0].X + (p.Y - line1[0].Y) * (line1[1].X - line1[0].X) / (line1[1].Y - line1[0].Y)) ? 1 : 0;
 					if (crossPt == 0) {
 						continue;
 					} else if (crossPt == 1) {
