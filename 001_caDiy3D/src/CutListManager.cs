@@ -2002,10 +2002,10 @@ namespace caDiy3D
         // 天板木取り指示パーツ調整
         public void ArrangeBase(CutBaseControl main_base)
         {
+            bool isBaseExist = false;
             foreach (UIElement dest_control in m_CutListPartsList)
             {
                 CutBaseControl ctrl = null;
-                bool isBaseExist = false;
 
                 if ((ctrl = dest_control as CutBaseControl) != null)
                 {
@@ -2021,7 +2021,7 @@ namespace caDiy3D
                                 }
                                 continue;
                             }
-                            else if (ctrl.Size.X != main_base.Size.X || ctrl.Size.Y != main_base.Size.Y) // 天近は判別しない
+                            else if (ctrl.Size.X != main_base.Size.X || ctrl.Size.Y != main_base.Size.Y || ctrl.PartsName != main_base.PartsName) // 天近は判別しない
                             {
                                 if (isBaseExist)
                                 {
@@ -2467,7 +2467,8 @@ namespace caDiy3D
                             // タイプ、長さ、コメントテキスト、製造元が一致するもの
                             if (screw.ScrewLength == content_screw.ScrewLength &&
                                 screw.CommentText == content_screw.CommentText &&
-                                screw.ScrewType == content_screw.ScrewType)
+                                screw.ScrewType == content_screw.ScrewType &&
+                                content.StandardSize.Equals(sample.StandardSize) && content.Price == sample.Price)
                             {
                                 switch (content_screw.ScrewLayout)
                                 {
