@@ -3,6 +3,7 @@ namespace caDiy3D
     using OpenTK;
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Xml.Serialization;
 
     /// <summary>
@@ -93,16 +94,15 @@ namespace caDiy3D
         [XmlElement("Location")]
         public string LocationStr
         {
-            // ToString and float.Parse both use the current culture, so with a comma decimal
-            // separator "1,5" splits into the wrong fields. A file should be loaded under the same
-            // culture it was saved with.
-            get { return Location.X.ToString() + "," + Location.Y.ToString(); }
+            // ToString and float.Parse both use the invariant culture, so the decimal separator is
+            // always a dot and never clashes with the comma between fields.
+            get { return Location.X.ToString(CultureInfo.InvariantCulture) + "," + Location.Y.ToString(CultureInfo.InvariantCulture); }
             set
             {
                 // Parsing fails on a null value, a missing comma or a non-number; there is no
                 // fallback. A saved "1.5,2" loads as Location (1.5, 2).
                 string[] str = value.Split(',');
-                Location = new Vector2(float.Parse(str[0]), float.Parse(str[1]));
+                Location = new Vector2(float.Parse(str[0], CultureInfo.InvariantCulture), float.Parse(str[1], CultureInfo.InvariantCulture));
             }
         }
         public CutParts()
@@ -157,16 +157,16 @@ namespace caDiy3D
         {
             get
             {
-                return m_Size.X.ToString() + "," + m_Size.Y.ToString() + "," + m_Size.Z.ToString();
+                return m_Size.X.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Y.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Z.ToString(CultureInfo.InvariantCulture);
             }
             set
             {
                 // A string with fewer than three fields throws. Extra fields are ignored.
                 // "900,450,18" gives Size (900, 450, 18).
                 string[] str = value.Split(',');
-                m_Size.X = float.Parse(str[0]);
-                m_Size.Y = float.Parse(str[1]);
-                m_Size.Z = float.Parse(str[2]);
+                m_Size.X = float.Parse(str[0], CultureInfo.InvariantCulture);
+                m_Size.Y = float.Parse(str[1], CultureInfo.InvariantCulture);
+                m_Size.Z = float.Parse(str[2], CultureInfo.InvariantCulture);
             }
         }
         [XmlElement("Title")]
@@ -263,16 +263,16 @@ namespace caDiy3D
         {
             get
             {
-                return m_MaxSize.X.ToString() + "," + m_MaxSize.Y.ToString() + "," + m_MaxSize.Z.ToString();
+                return m_MaxSize.X.ToString(CultureInfo.InvariantCulture) + "," + m_MaxSize.Y.ToString(CultureInfo.InvariantCulture) + "," + m_MaxSize.Z.ToString(CultureInfo.InvariantCulture);
             }
             set
             {
                 // Same format and culture rule as the separator's Size: three comma-joined floats.
                 // Reads fail on fewer than three fields and ignore any beyond three.
                 string[] str = value.Split(',');
-                m_MaxSize.X = float.Parse(str[0]);
-                m_MaxSize.Y = float.Parse(str[1]);
-                m_MaxSize.Z = float.Parse(str[2]);
+                m_MaxSize.X = float.Parse(str[0], CultureInfo.InvariantCulture);
+                m_MaxSize.Y = float.Parse(str[1], CultureInfo.InvariantCulture);
+                m_MaxSize.Z = float.Parse(str[2], CultureInfo.InvariantCulture);
             }
         }
         [XmlElement("UnitPrice")]
