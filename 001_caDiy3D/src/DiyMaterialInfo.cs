@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using OpenTK;
 using OpenTK.Graphics;
 
@@ -51,18 +52,17 @@ namespace caDiy3D
         public string SizeStr
         {
             // Written as X,Y,Z joined by commas, so the setter below can split it back into three
-            // parts. The numbers use the current culture, so a culture whose decimal mark is a
-            // comma would produce more than three parts.
-            get { return  m_Size.X + "," + m_Size.Y + "," + m_Size.Z; }
+            // parts. The numbers use the invariant culture, so the decimal mark is always a dot.
+            get { return  m_Size.X.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Y.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Z.ToString(CultureInfo.InvariantCulture); }
             set {
                 // Needs at least three comma-separated parts. Fewer throws
                 // IndexOutOfRangeException, and anything after the third part is ignored. A null
                 // value throws before any field changes, but a bad second or third part leaves the
                 // earlier parts already written.
                 string[] tok = value.Split(',');
-                m_Size.X = float.Parse(tok[0]);
-                m_Size.Y = float.Parse(tok[1]);
-                m_Size.Z = float.Parse(tok[2]);
+                m_Size.X = float.Parse(tok[0], CultureInfo.InvariantCulture);
+                m_Size.Y = float.Parse(tok[1], CultureInfo.InvariantCulture);
+                m_Size.Z = float.Parse(tok[2], CultureInfo.InvariantCulture);
             }
         }
         // カラーテーブル
@@ -74,16 +74,16 @@ namespace caDiy3D
         {
             // Colour components are written in R,G,B,A order, and the setter reads them back in
             // that same order.
-            get { return m_Color.R + "," + m_Color.G + "," + m_Color.B + "," + m_Color.A; }
+            get { return m_Color.R.ToString(CultureInfo.InvariantCulture) + "," + m_Color.G.ToString(CultureInfo.InvariantCulture) + "," + m_Color.B.ToString(CultureInfo.InvariantCulture) + "," + m_Color.A.ToString(CultureInfo.InvariantCulture); }
             set
             {
                 // Needs four parts. A three-part "1,1,1" string throws instead of falling back to
                 // a default alpha.
                 string[] tok = value.Split(',');
-                m_Color.R = float.Parse(tok[0]);
-                m_Color.G = float.Parse(tok[1]);
-                m_Color.B = float.Parse(tok[2]);
-                m_Color.A = float.Parse(tok[3]);
+                m_Color.R = float.Parse(tok[0], CultureInfo.InvariantCulture);
+                m_Color.G = float.Parse(tok[1], CultureInfo.InvariantCulture);
+                m_Color.B = float.Parse(tok[2], CultureInfo.InvariantCulture);
+                m_Color.A = float.Parse(tok[3], CultureInfo.InvariantCulture);
             }
         }
         // 資材の種類
@@ -105,13 +105,13 @@ namespace caDiy3D
         [System.Xml.Serialization.XmlElement("Edit")]
         public string EditStr
         {
-            get { return m_Edit.X + "," + m_Edit.Y + "," + m_Edit.Z; }
+            get { return m_Edit.X.ToString(CultureInfo.InvariantCulture) + "," + m_Edit.Y.ToString(CultureInfo.InvariantCulture) + "," + m_Edit.Z.ToString(CultureInfo.InvariantCulture); }
             set
             {
                 string[] tok = value.Split(',');
-                m_Edit.X = float.Parse(tok[0]);
-                m_Edit.Y = float.Parse(tok[1]);
-                m_Edit.Z = float.Parse(tok[2]);
+                m_Edit.X = float.Parse(tok[0], CultureInfo.InvariantCulture);
+                m_Edit.Y = float.Parse(tok[1], CultureInfo.InvariantCulture);
+                m_Edit.Z = float.Parse(tok[2], CultureInfo.InvariantCulture);
             }
         }
         // 備考欄
