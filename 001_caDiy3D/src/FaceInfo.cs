@@ -172,6 +172,7 @@ namespace caDiy3D
                     VertexNormalize[i] = new Vector3(info.VertexNormalize[i]);
                 }
             }
+            FaceNormalize = info.FaceNormalize;
 		}
 
 		/// <summary>
