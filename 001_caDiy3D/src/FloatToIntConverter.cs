@@ -27,9 +27,9 @@ namespace caDiy3D
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Expects string input and returns a double. Text that cannot be parsed throws
+            // Expects string or numeric input and returns a double. Text that cannot be parsed throws
             // FormatException.
-            var paint = double.Parse((string)value);
+            var paint = value is string ? double.Parse((string)value) : System.Convert.ToDouble(value);
             return paint;
         }
     }
