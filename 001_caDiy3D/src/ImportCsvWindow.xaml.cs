@@ -249,6 +249,7 @@ namespace caDiy3D
         private void Load_CSV()
         {
             m_LoadList.Clear();
+            m_Cancel = false;
             labelLoadCount_OK.Text = "0";
             labelLoadCount_NG.Text = "0";
             buttonImport.IsEnabled = false;
