@@ -287,6 +287,7 @@ namespace caDiy3D
             // every layer until SetVisibleLayer or LoadLayerVisible fills it.
             m_LayerVisibles = new List<LayerVisibleInfo>();
             m_LayerColor = item.m_LayerColor;
+            rectFolderColor.Fill = m_LayerColor;
             m_LayerColorMode = item.m_LayerColorMode;
             // The copy and the source share one colour gallery instance.
             m_FolderColorGallary = item.m_FolderColorGallary;
@@ -302,6 +303,7 @@ namespace caDiy3D
             this.nameTextBox.HorizontalAlignment = HorizontalAlignment.Left;
             this.nameTextBox.Visibility = Visibility.Hidden;
             this.nameTextBox.Text = item.nameTextBox.Text;
+            this.LayerText = item.LayerText;
         }
 
         public void SetVisibleLayer(System.Windows.Controls.ListBox listBoxLayer)
