@@ -922,7 +922,7 @@ namespace caDiy3D
                     }
 
                     // 編集メニュー：グループ化
-                    if (e.KeyCode == WinFormsSystem.Keys.G && MenuEditGrouping.IsEnabled)
+                    if (e.KeyCode == WinFormsSystem.Keys.G && !e.Control && MenuEditGrouping.IsEnabled)
                     {
                         Command_EditGrouping();
                     }
