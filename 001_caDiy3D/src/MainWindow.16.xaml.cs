@@ -166,8 +166,8 @@ namespace caDiy3D
 					{
 						if (strParam[0] == "center")
 						{
-							// Only the first value of the center line is read.
-							camera.vCenter = new Vector3d(Convert.ToDouble(strParam[1]), Convert.ToDouble(strParam[1]), Convert.ToDouble(strParam[1]));
+							// The three values map to the axes the same way as size and pos.
+							camera.vCenter = new Vector3d(Convert.ToDouble(strParam[2]), Convert.ToDouble(strParam[3]), Convert.ToDouble(strParam[1]));
 						}
 						if (strParam[0] == "fov")
 						{
@@ -931,6 +931,7 @@ namespace caDiy3D
 
 							vecObject.X += newCenter.X / 2;
 							vecObject.Z += newCenter.Z / 2;
+							vecObject.Y = newPos.Y;
 
 							m_Camera.vPosition = vecObject;
 
