@@ -219,16 +219,17 @@ namespace caDiy3D
                     for (int i = 0; i < mesh.MeshNumberPerSet; i++)
                     {
                         objTemp.Add(null);
+                        int slot = objTemp.Count - 1;
                         // スナップ移動点がモデルで異なる場合の考慮
                         if (mesh.SnapVertex == null)
                         {
-                            objTemp[i] = new _2xPolygon(meshModel, index, mesh.MeshDiv);
+                            objTemp[slot] = new _2xPolygon(meshModel, index, mesh.MeshDiv);
                         }
                         else
                         {
-                            objTemp[i] = new _2xPolygon(meshModel, index, mesh.SnapVertex, mesh.AABBVertex);
+                            objTemp[slot] = new _2xPolygon(meshModel, index, mesh.SnapVertex, mesh.AABBVertex);
                         }
-                        _2xPolygon polygon = objTemp[i] as _2xPolygon;
+                        _2xPolygon polygon = objTemp[slot] as _2xPolygon;
                         polygon.CommentText = listItem.ModelName;
                         polygon.ModelName = meshModel;
                         polygon.ListLine = mesh.EdgeListID;
@@ -260,8 +261,8 @@ namespace caDiy3D
                         // 2025/07/19 cadiyEX ベクター編集後対応
                         if (mesh.MeshSubPartsName.Count > 0)
                         {
-                            // Sub-part objects may be added to objTemp here while the loop is
-                            // still indexing by i over MeshNumberPerSet.
+                            // Sub-part objects are appended to objTemp here, after this member's
+                            // slot.
                             HistoryMatListItem_SubPartsCreate(listItem, polygon, objTemp, i);
                         }
                     }
