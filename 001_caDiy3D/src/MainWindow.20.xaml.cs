@@ -255,7 +255,8 @@ namespace caDiy3D
 			}
 			// Add and history controls follow the selected folder's lock state after all folders
 			// are shown.
-			baseEnables = !((LayerListItem)(listBoxLayer.SelectedItem)).IsLocked;
+			LayerListItem selectedLayer = listBoxLayer.SelectedItem as LayerListItem;
+			baseEnables = (null != selectedLayer) && !selectedLayer.IsLocked;
 			tbButtonObjectAdd.IsEnabled = baseEnables;
 			menuItemHistory.IsEnabled = baseEnables;
 			MenuObjectAdd.IsEnabled = baseEnables;
@@ -862,7 +863,7 @@ namespace caDiy3D
 			}
 
 			// 実面の内外を判定させなくてはいけない。余計で非表示の面を処理しないように。
-			if (model.ModelType == ModelType.eModelTypeDiyMaterial)
+			else if (model.ModelType == ModelType.eModelTypeDiyMaterial)
 			{
 				uniModel = new _2xObject(model);
 			}
