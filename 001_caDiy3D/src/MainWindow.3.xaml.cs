@@ -63,12 +63,21 @@ namespace caDiy3D
                 MergeImportedStandardModels(targetStandardManager, ref selectedDataSet);
                 MergeImportedDiyModels(targetStandardManager, ref selectedDataSet);
                 MergeImportedPartsModels(targetStandardManager, ref selectedDataSet);
-                // The save and reload make the in-memory set match what was written to disk before
-                // the tree view is rebuilt from it.
-                selectedDataSet.SaveSetData();
-                selectedDataSet.LoadSetData();
-                selectedDataSet.HasSaved = true;
-                selectedDataSet.IsEdited = false;
+                // When the save succeeds, the reload makes the in-memory set match what was written
+                // to disk before the tree view is rebuilt from it. Otherwise the merged data stays
+                // in memory, marked as edited and unsaved.
+                if (String.IsNullOrEmpty(selectedDataSet.SaveSetData()))
+                {
+                    selectedDataSet.LoadSetData();
+                    selectedDataSet.HasSaved = true;
+                    selectedDataSet.IsEdited = false;
+                }
+                else
+                {
+                    selectedDataSet.HasSaved = false;
+                    selectedDataSet.IsEdited = true;
+                    m_StandardEdited = true;
+                }
                 blRet = UpdateTreeViewWithSetData(selectedDataSet, false);
             }
             else if (dataImportType == eImportType.NewImport)
@@ -91,18 +100,19 @@ namespace caDiy3D
             newStdSet.StandardSetID = m_StandardSetInfo.GetNewStandardSetID();
             newStdSet.StandardSetFilePath = _2xStandardSetManager.GetCustomDataSetFilePathFromSetID(newStdSet.StandardSetID);
             string saveMessage = newStdSet.SaveSetData();
+            // A failed save keeps the imported data in memory, marked as edited, so that a later
+            // save writes it; the tree view is then built from memory.
             if (!String.IsNullOrEmpty(saveMessage))
             {
                 newStdSet.IsEdited = true;
+                newStdSet.IsLoaded = true;
+                m_StandardEdited = true;
             }
             else
             {
+                newStdSet.LoadSetData();
                 newStdSet.IsEdited = false;
             }
-            // Reloading happens even when the save failed, and IsEdited is cleared either way, so
-            // the flag set just above does not survive.
-            newStdSet.LoadSetData();
-            newStdSet.IsEdited = false;
 
             m_StandardSetInfo.AddStandardSet(newStdSet);
             int setComboBoxInsertIndex = GetStandardSetComboBoxInsertIndex();
