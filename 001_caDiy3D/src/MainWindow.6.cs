@@ -648,7 +648,8 @@ namespace caDiy3D
                                 if (m_SelectedModels.Contains(data) == false &&
                                    sameSetIdHashSet.Contains(data.SameSetID))
                                 {
-                                    if (data.SameSetID == item.SameSetID && data.UniqueID != item.UniqueID)
+                                    if (data.SameSetID == item.SameSetID && data.UniqueID != item.UniqueID &&
+                                        sameSetParts.Contains(data) == false)
                                     {
                                         // 既に選択物リストに入ってない原型物を探す
                                         sameSetParts.Add(data);
