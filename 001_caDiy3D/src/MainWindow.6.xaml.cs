@@ -1017,10 +1017,17 @@ namespace caDiy3D
             // stopping itself.
             if (_app.OldWindowProcessID > 0)
             {
-                Process _process = Process.GetProcessById(_app.OldWindowProcessID);
-                if (_process.Id != Process.GetCurrentProcess().Id)
+                try
                 {
-                    _process.Kill();   // 起動中のカバーを強制終了
+                    Process _process = Process.GetProcessById(_app.OldWindowProcessID);
+                    if (_process.Id != Process.GetCurrentProcess().Id)
+                    {
+                        _process.Kill();   // 起動中のカバーを強制終了
+                    }
+                }
+                catch (ArgumentException)
+                {
+                    // 起動元プロセスは既に終了している
                 }
             }
         }
