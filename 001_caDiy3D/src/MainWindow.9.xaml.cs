@@ -86,7 +86,7 @@ namespace caDiy3D
 
             // The previews above draw even with nothing selected; the handles need at least one
             // selected part.
-            if (m_SelectedModels.Count == 0)
+            if (m_SelectedModels.Count == 0 || m_DrawingPartsDialog != null)
             {
                 m_Manipulator.Visible = false;
                 return;
@@ -205,9 +205,9 @@ namespace caDiy3D
                             modes[(int)CuttingMode.eCutTop] = false;
                             modes[(int)CuttingMode.eCutBottom] = false;
 
-                            // Bars and tubes hide top and bottom, and a left or right cutting mode
+                            // Bars and tubes hide top and bottom, and a top or bottom cutting mode
                             // switches to front so a hidden mode is never left active.
-                            if (m_CuttingMode == CuttingMode.eCutLeft || m_CuttingMode == CuttingMode.eCutRight)
+                            if (m_CuttingMode == CuttingMode.eCutTop || m_CuttingMode == CuttingMode.eCutBottom)
                             {
                                 m_CuttingMode = CuttingMode.eCutFront;
                                 m_Manipulator.Type(m_CuttingMode);
@@ -321,8 +321,12 @@ namespace caDiy3D
                         obj.TagID = n;
                         obj.Draw(ModelDrawMode.eDrawFaceOnly, ModelDrawOperation.eOperationSelect, m_Camera, false, new Color4(0, 0, 0, 0.0f), ToolBarMaterial.IsVisible);
                     }
-                    // n advances for every scene part, including skipped ones, so TagIDs of hidden
-                    // or locked parts stay stale but never collide with the current pass.
+                    else
+                    {
+                        obj.TagID = -1;
+                    }
+                    // n advances for every scene part, including skipped ones, whose TagIDs are
+                    // cleared so they never match a hit from the current pass.
                     n++;
                 }
             }
@@ -334,6 +338,10 @@ namespace caDiy3D
                     {
                         obj.TagID = n;
                         obj.Draw(ModelDrawMode.eDrawFaceOnly, ModelDrawOperation.eOperationSelect, m_Camera, false, new Color4(0, 0, 0, 0.0f), false);
+                    }
+                    else
+                    {
+                        obj.TagID = -1;
                     }
                     n++;
                 }
