@@ -397,7 +397,7 @@ namespace caDiy3D
                         }
 
                         if (m_FileVersion <= 5.00f) {
-							if (boolean.OriginalModelType != ModelType.eModelTypeBoolean || boolean.OriginalModelType != ModelType.eModelTypePolygon)
+							if (boolean.OriginalModelType != ModelType.eModelTypeBoolean && boolean.OriginalModelType != ModelType.eModelTypePolygon)
 							{
                                 RepairSpecificGravityData(boolean, tmpSerch);
                             }
