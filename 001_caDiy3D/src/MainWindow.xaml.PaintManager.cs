@@ -143,7 +143,7 @@ namespace caDiy3D
                 TreeViewItem detail_paint_item = new TreeViewItem();
                 detail_paint_item.Header = new_detail_item.Detail;
                 detail_paint_item.Padding = new Thickness(5);
-                detail_paint_item.Tag = detail_item;
+                detail_paint_item.Tag = new_detail_item;
                 detail_paint_item.AddHandler(TreeViewItem.MouseLeftButtonDownEvent, new MouseButtonEventHandler(TreeView_PaintItems_Selected), true);
                 detail_paint_item.MouseRightButtonDown += new MouseButtonEventHandler(TreeView_PaintItems_Selected);
                 parent_item.Items.Add(detail_paint_item);
@@ -239,6 +239,7 @@ namespace caDiy3D
 
         void LoadPaintsInformation(List<_2xPaintings> listPaint, List<_2xObject> listObject)
         {
+            HashSet<_2xObject> remapped = new HashSet<_2xObject>();
             foreach (_2xPaintings paint_item in listPaint)
             {
                 // Only paints with no match in the used paint set are added; matching paints are
@@ -252,13 +253,14 @@ namespace caDiy3D
                     TreeViewItem new_item = null;
 
                     // Parts pointing at the loaded PaintID are moved to the PaintID the paint got
-                    // in the used paint set. This must run before the next loaded paint, or a
-                    // later paint with the same old ID could move them again.
+                    // in the used paint set. Parts already moved by an earlier paint are skipped,
+                    // so a later paint whose old ID matches cannot move them again.
                     foreach (_2xObject item in listObject)
                     {
-                        if (item.PaintID == paint_item.PaintID)
+                        if (!remapped.Contains(item) && item.PaintID == paint_item.PaintID)
                         {
                             item.PaintID = paint.PaintID;
+                            remapped.Add(item);
                         }
                     }
 
