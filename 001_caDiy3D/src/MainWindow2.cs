@@ -104,8 +104,7 @@ namespace caDiy3D
                 }
 
                 //旧バージョン分の自由材料リストの追加
-                if (standard_importModel_list.Count <= 0) return;
-
+                if (standard_importModel_list.Count > 0)
                 {
                     System.Windows.Controls.WrapPanel wp_model = new System.Windows.Controls.WrapPanel();
                     System.Windows.Controls.Expander expander_Genre = SetGenreExpander(Properties.Resources.MainWindowStandardImportPartsModel, ref wp_model);
