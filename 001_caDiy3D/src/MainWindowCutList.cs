@@ -723,6 +723,8 @@ namespace caDiy3D
                                                      margin,
                                                      ((double)page.Width.Value) - (margin * 2),
                                                      ((double)page.Height.Value) - (margin * 2));
+                        bmpSrc.Dispose();
+                        bitmap.Dispose();
                     }
 
                     document2.Save(pdfFileName);
