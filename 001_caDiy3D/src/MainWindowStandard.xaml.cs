@@ -510,6 +510,11 @@ namespace caDiy3D
                                         p.SameSetID = n.SameSetID;
                                         oChgModel.Add(p);
                                     }
+                                    else
+                                    {
+                                        n.Selected = true;
+                                        oChgModel.Add(n);
+                                    }
                                 }
                                 else
                                 {
