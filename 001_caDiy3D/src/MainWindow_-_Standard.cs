@@ -960,7 +960,6 @@ namespace caDiy3D
                     List<int> checkedDestIndexList = new List<int>();
                     foreach (_2xStandardInportModel importedParts in importedPresetParts)
                     {
-                        bool isFound = false;
                         _2xStandardInportModel destParts = null;
                         for (int i = 0; i < selectedDataSet.StandardSetDataManager.ListOtherObject.Count; i++)
                         {
@@ -972,16 +971,9 @@ namespace caDiy3D
                                 if (((destParts.MeshVertex == null || destParts.MeshVertex.Length == 0)) && IsEqualPresetParts(importedParts, destParts))
                                 {
                                     destParts.ItemVisibled = importedParts.ItemVisibled;
-                                    isFound = true;
                                     break;
                                 }
                             }
-                        }
-                        // When no match is found, destParts is the last slot examined, and that
-                        // slot is made hidden.
-                        if (isFound == false && destParts != null)
-                        {
-                            destParts.ItemVisibled = false;
                         }
                     }
                 }
@@ -995,11 +987,10 @@ namespace caDiy3D
             {
                 foreach (DiyMaterialInfo importedDiy in standardImportManager.ListDiyMaterial)
                 {
-                    // Custom DIY materials are appended as new entries. Preset materials only
-                    // update the visibility of the matching entry that already exists.
+                    // Custom DIY materials are appended as new entries. Preset materials update
+                    // the visibility of the matching entry that already exists.
                     bool isPresetMaterial = IsPresetDiyMaterial(importedDiy);
                     bool isDiyFound = false;
-                    DiyMaterialInfo destDiy = null;
 
                     if (isPresetMaterial == false)
                     {
@@ -1017,18 +1008,14 @@ namespace caDiy3D
                                     isDiyFound = true;
                                     break;
                                 }
-                                else
-                                {
-                                    destDiy = info;
-                                }
                             }
                         }
 
-                        // When no preset matches, destDiy is the last preset entry that did not
-                        // match, and that entry is hidden.
-                        if (isDiyFound == false && destDiy != null)
+                        // When no preset matches, the imported preset material is added as a new
+                        // entry with its own visibility.
+                        if (isDiyFound == false)
                         {
-                            destDiy.ItemVisibled = false;
+                            selectedDataSet.StandardSetDataManager.ListDiyMaterial.Add(new DiyMaterialInfo(importedDiy));
                         }
                     }
                 }
@@ -1072,12 +1059,21 @@ namespace caDiy3D
                 // DIY lists are merged here.
                 MergeImportedStandardModels(standardImportManager, ref selectedDataSet);
                 MergeImportedDiyModels(standardImportManager, ref selectedDataSet);
-                // Saving and then reloading makes the in-memory set match the file just written,
-                // and both flags are set to reflect that.
-                selectedDataSet.SaveSetData();
-                selectedDataSet.LoadSetData();
-                selectedDataSet.HasSaved = true;
-                selectedDataSet.IsEdited = false;
+                // When the save succeeds, reloading makes the in-memory set match the file just
+                // written, and both flags are set to reflect that. Otherwise the merged data stays
+                // in memory, marked as edited and unsaved.
+                if (String.IsNullOrEmpty(selectedDataSet.SaveSetData()))
+                {
+                    selectedDataSet.LoadSetData();
+                    selectedDataSet.HasSaved = true;
+                    selectedDataSet.IsEdited = false;
+                }
+                else
+                {
+                    selectedDataSet.HasSaved = false;
+                    selectedDataSet.IsEdited = true;
+                    m_StandardEdited = true;
+                }
                 isImportSucess = UpdateTreeViewWithSetData(selectedDataSet);
             }
             this.Cursor = null;
@@ -1092,19 +1088,20 @@ namespace caDiy3D
             newStdSet.StandardSetName = Path.GetFileNameWithoutExtension(m_ImportCsvDialog.LoadFilePath);
             newStdSet.StandardSetFilePath = _2xStandardSetManager.GetCustomDataSetFilePathFromSetID(newStdSet.StandardSetID);
 
-            // A failed save (non-empty result) only sets m_StandardEdited so a later save is
-            // attempted; the method still returns true either way.
+            // A failed save (non-empty result) keeps the set marked as edited and sets
+            // m_StandardEdited so a later save is attempted; the method still returns true either
+            // way.
             if (!String.IsNullOrEmpty(newStdSet.SaveSetData()))
             {
+                newStdSet.IsEdited = true;
                 m_StandardEdited = true;
             }
             else
             {
+                newStdSet.LoadSetData();
                 newStdSet.IsEdited = false;
             }
-            newStdSet.LoadSetData();
             newStdSet.IsLoaded = true;
-            newStdSet.IsEdited = false;
 
             return true;
         }
