@@ -348,6 +348,9 @@ namespace caDiy3D
 							obj.Selected = true;
 							m_SelectedModels.Add(obj);
 						}
+						else {
+							obj.Selected = false;
+						}
 					}
 					else {
 						// Models on locked or invisible layers, or hidden ones, are deselected and
