@@ -472,7 +472,7 @@ namespace caDiy3D
                     {
                         if (m_Manipulator.Operation < 3)
                         {
-                            size_back = snap_size.X - m_Manipulator.CriteriaBeforeLength;
+                            size_back = m_SelectedModels[0].SnapSize.X - m_Manipulator.CriteriaBeforeLength;
                         }
                         else
                         {
