@@ -232,9 +232,9 @@ namespace caDiy3D
         {
             get
             {
-                int val = 0;
-                int.TryParse(this.textboxPolygonPrice.Text, out val);
-                return val;
+                float val = 0;
+                float.TryParse(this.textboxPolygonPrice.Text, out val);
+                return (int)Math.Round(val);
             }
             set { this.textboxPolygonPrice.Text = value.ToString(); }
         }
