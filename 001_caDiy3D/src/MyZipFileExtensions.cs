@@ -39,6 +39,8 @@ namespace caDiy3D
 					continue;
 				}
 
+				Directory.CreateDirectory(Path.GetDirectoryName(path));
+
 				if (overwrite)
 				{
 					entry.ExtractToFile(path, overwrite: true);
