@@ -288,7 +288,7 @@ namespace caDiy3D
             if (this.webView2.IsLoaded)
             {
                 m_PageURL = selectUpdateInfoPageLanguage(m_Update.LatestVersion.DetailsURL);
-                webView2.CoreWebView2.Navigate(m_PageURL);
+                webView2.CoreWebView2?.Navigate(m_PageURL);
                 // The index is only stored in memory here; Window_Closing writes it to disk.
                 caDiy3D.Properties.Settings.Default.NotifyUpdateLanguageIdx = cmbNotifyUpDateLanguage.SelectedIndex;
             }
