@@ -114,6 +114,18 @@ namespace caDiy3D
             m_OpenFilePath = "";
 
             InitialSetting(ModelInfoType.SAMPLE_MODEL);
+
+            //タグ設定
+            tabItemSampleModel.Tag = ModelInfoType.SAMPLE_MODEL;
+            tabItemUserModel.Tag = ModelInfoType.USER_POST;
+            tabItemPartsModel.Tag = ModelInfoType.PARTS_MODEL;
+
+            //Open項目リストを用意
+            for (int nItem = 0; nItem < m_AllItemLists.Length; nItem++)
+            {
+                m_AllItemLists[nItem] = new List<OpenListItem>();
+            }
+
             SetTimer();
         }
 
@@ -1063,8 +1075,15 @@ namespace caDiy3D
             this.ModelInfo[(int)selectmodel].ClearItem(false);
             foreach (OpenListItem item in this.m_AllItemLists[(int)selectmodel])
             {
-                // An item's Tag is a '/'-separated list, and it is added for each segment that
-                // exactly equals the selected filter value.
+                // With an empty filter value every item is added. Otherwise an item's Tag is a
+                // '/'-separated list, and it is added for each segment that exactly equals the
+                // selected filter value.
+                if (filtering_word == "")
+                {
+                    this.ModelInfo[(int)selectmodel].AddItem(item);
+                    _2xUtility.DoEvents();
+                    continue;
+                }
                 string[] taxonomy = item.Tag.ToString().Split('/');
 
                 foreach (string tag in taxonomy)
