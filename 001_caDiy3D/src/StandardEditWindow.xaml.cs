@@ -1873,11 +1873,11 @@ namespace caDiy3D
 					if (m_StandardColor_CmbBox == StandadColor_ComboBox.OtherColor)
 					{
 						//前回
-						System.Windows.Media.Color pre_color = System.Windows.Media.Color.FromScRgb(
-							baseStandard.Diffuse.A,
-							baseStandard.Diffuse.R,
-							baseStandard.Diffuse.G,
-							baseStandard.Diffuse.B);
+						Color4 pre_diffuse = baseStandard.Diffuse;
+						System.Windows.Media.Color pre_color = System.Windows.Media.Color.FromRgb(
+							(Byte)Math.Round(pre_diffuse.R * 255),
+							(Byte)Math.Round(pre_diffuse.G * 255),
+							(Byte)Math.Round(pre_diffuse.B * 255));
 						System.Windows.Shapes.Rectangle rect = new System.Windows.Shapes.Rectangle();
 						rect.Fill = new SolidColorBrush(pre_color);
 						rect.Stroke = new SolidColorBrush(System.Windows.Media.Colors.LightGray);
@@ -1900,6 +1900,8 @@ namespace caDiy3D
 						}
 						cmbStandardColor.Items.Add(cmbi3);
 						cmbStandardColor.SelectedItem = cmbi3;
+						m_StandardColor_CmbBox = StandadColor_ComboBox.OtherColor;
+						baseStandard.Diffuse = pre_diffuse;
 						OnStandardTypeChanged(EventArgs.Empty);
 					}
 					else
