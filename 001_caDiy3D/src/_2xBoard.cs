@@ -4,6 +4,7 @@ using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using System.Xml;
 using System.Xml.Serialization;
+using System.Globalization;
 
 
 namespace caDiy3D
@@ -37,7 +38,7 @@ namespace caDiy3D
                 string ret = "";
                 for (int i = 0; i < m_CutAngles.Length; i++)
                 {
-                    ret += m_CutAngles[i].ToString();
+                    ret += m_CutAngles[i].ToString(CultureInfo.InvariantCulture);
                     if (i < m_CutAngles.Length - 1)
                     {
                         ret += ",";
@@ -52,7 +53,7 @@ namespace caDiy3D
                 string[] strs = value.Split(',');
                 for (int i = 0; i < strs.Length; i++)
                 {
-                    m_CutAngles[i] = float.Parse(strs[i]);
+                    m_CutAngles[i] = float.Parse(strs[i], CultureInfo.InvariantCulture);
                 }
                 makeShape();
             }
@@ -66,7 +67,7 @@ namespace caDiy3D
                 string ret = "";
                 for (int i = 0; i < m_RoundSizes.Length; i++)
                 {
-                    ret += m_RoundSizes[i].ToString();
+                    ret += m_RoundSizes[i].ToString(CultureInfo.InvariantCulture);
                     if (i < m_RoundSizes.Length - 1)
                     {
                         ret += ",";
@@ -79,7 +80,7 @@ namespace caDiy3D
                 string[] strs = value.Split(',');
                 for (int i = 0; i < strs.Length; i++)
                 {
-                    m_RoundSizes[i] = float.Parse(strs[i]);
+                    m_RoundSizes[i] = float.Parse(strs[i], CultureInfo.InvariantCulture);
                 }
                 makeShape();
             }

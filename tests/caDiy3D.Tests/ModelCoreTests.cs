@@ -117,6 +117,33 @@ namespace caDiy3D.Tests
         }
 
         [Fact]
+        public void SceneSavedUnderACommaDecimalCultureReadsBackTheSame()
+        {
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                _2xBoard board = Board(0.9f, 0.018f, 0.3f, new Vector3(0.1f, 0.2f, 0.3f));
+                board.Quaternion = new Quaternion(0, 0.6f, 0, 0.8f);
+                board.SetCutAngle(0, CutType.eCutPlusY, 22.5f);
+                _2xCamera camera = new _2xCamera { vCenter = new Vector3d(0.5, 1.25, -2.75) };
+
+                _2xBoard b = Assert.IsType<_2xBoard>(Assert.Single(SaveAndLoad(new List<_2xObject> { board }, typeof(_2xBoard))));
+                _2xCamera c = SaveAndLoad(camera);
+
+                Assert.Equal(board.Size, b.Size);
+                Assert.Equal(board.Location, b.Location);
+                Assert.Equal(board.Quaternion, b.Quaternion);
+                Assert.Equal(board.CutAngles, b.CutAngles);
+                Assert.Equal(camera.vCenter, c.vCenter);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void SharedPayloadsAreStoredOnceAndFoundByValue()
         {
             _2xPicture a = new _2xPicture { ImageBase64 = "iVBORw0K" };
