@@ -274,9 +274,9 @@ namespace caDiy3D
                     m_SnapVertex = new Vector3[model2x.m_SnapVertex.Length];
                     model2x.m_SnapVertex.CopyTo(m_SnapVertex, 0);
                 }
-                // The new list holds the same FaceInfo references as the source, so the GenNormals
-                // call below also updates the source's faces.
-                m_MeshFaceInfo = new List<FaceInfo>(model2x.m_MeshFaceInfo);
+                // Each FaceInfo is copied, so the GenNormals call below updates only the copy's
+                // faces.
+                m_MeshFaceInfo = model2x.m_MeshFaceInfo.Select(f => new FaceInfo(f)).ToList();
 
                 m_ImportVertex = new Vector3[model2x.m_ImportVertex.Length];
                 model2x.m_ImportVertex.CopyTo(m_ImportVertex, 0);
@@ -1140,8 +1140,8 @@ namespace caDiy3D
                     for (int j = 0; j < FaceInfo[i].nVertex; j++)
                     {
                         FaceInfo[i].FaceNormalize += FaceInfo[i].VertexNormalize[j];
-                        FaceInfo[i].FaceNormalize.Normalized();
                     }
+                    FaceInfo[i].FaceNormalize = FaceInfo[i].FaceNormalize.Normalized();
                 }
 
                     //Texture        
@@ -1502,8 +1502,8 @@ namespace caDiy3D
                             break;
                     }
                     m_MeshFaceInfo[i].FaceNormalize += m_MeshFaceInfo[i].VertexNormalize[j];
-                    m_MeshFaceInfo[i].FaceNormalize.Normalized();
                 }
+                m_MeshFaceInfo[i].FaceNormalize = m_MeshFaceInfo[i].FaceNormalize.Normalized();
             }
 
             for (int i = 0; i < m_SnapVertex.Count(); i++)

@@ -72,6 +72,19 @@ namespace caDiy3D.Tests
         }
 
         [Fact]
+        public void RescalingACopyOfAProcessedPartLeavesTheSourceAlone()
+        {
+            _2xBoolean source = Process(Board(0.2f, 0.02f, 0.1f, Vector3.Zero), Board(0.2f, 0.02f, 0.1f, new Vector3(0.1f, 0, 0)), "Union");
+            Vector3 before = source.MeshFaceInfo[0].FaceNormalize;
+
+            _2xBoolean copy = new _2xBoolean(source);
+            copy.ModelScaleAxisChange(1, 0);
+
+            Assert.Equal(before, source.MeshFaceInfo[0].FaceNormalize);
+            Assert.Equal(1f, copy.MeshFaceInfo[0].FaceNormalize.Length, 4);
+        }
+
+        [Fact]
         public void IntersectionOfApartBoardsLeavesNoFaces()
         {
             _2xBoard a = Board(0.1f, 0.02f, 0.1f, Vector3.Zero);
