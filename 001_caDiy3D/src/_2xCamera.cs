@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using System.Drawing;
+using System.Globalization;
 using System.Xml.Serialization;
 using caDiy3D.Properties;
 
@@ -119,18 +120,18 @@ namespace caDiy3D
 		{
 			get
 			{
-				// Saved as "x,y,z" through the current culture's ToString, so a culture using a
-				// comma decimal separator would produce more than three fields.
-				return this.m_vCenter.X.ToString() + "," + this.m_vCenter.Y.ToString() + "," + this.m_vCenter.Z.ToString();
+				// Saved as "x,y,z" using the invariant culture, so the separator never collides
+				// with the decimal point.
+				return this.m_vCenter.X.ToString(CultureInfo.InvariantCulture) + "," + this.m_vCenter.Y.ToString(CultureInfo.InvariantCulture) + "," + this.m_vCenter.Z.ToString(CultureInfo.InvariantCulture);
 			}
 			set
 			{
 				// Needs at least three fields or indexing throws; values pass through float, so
 				// precision beyond single is lost on load.
 				string[] _pos = value.Split(',');
-				this.m_vCenter.X = float.Parse(_pos[0]);
-				this.m_vCenter.Y = float.Parse(_pos[1]);
-				this.m_vCenter.Z = float.Parse(_pos[2]);
+				this.m_vCenter.X = float.Parse(_pos[0], CultureInfo.InvariantCulture);
+				this.m_vCenter.Y = float.Parse(_pos[1], CultureInfo.InvariantCulture);
+				this.m_vCenter.Z = float.Parse(_pos[2], CultureInfo.InvariantCulture);
 			}
 		}
 
@@ -146,14 +147,14 @@ namespace caDiy3D
 		{
 			get
 			{
-				return this.m_vPosition.X.ToString() + "," + this.m_vPosition.Y.ToString() + "," + this.m_vPosition.Z.ToString();
+				return this.m_vPosition.X.ToString(CultureInfo.InvariantCulture) + "," + this.m_vPosition.Y.ToString(CultureInfo.InvariantCulture) + "," + this.m_vPosition.Z.ToString(CultureInfo.InvariantCulture);
 			}
 			set
 			{
 				string[] _pos = value.Split(',');
-				this.m_vPosition.X = float.Parse(_pos[0]);
-				this.m_vPosition.Y = float.Parse(_pos[1]);
-				this.m_vPosition.Z = float.Parse(_pos[2]);
+				this.m_vPosition.X = float.Parse(_pos[0], CultureInfo.InvariantCulture);
+				this.m_vPosition.Y = float.Parse(_pos[1], CultureInfo.InvariantCulture);
+				this.m_vPosition.Z = float.Parse(_pos[2], CultureInfo.InvariantCulture);
 			}
 		}
 
@@ -587,7 +588,7 @@ namespace caDiy3D
 					Vector3d c = Vector3d.Normalize(Vector3d.Subtract(present_camera.vCenter, present_camera.vPosition));
 
 					//	平面座標での視線横単位ベクトル
-					Vector3d plnY = Vector3d.Normalize(Vector3d.Subtract(topcameraVector, present_camera.vPosition));
+					Vector3d plnY = present_camera.vPosition.Y == 0.0 ? -Vector3d.UnitY : Vector3d.Normalize(Vector3d.Subtract(topcameraVector, present_camera.vPosition));
 
 					//	平面座標での上向き単位ベクトル
 					Vector3d plnX = Vector3d.Cross(c, plnY);
