@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -164,16 +165,16 @@ namespace caDiy3D
 		{
 			get
 			{
-				return  m_Size.X.ToString() + "," + m_Size.Y.ToString() + "," +  m_Size.Z.ToString() ;
+				return  m_Size.X.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Y.ToString(CultureInfo.InvariantCulture) + "," +  m_Size.Z.ToString(CultureInfo.InvariantCulture) ;
 			}
 			set
 			{
-				// Expects exactly three comma-separated floats parsed with the current culture;
+				// Expects exactly three comma-separated floats parsed with the invariant culture;
 				// fewer parts throw.
 				String[] size =value.Split(',');
-				m_Size.X= float.Parse(size[0]);
-				m_Size.Y= float.Parse(size[1]);
-				m_Size.Z= float.Parse(size[2]);
+				m_Size.X= float.Parse(size[0], CultureInfo.InvariantCulture);
+				m_Size.Y= float.Parse(size[1], CultureInfo.InvariantCulture);
+				m_Size.Z= float.Parse(size[2], CultureInfo.InvariantCulture);
 				SetDimensionVertex();
 			}
 		}
