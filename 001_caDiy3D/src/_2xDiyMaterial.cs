@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Windows.Threading;
 using System.Windows;
+using System.Globalization;
 
 namespace caDiy3D
 {
@@ -94,11 +95,11 @@ namespace caDiy3D
         {
             get
             {
-                // Numbers are written and read with the current culture, so a file must be read
-                // back under a culture with the same decimal separator as the one that wrote it.
-                string str = m_Size.X.ToString() + "," +
-                             m_Size.Y.ToString() + "," +
-                             m_Size.Z.ToString();
+                // Numbers are written and read with the invariant culture, so a file reads
+                // back the same under any current culture.
+                string str = m_Size.X.ToString(CultureInfo.InvariantCulture) + "," +
+                             m_Size.Y.ToString(CultureInfo.InvariantCulture) + "," +
+                             m_Size.Z.ToString(CultureInfo.InvariantCulture);
                 return str;
             }
             set
@@ -106,9 +107,9 @@ namespace caDiy3D
                 // Expects exactly "x,y,z". Fewer than three parts throws IndexOutOfRangeException,
                 // and a non-numeric part throws FormatException from float.Parse.
                 string[] array = value.Split(',');
-                m_Size.X = float.Parse(array[0]);
-                m_Size.Y = float.Parse(array[1]);
-                m_Size.Z = float.Parse(array[2]);
+                m_Size.X = float.Parse(array[0], CultureInfo.InvariantCulture);
+                m_Size.Y = float.Parse(array[1], CultureInfo.InvariantCulture);
+                m_Size.Z = float.Parse(array[2], CultureInfo.InvariantCulture);
                 // During XML loading this may run before Thickness or CutValue has been read, so
                 // the mesh built here can be replaced when those setters run later.
                 SetDiyMaterialVertex();
@@ -119,9 +120,9 @@ namespace caDiy3D
         {
             get
             {
-                string str = m_OriginalSize.X.ToString() + "," +
-                             m_OriginalSize.Y.ToString() + "," +
-                             m_OriginalSize.Z.ToString();
+                string str = m_OriginalSize.X.ToString(CultureInfo.InvariantCulture) + "," +
+                             m_OriginalSize.Y.ToString(CultureInfo.InvariantCulture) + "," +
+                             m_OriginalSize.Z.ToString(CultureInfo.InvariantCulture);
                 return str;
             }
             set
@@ -129,9 +130,9 @@ namespace caDiy3D
                 // Only the stored field is updated. No mesh rebuild is needed, because
                 // OriginalSize affects only the weight and price ratios.
                 string[] array = value.Split(',');
-                m_OriginalSize.X = float.Parse(array[0]);
-                m_OriginalSize.Y = float.Parse(array[1]);
-                m_OriginalSize.Z = float.Parse(array[2]);
+                m_OriginalSize.X = float.Parse(array[0], CultureInfo.InvariantCulture);
+                m_OriginalSize.Y = float.Parse(array[1], CultureInfo.InvariantCulture);
+                m_OriginalSize.Z = float.Parse(array[2], CultureInfo.InvariantCulture);
             }
         }
 
@@ -145,7 +146,7 @@ namespace caDiy3D
                 // gets back an array with the same positions.
                 for (int i = 0; i < m_CutAngles.Length; i++)
                 {
-                    str += m_CutAngles[i].ToString();
+                    str += m_CutAngles[i].ToString(CultureInfo.InvariantCulture);
                     if (i < m_CutAngles.Length - 1)
                     {
                         str += ",";
@@ -165,7 +166,7 @@ namespace caDiy3D
                 // and fewer leave the remaining angles as they were. The mesh is not rebuilt here.
                 for (int i = 0; i < array.Length; i++)
                 {
-                    m_CutAngles[i] = float.Parse(array[i]);
+                    m_CutAngles[i] = float.Parse(array[i], CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -229,17 +230,17 @@ namespace caDiy3D
             {
                 // The flags are written as floats, so a file can hold values other than 0 and 1.
                 // Only an exact 0 locks an edge.
-                string str = m_Edit.X.ToString() + ","
-                           + m_Edit.Y.ToString() + ","
-                           + m_Edit.Z.ToString();
+                string str = m_Edit.X.ToString(CultureInfo.InvariantCulture) + ","
+                           + m_Edit.Y.ToString(CultureInfo.InvariantCulture) + ","
+                           + m_Edit.Z.ToString(CultureInfo.InvariantCulture);
                 return str;
             }
             set
             {
                 string[] array = value.Split(',');
-                m_Edit.X = float.Parse(array[0]);
-                m_Edit.Y = float.Parse(array[1]);
-                m_Edit.Z = float.Parse(array[2]);
+                m_Edit.X = float.Parse(array[0], CultureInfo.InvariantCulture);
+                m_Edit.Y = float.Parse(array[1], CultureInfo.InvariantCulture);
+                m_Edit.Z = float.Parse(array[2], CultureInfo.InvariantCulture);
             }
         }
 
