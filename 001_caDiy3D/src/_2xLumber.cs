@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using System.Xml;
@@ -38,7 +39,7 @@ namespace caDiy3D
                 string ret = "";
                 for (int i = 0; i < m_CutAngles.Length; i++)
                 {
-                    ret += m_CutAngles[i].ToString();
+                    ret += m_CutAngles[i].ToString(CultureInfo.InvariantCulture);
                     if (i < m_CutAngles.Length - 1)
                     {
                         ret += ",";
@@ -48,12 +49,12 @@ namespace caDiy3D
             }
             set
             {
-                // Parsing uses the current culture, so a file written under a culture with a comma
-                // decimal mark splits into extra entries. More than the array length throws.
+                // Parsing uses the invariant culture, matching the getter, so the decimal mark
+                // never splits an entry. More than the array length throws.
                 string[] strs = value.Split(',');
                 for (int i = 0; i < strs.Length; i++)
                 {
-                    m_CutAngles[i] = float.Parse(strs[i]);
+                    m_CutAngles[i] = float.Parse(strs[i], CultureInfo.InvariantCulture);
                 }
                 makeShape();
             }
@@ -67,7 +68,7 @@ namespace caDiy3D
                 string ret = "";
                 for (int i = 0; i < m_RoundSizes.Length; i++)
                 {
-                    ret += m_RoundSizes[i].ToString();
+                    ret += m_RoundSizes[i].ToString(CultureInfo.InvariantCulture);
                     if (i < m_RoundSizes.Length - 1)
                     {
                         ret += ",";
@@ -80,7 +81,7 @@ namespace caDiy3D
                 string[] strs = value.Split(',');
                 for (int i = 0; i < strs.Length; i++)
                 {
-                    m_RoundSizes[i] = float.Parse(strs[i]);
+                    m_RoundSizes[i] = float.Parse(strs[i], CultureInfo.InvariantCulture);
                 }
                 makeShape();
             }
