@@ -172,10 +172,10 @@ namespace caDiy3D
             double tq2 = 2.0f * (tq.X * tq.Z + tq.W * tq.Y);
             euler.X = (float)Math.Atan2(-2f * (tq.Y * tq.Z - tq.W * tq.X), tq.W * tq.W - tq.X * tq.X - tq.Y * tq.Y + tq.Z * tq.Z);
             // Asin is only defined on [-1, 1]. Rounding can push tq2 slightly past that, and the Y
-            // angle is then set to 0.
+            // angle is then set to plus or minus 90 degrees by its sign.
             if (tq2 < -1.0f || 1.0f < tq2)
             {
-                euler.Y = 0;
+                euler.Y = (float)(Math.Sign(tq2) * Math.PI / 2);
             }
             else
             {

@@ -37,6 +37,13 @@ namespace caDiy3D.Tests
         }
 
         [Fact]
+        public void QuarterTurnAboutYGivesANinetyDegreeYAngle()
+        {
+            Vector3 euler = _2xMath.QuaternionToEuler(Quaternion.FromAxisAngle(Vector3.UnitY, (float)Math.PI / 2));
+            Assert.Equal((float)Math.PI / 2, euler.Y, 4);
+        }
+
+        [Fact]
         public void BoardPriceFollowsAreaAndLumberPriceLength()
         {
             var board = new _2xBoard();
