@@ -521,7 +521,7 @@ namespace caDiy3D
                 }
             }
             //文字列表示更新
-            if (info.Message == str && info.Background == m_BackGroudType) return;
+            if (info.Message == str && info.Background == m_BackGroudType) { info.Delete = false; return; }
             // Reaching here means the text or the background changed. An unchanged panel keeps its
             // texture and is not rebuilt.
             info.Message = str;
