@@ -283,6 +283,7 @@ namespace caDiy3D
                 case 5:
                     targetLength = m_Size.Y;
                     m_Size.Y = length;
+                    m_Size.X = m_Size.Y;
                     break;
             }
 
@@ -377,6 +378,7 @@ namespace caDiy3D
                 case 5:
                     targetLength = m_Size.Y;
                     this.m_SnapSize.Y = length;
+                    this.m_SnapSize.X = length;
                     break;
             }
 
