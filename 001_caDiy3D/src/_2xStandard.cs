@@ -1,5 +1,6 @@
 using System;
 using System.Security.Cryptography;
+using System.Globalization;
 using OpenTK.Graphics;
 using OpenTK;
 using System.Xml.Serialization;
@@ -104,18 +105,18 @@ namespace caDiy3D
         {
             get
             {
-                // Stored as "R,G,B,A" in the current culture; reading needs exactly four parts.
-                string tmp = m_Diffuse.R.ToString() + "," + m_Diffuse.G.ToString() + "," + m_Diffuse.B.ToString() + "," + m_Diffuse.A.ToString();
+                // Stored as "R,G,B,A" in the invariant culture; reading needs exactly four parts.
+                string tmp = m_Diffuse.R.ToString(CultureInfo.InvariantCulture) + "," + m_Diffuse.G.ToString(CultureInfo.InvariantCulture) + "," + m_Diffuse.B.ToString(CultureInfo.InvariantCulture) + "," + m_Diffuse.A.ToString(CultureInfo.InvariantCulture);
                 return tmp;
             }
             set
             {
                 string[] tmp = value.Split(',');
 
-                m_Diffuse.R = float.Parse(tmp[0]);
-                m_Diffuse.G = float.Parse(tmp[1]);
-                m_Diffuse.B = float.Parse(tmp[2]);
-                m_Diffuse.A = float.Parse(tmp[3]);
+                m_Diffuse.R = float.Parse(tmp[0], CultureInfo.InvariantCulture);
+                m_Diffuse.G = float.Parse(tmp[1], CultureInfo.InvariantCulture);
+                m_Diffuse.B = float.Parse(tmp[2], CultureInfo.InvariantCulture);
+                m_Diffuse.A = float.Parse(tmp[3], CultureInfo.InvariantCulture);
             }
         }
 
@@ -229,11 +230,10 @@ namespace caDiy3D
         public _2xStandard(ModelType modelType, StandardType standardType, string text, Vector3 size)
         {
             Type = modelType;
-            // Text is set before StandardType here, so localisation uses the default type, not
-            // standardType.
+            // StandardType is set before Text here, so localisation uses standardType.
+            StandardType = standardType;
             Text = text;
             Size = size;
-            StandardType = standardType;
         }
 	}
 }
