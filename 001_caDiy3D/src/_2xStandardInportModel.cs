@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Globalization;
 using OpenTK.Graphics;
 using OpenTK;
 using System.Xml.Serialization;
@@ -61,7 +62,7 @@ namespace caDiy3D
                     string[] strarray = new string[m_MeshVertex.Length];
                     for (int i = 0; i < m_MeshVertex.Count(); i++)
                     {
-                        strarray[i] = m_MeshVertex[i].X.ToString() + "," + m_MeshVertex[i].Y.ToString() + "," + m_MeshVertex[i].Z.ToString();
+                        strarray[i] = m_MeshVertex[i].X.ToString(CultureInfo.InvariantCulture) + "," + m_MeshVertex[i].Y.ToString(CultureInfo.InvariantCulture) + "," + m_MeshVertex[i].Z.ToString(CultureInfo.InvariantCulture);
                     }
                     tmp = string.Join("/", strarray);
                 }
@@ -83,9 +84,9 @@ namespace caDiy3D
                     string[] tmp2 = tmp[i].Split(',');
                     // float.Parse throws on bad or missing parts, unlike the TryParse used in
                     // FaceInfo.
-                    m_MeshVertex[i].X = float.Parse(tmp2[0]);
-                    m_MeshVertex[i].Y = float.Parse(tmp2[1]);
-                    m_MeshVertex[i].Z = float.Parse(tmp2[2]);
+                    m_MeshVertex[i].X = float.Parse(tmp2[0], CultureInfo.InvariantCulture);
+                    m_MeshVertex[i].Y = float.Parse(tmp2[1], CultureInfo.InvariantCulture);
+                    m_MeshVertex[i].Z = float.Parse(tmp2[2], CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -114,7 +115,7 @@ namespace caDiy3D
                     string[] strarray = new string[m_SnapVertex.Length];
                     for (int i = 0; i < m_SnapVertex.Count(); i++)
                     {
-                        strarray[i] = m_SnapVertex[i].X.ToString() + "," + m_SnapVertex[i].Y.ToString() + "," + m_SnapVertex[i].Z.ToString();
+                        strarray[i] = m_SnapVertex[i].X.ToString(CultureInfo.InvariantCulture) + "," + m_SnapVertex[i].Y.ToString(CultureInfo.InvariantCulture) + "," + m_SnapVertex[i].Z.ToString(CultureInfo.InvariantCulture);
                     }
                     tmp = string.Join("/", strarray);
                 }
@@ -133,9 +134,9 @@ namespace caDiy3D
                 for (int i = 0; i < m_SnapVertex.Count(); i++)
                 {
                     string[] tmp2 = tmp[i].Split(',');
-                    m_SnapVertex[i].X = float.Parse(tmp2[0]);
-                    m_SnapVertex[i].Y = float.Parse(tmp2[1]);
-                    m_SnapVertex[i].Z = float.Parse(tmp2[2]);
+                    m_SnapVertex[i].X = float.Parse(tmp2[0], CultureInfo.InvariantCulture);
+                    m_SnapVertex[i].Y = float.Parse(tmp2[1], CultureInfo.InvariantCulture);
+                    m_SnapVertex[i].Z = float.Parse(tmp2[2], CultureInfo.InvariantCulture);
                 }
             }
         }
