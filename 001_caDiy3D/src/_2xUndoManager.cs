@@ -125,6 +125,11 @@ namespace caDiy3D
         /// </summary>
         public void Redo(List<_2xObject> Scene, List<_2xObject> Select)
         {
+            if (m_RedoList.Count < 1)
+            {
+                return;
+            }
+
             _2xUndoItem it;
 
 
@@ -148,11 +153,6 @@ namespace caDiy3D
 
             Scene.Clear();
             Select.Clear();
-
-            if (m_RedoList.Count < 1)
-            {
-                return;
-            }
 
 
             // Restore last object.

@@ -230,6 +230,21 @@ namespace caDiy3D.Tests
         }
 
         [Fact]
+        public void RedoWithNothingToRedoLeavesTheSceneAlone()
+        {
+            _2xUndoManager undo = new _2xUndoManager();
+            _2xBoard board = Board(0.1f, 0.1f, 0.1f, Vector3.Zero);
+            List<_2xObject> scene = new List<_2xObject> { board };
+            List<_2xObject> select = new List<_2xObject> { board };
+            undo.Push(scene, select);
+
+            undo.Redo(scene, select);
+
+            Assert.Single(scene);
+            Assert.Single(select);
+        }
+
+        [Fact]
         public void SurfaceAreaOfAMeshPartIsThatOfItsMesh()
         {
             // a regular tetrahedron on four corners of a 1 x 1 x 1 box: four faces of edge sqrt(2)
