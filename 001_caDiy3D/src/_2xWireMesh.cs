@@ -1438,7 +1438,7 @@ namespace caDiy3D
                 {
                     //前が低く
                     m_SnapVertices[(int)SnapPos.eFrontTopRight].X = zBackAngle;
-                    m_SnapVertices[(int)SnapPos.eFrontBottomLeft].X = zBackAngle;
+                    m_SnapVertices[(int)SnapPos.eFrontBottomRight].X = zBackAngle;
                 }
                 else if (angle < 0)
                 {
