@@ -331,8 +331,7 @@ namespace caDiy3D
             content.CreateObjectWithPropertiesAndData(values, out tempStream, ref optimalTransferSizeBytes, ref cookie);
 
             var targetStream = (System.Runtime.InteropServices.ComTypes.IStream)tempStream;
-            // Any failure while copying is swallowed and Commit is skipped; the caller gets no
-            // error.
+            // Any failure while copying skips Commit and is passed on to the caller.
             try
             {
                 using (var sourceStream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
@@ -356,9 +355,6 @@ namespace caDiy3D
                 }
             
                 targetStream.Commit(0);
-            }
-            catch
-            {
             }
             finally
             {
