@@ -1096,9 +1096,10 @@ namespace caDiy3D
                     foreach (var modelScene in m_SceneModels)
                     {
                         // hashsetNoAggregateID grows as the outer loop runs, so later models also
-                        // pick up sets found earlier. The Contains check keeps a model from being
-                        // added twice only when it is already selected.
+                        // pick up sets found earlier. The Contains checks keep a model from being
+                        // added twice, whether it is already selected or already collected.
                         if (m_SelectedModels.Contains(modelScene) == false &&
+                                listHidden.Contains(modelScene) == false &&
                                 hashsetNoAggregateID.Contains(modelScene.SameSetID) &&
                                     modelScene.UniqueID != model.UniqueID)
                         {
