@@ -233,7 +233,7 @@ namespace caDiy3D
                     // Ver2->3のファイル単位のコンバートを行った場合はそのファイルを是を利用する
                     if (bCnv_File)
                     {
-                        load_file = GetSavePath(STANDARD_SAVE_FILE_V4);
+                        load_file = GetSavePath(STANDARD_SAVE_FILE_V3);
                     }
 
                     // The conversion steps end in SaveFile, which writes Standardv6.xml in the
@@ -692,7 +692,7 @@ namespace caDiy3D
                     // Ver2->3のファイル単位のコンバートを行った場合はそのファイルを是を利用する
                     if (bCnv_File)
                     {
-                        load_file = GetSavePath(STANDARD_SAVE_FILE_V4);
+                        load_file = GetSavePath(STANDARD_SAVE_FILE_V3);
                     }
 
                     StandardFileConvertVer4(load_file);
@@ -714,20 +714,22 @@ namespace caDiy3D
                     {
                         //ユーザーフォルダに最新のファイルを再保存
                         String filePath = GetSavePath(STANDARD_SAVE_FILE_V6);
-                        // A user-folder v6 file is preferred; after loading it, SaveFile rewrites
-                        // it in place and returns so the v5 file is not read over it.
+                        // A user-folder v6 file is preferred; when it loads successfully, SaveFile
+                        // rewrites it in place, and either way this returns so the v5 file is not
+                        // read over it.
                         if (System.IO.File.Exists(filePath))
                         {
-                            LoadFile(filePath);
-                            SaveFile();
+                            if (LoadFile(filePath) == "")
+                            {
+                                SaveFile();
+                            }
                             return;
                         }
                         //ユーザーフォルダのVer5ファイルを読込
                         filePath = GetSavePath(STANDARD_SAVE_FILE_V5);
 						// If neither user file exists, nothing is loaded or saved.
-						if (File.Exists(filePath))
+						if (File.Exists(filePath) && LoadFile(filePath) == "")
                         {
-                            LoadFile(filePath);
                             SaveFile();
                         }
                     }
