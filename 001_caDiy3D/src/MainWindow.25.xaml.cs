@@ -662,9 +662,9 @@ namespace caDiy3D
                 }
                 foreach (_2xStandard std in searchStandardList)
                 {
-                    // The size key is built as "X,Y,Z" with the current culture's number format.
+                    // The size key is built as "X,Y,Z" with the invariant culture's number format.
                     // It has to match the format of StandardSizeStr exactly.
-                    string _standardsizestr = std.Size.X.ToString() + "," + std.Size.Y.ToString() + "," + std.Size.Z.ToString();
+                    string _standardsizestr = std.Size.X.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + std.Size.Y.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + std.Size.Z.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     if (standardsizestr == _standardsizestr && comment == std.Text)
                     {
                         model.SpecificGravity = std.SpecificGravity;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using OpenTK;
 using OpenTK.Graphics;
@@ -295,11 +296,11 @@ namespace caDiy3D
         [XmlElement("Quaternion")]
         public string QuaternionStr
         {
-            get { return m_Quaternion.X.ToString() + "," + m_Quaternion.Y.ToString() + "," + m_Quaternion.Z.ToString() + "," + m_Quaternion.W.ToString(); }
+            get { return m_Quaternion.X.ToString(CultureInfo.InvariantCulture) + "," + m_Quaternion.Y.ToString(CultureInfo.InvariantCulture) + "," + m_Quaternion.Z.ToString(CultureInfo.InvariantCulture) + "," + m_Quaternion.W.ToString(CultureInfo.InvariantCulture); }
             set
             {
                 string[] strs = value.Split(',');
-                Quaternion = new Quaternion(float.Parse(strs[0]), float.Parse(strs[1]), float.Parse(strs[2]), float.Parse(strs[3]));
+                Quaternion = new Quaternion(float.Parse(strs[0], CultureInfo.InvariantCulture), float.Parse(strs[1], CultureInfo.InvariantCulture), float.Parse(strs[2], CultureInfo.InvariantCulture), float.Parse(strs[3], CultureInfo.InvariantCulture));
             }
         }
 
@@ -437,7 +438,7 @@ namespace caDiy3D
         [XmlElement("CutValue")]
         public virtual string CutValueStr
         {
-            get { return string.Join(",", m_CutAngles.Select(a => a.ToString())); }
+            get { return string.Join(",", m_CutAngles.Select(a => a.ToString(CultureInfo.InvariantCulture))); }
             set
             {
                 if (value == "Non")
@@ -447,7 +448,7 @@ namespace caDiy3D
                 string[] strs = value.Split(',');
                 for (int i = 0; i < strs.Length; i++)
                 {
-                    m_CutAngles[i] = float.Parse(strs[i]);
+                    m_CutAngles[i] = float.Parse(strs[i], CultureInfo.InvariantCulture);
                 }
                 makeShape();
             }
@@ -456,13 +457,13 @@ namespace caDiy3D
         [XmlElement("RoundValue")]
         public virtual string RoundValueStr
         {
-            get { return string.Join(",", m_RoundSizes.Select(a => a.ToString())); }
+            get { return string.Join(",", m_RoundSizes.Select(a => a.ToString(CultureInfo.InvariantCulture))); }
             set
             {
                 string[] strs = value.Split(',');
                 for (int i = 0; i < strs.Length; i++)
                 {
-                    m_RoundSizes[i] = float.Parse(strs[i]);
+                    m_RoundSizes[i] = float.Parse(strs[i], CultureInfo.InvariantCulture);
                 }
                 makeShape();
             }
@@ -861,13 +862,13 @@ namespace caDiy3D
 
         protected static string VectorToStr(Vector3 v)
         {
-            return v.X.ToString() + "," + v.Y.ToString() + "," + v.Z.ToString();
+            return v.X.ToString(CultureInfo.InvariantCulture) + "," + v.Y.ToString(CultureInfo.InvariantCulture) + "," + v.Z.ToString(CultureInfo.InvariantCulture);
         }
 
         protected static Vector3 StrToVector(string str)
         {
             string[] strs = str.Split(',');
-            return new Vector3(float.Parse(strs[0]), float.Parse(strs[1]), float.Parse(strs[2]));
+            return new Vector3(float.Parse(strs[0], CultureInfo.InvariantCulture), float.Parse(strs[1], CultureInfo.InvariantCulture), float.Parse(strs[2], CultureInfo.InvariantCulture));
         }
     }
 }
