@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Serialization;
 using OpenTK;
 using OpenTK.Graphics;
@@ -92,15 +93,15 @@ namespace caDiy3D
         [XmlElement("Size")]
         public override string SizeStr
         {
-            get { return (m_Size.X.ToString() + "," + m_Size.Y.ToString() + "," + m_Size.Z.ToString()); }
+            get { return (m_Size.X.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Y.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Z.ToString(CultureInfo.InvariantCulture)); }
             set
             {
-                // The value must be three comma-separated numbers, X, Y and Z. float.Parse uses
-                // the current culture, so the decimal separator follows the machine's settings.
+                // The value must be three comma-separated numbers, X, Y and Z, with a dot as the
+                // decimal separator.
                 string[] sline = value.Split(',');
-                m_Size.X = float.Parse(sline[0]);
-                m_Size.Y = float.Parse(sline[1]);
-                m_Size.Z = float.Parse(sline[2]);
+                m_Size.X = float.Parse(sline[0], CultureInfo.InvariantCulture);
+                m_Size.Y = float.Parse(sline[1], CultureInfo.InvariantCulture);
+                m_Size.Z = float.Parse(sline[2], CultureInfo.InvariantCulture);
 
                 // The stored size is applied to the quad right away, so a loaded note can be
                 // picked before its first draw.

@@ -3,6 +3,7 @@ using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace caDiy3D
@@ -124,13 +125,13 @@ namespace caDiy3D
         {
             set
             {
-                // Expects exactly three comma-separated numbers parsed with the current culture;
+                // Expects exactly three comma-separated numbers parsed with the invariant culture;
                 // fewer parts throw, and extra parts are ignored.
                 string[] strs = value.Split(',');
 
-                m_Size.X = float.Parse(strs[0]);
-                m_Size.Y = float.Parse(strs[1]);
-                m_Size.Z = float.Parse(strs[2]);
+                m_Size.X = float.Parse(strs[0], CultureInfo.InvariantCulture);
+                m_Size.Y = float.Parse(strs[1], CultureInfo.InvariantCulture);
+                m_Size.Z = float.Parse(strs[2], CultureInfo.InvariantCulture);
 
                 // Regenerates the corners and subdivision points from the new size using the
                 // current division counts.
@@ -138,7 +139,7 @@ namespace caDiy3D
             }
             get
             {
-                return m_Size.X.ToString() + "," + m_Size.Y.ToString() + "," + m_Size.Z.ToString();
+                return m_Size.X.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Y.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Z.ToString(CultureInfo.InvariantCulture);
             }
         }
 
