@@ -282,9 +282,9 @@ namespace caDiy3D
                     break;
                 case 4:
                 case 5:
-                    // Modes 4–5 write Y without matching X.
                     targetLength = m_Size.Y;
                     m_Size.Y = length;
+                    m_Size.X = m_Size.Y;
                     break;
             }
 
@@ -381,6 +381,7 @@ namespace caDiy3D
                 case 5:
                     targetLength = m_Size.Y;
                     this.m_SnapSize.Y = length;
+                    this.m_SnapSize.X = length;
                     break;
             }
 
