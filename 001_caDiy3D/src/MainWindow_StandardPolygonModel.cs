@@ -151,18 +151,19 @@ namespace caDiy3D
                 for (var i = 0; i < mi.MeshNumberPerSet; i++)
                 {
                     m_AddPreModel.Add(null);
+                    int slot = m_AddPreModel.Count - 1;
                     // Meshes without snap vertices are built from their divisions; the others use
                     // the snap and AABB data.
                     if (mi.SnapVertex == null)
                     {
-                        m_AddPreModel[i] = new _2xPolygon(dmeshFile, mitem, mi.MeshDiv);
+                        m_AddPreModel[slot] = new _2xPolygon(dmeshFile, mitem, mi.MeshDiv);
                     }
                     else
                     {
-                        m_AddPreModel[i] = new _2xPolygon(dmeshFile, mitem, mi.SnapVertex, mi.AABBVertex);
+                        m_AddPreModel[slot] = new _2xPolygon(dmeshFile, mitem, mi.SnapVertex, mi.AABBVertex);
                     }
 
-                    _2xPolygon p = m_AddPreModel[i] as _2xPolygon;
+                    _2xPolygon p = m_AddPreModel[slot] as _2xPolygon;
                     p.CommentText = item.ModelName;
                     p.ModelName = dmeshFile;
                     p.ListLine = mi.EdgeListID;
