@@ -920,11 +920,13 @@ namespace caDiy3D
                 if (selectedStandardSet.IsEdited == true)
                 {
                     UpdateExistingStandardDataSet(ref selectedStandardSet); //編集モードで表示モデルの更新を行ってないとき
-                    selectedStandardSet.SaveSetData();
-                    selectedStandardSet.IsEdited = false;
-                    selectedStandardSet.HasSaved = true;                    
-                    selectedStandardSet.LoadSetData();
-                    m_StandardManager = selectedStandardSet.StandardSetDataManager;
+                    if (string.IsNullOrEmpty(selectedStandardSet.SaveSetData()))
+                    {
+                        selectedStandardSet.IsEdited = false;
+                        selectedStandardSet.HasSaved = true;                    
+                        selectedStandardSet.LoadSetData();
+                        m_StandardManager = selectedStandardSet.StandardSetDataManager;
+                    }
                 }
             }
             else
