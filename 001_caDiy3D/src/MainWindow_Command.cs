@@ -964,7 +964,8 @@ namespace caDiy3D
                     {
                         if (!m_SelectedModels.Contains(mdl)
                             && sameIDdlist.Contains(mdl.SameSetID)
-                            && mdl.UniqueID != scelMdl.UniqueID)
+                            && mdl.UniqueID != scelMdl.UniqueID
+                            && !selectModelLst.Contains(mdl))
                         {
                             selectModelLst.Add(mdl);
                         }
