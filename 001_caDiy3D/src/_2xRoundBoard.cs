@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
@@ -35,14 +36,14 @@ namespace caDiy3D
         {
             get
             {
-                return m_Size.X.ToString() + "," + m_Size.Y.ToString() + "," + m_Size.Z.ToString();
+                return m_Size.X.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Y.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Z.ToString(CultureInfo.InvariantCulture);
             }
             set
             {
                 string[] strs = value.Split(',');
-                m_Size.X = float.Parse(strs[0]);
-                m_Size.Y = float.Parse(strs[1]);
-                m_Size.Z = float.Parse(strs[2]);
+                m_Size.X = float.Parse(strs[0], CultureInfo.InvariantCulture);
+                m_Size.Y = float.Parse(strs[1], CultureInfo.InvariantCulture);
+                m_Size.Z = float.Parse(strs[2], CultureInfo.InvariantCulture);
                 SetCylinderVertex();
             }
         }
@@ -71,7 +72,7 @@ namespace caDiy3D
                 string ret = "";
                 for (int i = 0; i < m_RoundSizes.Length; i++)
                 {
-                    ret += m_RoundSizes[i].ToString();
+                    ret += m_RoundSizes[i].ToString(CultureInfo.InvariantCulture);
                     if (i < m_RoundSizes.Length - 1)
                     {
                         ret += ",";
@@ -85,7 +86,7 @@ namespace caDiy3D
                 string[] strs = value.Split(',');
                 for (int i = 0; i < strs.Length; i++)
                 {
-                    m_RoundSizes[i] = float.Parse(strs[i]);
+                    m_RoundSizes[i] = float.Parse(strs[i], CultureInfo.InvariantCulture);
                 }
                 SetCylinderVertex();
             }
