@@ -3,6 +3,7 @@ using System.Linq;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using caDiy3D;
@@ -74,14 +75,14 @@ namespace caDiy3D
         [XmlElement("Size")]
         public override string SizeStr
         {
-            get { return m_Size.X.ToString() + "," + m_Size.Y.ToString() + "," + m_Size.Z.ToString(); }
+            get { return m_Size.X.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Y.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Z.ToString(CultureInfo.InvariantCulture); }
             set
             {
                 // The format is "x,y,z" with exactly three parts. Missing parts throw.
                 string[] strSize = value.Split(',');
-                m_Size.X = float.Parse(strSize[0]);
-                m_Size.Y = float.Parse(strSize[1]);
-                m_Size.Z = float.Parse(strSize[2]);
+                m_Size.X = float.Parse(strSize[0], CultureInfo.InvariantCulture);
+                m_Size.Y = float.Parse(strSize[1], CultureInfo.InvariantCulture);
+                m_Size.Z = float.Parse(strSize[2], CultureInfo.InvariantCulture);
                 SetObbVertex();
                 AddSnapVertex();
             }
@@ -120,7 +121,7 @@ namespace caDiy3D
                     string[] str = new string[m_SnapVertex.Count()];
                     for (int i = 0; i < m_SnapVertex.Count(); i++)
                     {
-                        str[i] = m_SnapVertex[i].X.ToString() + "," + m_SnapVertex[i].Y.ToString() + "," + m_SnapVertex[i].Z.ToString();
+                        str[i] = m_SnapVertex[i].X.ToString(CultureInfo.InvariantCulture) + "," + m_SnapVertex[i].Y.ToString(CultureInfo.InvariantCulture) + "," + m_SnapVertex[i].Z.ToString(CultureInfo.InvariantCulture);
                     }
                     return String.Join("/", str);
                 }
@@ -140,9 +141,9 @@ namespace caDiy3D
                     for (int i = 0; i < m_SnapVertex.Count(); i++)
                     {
                         string[] position = str[i].Split(',');
-                        m_SnapVertex[i].X = float.Parse(position[0]);
-                        m_SnapVertex[i].Y = float.Parse(position[1]);
-                        m_SnapVertex[i].Z = float.Parse(position[2]);
+                        m_SnapVertex[i].X = float.Parse(position[0], CultureInfo.InvariantCulture);
+                        m_SnapVertex[i].Y = float.Parse(position[1], CultureInfo.InvariantCulture);
+                        m_SnapVertex[i].Z = float.Parse(position[2], CultureInfo.InvariantCulture);
                     }
                     SetObbVertex();
                     AddSnapVertex();
@@ -173,7 +174,7 @@ namespace caDiy3D
                 string[] str = new string[m_MeshVertex.Count()];
                 for (int i = 0; i < m_MeshVertex.Count(); i++)
                 {
-                    str[i] = m_MeshVertex[i].X.ToString() + "," + m_MeshVertex[i].Y.ToString() + "," + m_MeshVertex[i].Z.ToString();
+                    str[i] = m_MeshVertex[i].X.ToString(CultureInfo.InvariantCulture) + "," + m_MeshVertex[i].Y.ToString(CultureInfo.InvariantCulture) + "," + m_MeshVertex[i].Z.ToString(CultureInfo.InvariantCulture);
                 }
                 return String.Join("/", str);
             }
@@ -186,9 +187,9 @@ namespace caDiy3D
                     for (int i = 0; i < m_MeshVertex.Count(); i++)
                     {
                         string[] position = str[i].Split(',');
-                        m_MeshVertex[i].X = float.Parse(position[0]);
-                        m_MeshVertex[i].Y = float.Parse(position[1]);
-                        m_MeshVertex[i].Z = float.Parse(position[2]);
+                        m_MeshVertex[i].X = float.Parse(position[0], CultureInfo.InvariantCulture);
+                        m_MeshVertex[i].Y = float.Parse(position[1], CultureInfo.InvariantCulture);
+                        m_MeshVertex[i].Z = float.Parse(position[2], CultureInfo.InvariantCulture);
                     }
                 }
             }
@@ -1601,7 +1602,7 @@ namespace caDiy3D
                         for (int j = 2; j < lineStrSplit.Length; j++)
                         {
                             float tmp = 0;
-                            if (float.TryParse(lineStrSplit[j], out tmp))
+                            if (float.TryParse(lineStrSplit[j], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out tmp))
                             {
                                 scalefloat[scaleCnt++] = tmp;
                                 if (scaleCnt == 3)
@@ -1626,7 +1627,7 @@ namespace caDiy3D
                         for (int j = 1; j < lineStrSplit.Length; j++)
                         {
                             float tmp = 0;
-                            if (float.TryParse(lineStrSplit[j], out tmp))
+                            if (float.TryParse(lineStrSplit[j], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out tmp))
                             {
                                 facetfloat[facetCnt++] = tmp;
                                 if (facetCnt == 3)
@@ -1848,7 +1849,7 @@ namespace caDiy3D
                         for (int j = 1; j < lineStrSplit.Length; j++)
                         {
                             float tmp = 0;
-                            if (float.TryParse(lineStrSplit[j], out tmp))
+                            if (float.TryParse(lineStrSplit[j], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out tmp))
                             {
                                 // Coordinates are scaled by 0.001 and rounded to 5 decimals, so
                                 // nearly equal corners become exactly equal and merge.
@@ -1875,7 +1876,7 @@ namespace caDiy3D
                         for (int j = 1; j < lineStrSplit.Length; j++)
                         {
                             float tmp = 0;
-                            if (float.TryParse(lineStrSplit[j], out tmp))
+                            if (float.TryParse(lineStrSplit[j], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out tmp))
                             {
                                 xyzN[xyzN_count] = tmp;
                                 xyzN_count++;
@@ -2010,15 +2011,15 @@ namespace caDiy3D
                                 {
                                     if (mat_str[i] == "col")
                                     {
-                                        float.TryParse(mat_str[i + 1], out m_Diffuse.R);
-                                        float.TryParse(mat_str[i + 2], out m_Diffuse.G);
-                                        float.TryParse(mat_str[i + 3], out m_Diffuse.B);
-                                        float.TryParse(mat_str[i + 4], out m_Diffuse.A);
+                                        float.TryParse(mat_str[i + 1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out m_Diffuse.R);
+                                        float.TryParse(mat_str[i + 2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out m_Diffuse.G);
+                                        float.TryParse(mat_str[i + 3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out m_Diffuse.B);
+                                        float.TryParse(mat_str[i + 4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out m_Diffuse.A);
                                         i = i + 4;
                                     }
                                     else if (mat_str[i] == "spc")
                                     {
-                                        float.TryParse(mat_str[i + 1], out m_Specular);
+                                        float.TryParse(mat_str[i + 1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out m_Specular);
                                         i++;
                                     }
                                 }
@@ -2043,9 +2044,9 @@ namespace caDiy3D
                                     {
                                         lineStr = sr.ReadLine().Trim();
                                         lineStrSplit = lineStr.Split(' ');
-                                        float.TryParse(lineStrSplit[0], out x);
-                                        float.TryParse(lineStrSplit[1], out y);
-                                        float.TryParse(lineStrSplit[2], out z);
+                                        float.TryParse(lineStrSplit[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out x);
+                                        float.TryParse(lineStrSplit[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out y);
+                                        float.TryParse(lineStrSplit[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out z);
                                         // MQO coordinates are scaled by 0.01, so 100 file units
                                         // become 1 model unit.
                                         x = x * 0.01f;
@@ -2088,9 +2089,9 @@ namespace caDiy3D
                                     {
                                         lineStr = sr.ReadLine().Trim();
                                         lineStrSplit = lineStr.Split(' ');
-                                        float.TryParse(lineStrSplit[0], out x);
-                                        float.TryParse(lineStrSplit[1], out y);
-                                        float.TryParse(lineStrSplit[2], out z);
+                                        float.TryParse(lineStrSplit[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out x);
+                                        float.TryParse(lineStrSplit[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out y);
+                                        float.TryParse(lineStrSplit[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out z);
                                         x = x * 0.01f;
                                         y = y * 0.01f;
                                         z = z * 0.01f;

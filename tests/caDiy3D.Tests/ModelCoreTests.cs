@@ -140,15 +140,19 @@ namespace caDiy3D.Tests
                 board.Quaternion = new Quaternion(0, 0.6f, 0, 0.8f);
                 board.SetCutAngle(0, CutType.eCutPlusY, 22.5f);
                 _2xCamera camera = new _2xCamera { vCenter = new Vector3d(0.5, 1.25, -2.75) };
+                _2xBoolean union = Process(Board(0.2f, 0.02f, 0.1f, Vector3.Zero), Board(0.2f, 0.02f, 0.1f, new Vector3(0.1f, 0, 0)), "Union");
 
                 _2xBoard b = Assert.IsType<_2xBoard>(Assert.Single(SaveAndLoad(new List<_2xObject> { board }, typeof(_2xBoard))));
                 _2xCamera c = SaveAndLoad(camera);
+                _2xBoolean u = Assert.IsType<_2xBoolean>(Assert.Single(SaveAndLoad(new List<_2xObject> { union }, typeof(_2xBoolean))));
 
                 Assert.Equal(board.Size, b.Size);
                 Assert.Equal(board.Location, b.Location);
                 Assert.Equal(board.Quaternion, b.Quaternion);
                 Assert.Equal(board.CutAngles, b.CutAngles);
                 Assert.Equal(camera.vCenter, c.vCenter);
+                Assert.Equal(union.Size, u.Size);
+                Assert.Equal(union.MeshVertex, u.MeshVertex);
             }
             finally
             {
