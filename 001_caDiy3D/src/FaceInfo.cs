@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Security.Cryptography;
 using OpenTK;
@@ -68,13 +69,13 @@ namespace caDiy3D
                     {
                         // Vector parts use ',' inside one normal and '/' between normals, e.g.
                         // "0,1,0/0,1,0".
-                        strarray[i] = VertexNormalize[i].X.ToString() + "," + VertexNormalize[i].Y.ToString() + "," + VertexNormalize[i].Z.ToString();
+                        strarray[i] = VertexNormalize[i].X.ToString(CultureInfo.InvariantCulture) + "," + VertexNormalize[i].Y.ToString(CultureInfo.InvariantCulture) + "," + VertexNormalize[i].Z.ToString(CultureInfo.InvariantCulture);
                     }
                     tmp += string.Join("/", strarray) + "#";
                 }
-                // Numbers use the current culture's ToString, so a culture with ',' as decimal
-                // mark would split wrongly on reading.
-                tmp += FaceNormalize.X.ToString() + "," + FaceNormalize.Y.ToString() + "," + FaceNormalize.Z.ToString();
+                // Numbers are written with a dot as the decimal mark whatever the culture, so the
+                // ',' separators split them back the same way.
+                tmp += FaceNormalize.X.ToString(CultureInfo.InvariantCulture) + "," + FaceNormalize.Y.ToString(CultureInfo.InvariantCulture) + "," + FaceNormalize.Z.ToString(CultureInfo.InvariantCulture);
                 return tmp;
             }
 
@@ -115,16 +116,16 @@ namespace caDiy3D
                     for (int i = 0; i < VertexNormalize.Count(); i++)
                     {
                         string[] VertexNormalizeStr2 = VertexNormalizeStr[i].Split(',');
-                        float.TryParse(VertexNormalizeStr2[0], out VertexNormalize[i].X);
-                        float.TryParse(VertexNormalizeStr2[1], out VertexNormalize[i].Y);
-                        float.TryParse(VertexNormalizeStr2[2], out VertexNormalize[i].Z);
+                        float.TryParse(VertexNormalizeStr2[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out VertexNormalize[i].X);
+                        float.TryParse(VertexNormalizeStr2[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out VertexNormalize[i].Y);
+                        float.TryParse(VertexNormalizeStr2[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out VertexNormalize[i].Z);
                     }
                 }
 
                 string[] FaceNormalizeStr = tmp[6].Split(',');
-                float.TryParse(FaceNormalizeStr[0], out FaceNormalize.X);
-                float.TryParse(FaceNormalizeStr[1], out FaceNormalize.Y);
-                float.TryParse(FaceNormalizeStr[2], out FaceNormalize.Z);
+                float.TryParse(FaceNormalizeStr[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out FaceNormalize.X);
+                float.TryParse(FaceNormalizeStr[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out FaceNormalize.Y);
+                float.TryParse(FaceNormalizeStr[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out FaceNormalize.Z);
             }
         }
 
