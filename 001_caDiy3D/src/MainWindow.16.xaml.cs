@@ -3,6 +3,7 @@ using OpenTK.Graphics;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
@@ -167,31 +168,31 @@ namespace caDiy3D
 						if (strParam[0] == "center")
 						{
 							// The three values map to the axes the same way as size and pos.
-							camera.vCenter = new Vector3d(Convert.ToDouble(strParam[2]), Convert.ToDouble(strParam[3]), Convert.ToDouble(strParam[1]));
+							camera.vCenter = new Vector3d(Convert.ToDouble(strParam[2], CultureInfo.InvariantCulture), Convert.ToDouble(strParam[3], CultureInfo.InvariantCulture), Convert.ToDouble(strParam[1], CultureInfo.InvariantCulture));
 						}
 						if (strParam[0] == "fov")
 						{
-							camera.fov = Convert.ToDouble(strParam[1]);
+							camera.fov = Convert.ToDouble(strParam[1], CultureInfo.InvariantCulture);
 						}
 						if (strParam[0] == "nearZ")
 						{
-							camera.nearZ = Convert.ToDouble(strParam[1]);
+							camera.nearZ = Convert.ToDouble(strParam[1], CultureInfo.InvariantCulture);
 						}
 						if (strParam[0] == "farZ")
 						{
-							camera.farZ = Convert.ToDouble(strParam[1]);
+							camera.farZ = Convert.ToDouble(strParam[1], CultureInfo.InvariantCulture);
 						}
 						if (strParam[0] == "dist")
 						{
-							camera.dist = Convert.ToDouble(strParam[1]);
+							camera.dist = Convert.ToDouble(strParam[1], CultureInfo.InvariantCulture);
 						}
 						if (strParam[0] == "theta")
 						{
-							camera.theta = Convert.ToDouble(strParam[1]);
+							camera.theta = Convert.ToDouble(strParam[1], CultureInfo.InvariantCulture);
 						}
 						if (strParam[0] == "phai")
 						{
-							camera.phai = Convert.ToDouble(strParam[1]);
+							camera.phai = Convert.ToDouble(strParam[1], CultureInfo.InvariantCulture);
 						}
 						// 次の行にすすむ
 						i++;
@@ -323,33 +324,33 @@ namespace caDiy3D
 						{
 							if (strParam[0] == "diffuse")
 							{
-								obj.Diffuse = new Color4(Convert.ToSingle(strParam[1]), Convert.ToSingle(strParam[2]), Convert.ToSingle(strParam[3]), 1.0f);
+								obj.Diffuse = new Color4(Convert.ToSingle(strParam[1], CultureInfo.InvariantCulture), Convert.ToSingle(strParam[2], CultureInfo.InvariantCulture), Convert.ToSingle(strParam[3], CultureInfo.InvariantCulture), 1.0f);
 							}
 							if (strParam[0] == "size")
 							{
 								if (obj is _2xDimension)
 								{
 									(obj as _2xDimension).Size =
-										new Vector3(Convert.ToSingle(strParam[2]), Convert.ToSingle(strParam[3]), Convert.ToSingle(strParam[1]));
+										new Vector3(Convert.ToSingle(strParam[2], CultureInfo.InvariantCulture), Convert.ToSingle(strParam[3], CultureInfo.InvariantCulture), Convert.ToSingle(strParam[1], CultureInfo.InvariantCulture));
 									(obj as _2xDimension).ResetText();
 								}
 								else
 								{
 									obj.Size =
-										new Vector3(Convert.ToSingle(strParam[2]), Convert.ToSingle(strParam[3]), Convert.ToSingle(strParam[1]));
+										new Vector3(Convert.ToSingle(strParam[2], CultureInfo.InvariantCulture), Convert.ToSingle(strParam[3], CultureInfo.InvariantCulture), Convert.ToSingle(strParam[1], CultureInfo.InvariantCulture));
 								}
 
 							}
 							if (strParam[0] == "pos")
 							{
 								obj.Location =
-									new Vector3(Convert.ToSingle(strParam[2]), Convert.ToSingle(strParam[3]), Convert.ToSingle(strParam[1]));
+									new Vector3(Convert.ToSingle(strParam[2], CultureInfo.InvariantCulture), Convert.ToSingle(strParam[3], CultureInfo.InvariantCulture), Convert.ToSingle(strParam[1], CultureInfo.InvariantCulture));
 							}
 							if (strParam[0] == "quat")
 							{
 								// File order q1..q4 maps to Quaternion(x=q3, y=q4, z=q2, w=q1),
 								// the same axis rotation as size and pos.
-								obj.Quaternion = new Quaternion(Convert.ToSingle(strParam[3]), Convert.ToSingle(strParam[4]), Convert.ToSingle(strParam[2]), Convert.ToSingle(strParam[1]));
+								obj.Quaternion = new Quaternion(Convert.ToSingle(strParam[3], CultureInfo.InvariantCulture), Convert.ToSingle(strParam[4], CultureInfo.InvariantCulture), Convert.ToSingle(strParam[2], CultureInfo.InvariantCulture), Convert.ToSingle(strParam[1], CultureInfo.InvariantCulture));
 								if (nType == 5)
 								{//原寸図面の処理
 									// The comment's text sits at the world position of vertex 0
@@ -373,21 +374,21 @@ namespace caDiy3D
 									// Zero angles are skipped. Y-side angles are negated and
 									// XZ-side angles are not; cut_angle fills end 0 and cut_angle2
 									// fills end 1.
-									if (Convert.ToSingle(strParam[1]) != 0)
+									if (Convert.ToSingle(strParam[1], CultureInfo.InvariantCulture) != 0)
 									{
-										obj.SetCutAngle(0, CutType.eCutPlusY, Convert.ToSingle(strParam[1]) * -1);
+										obj.SetCutAngle(0, CutType.eCutPlusY, Convert.ToSingle(strParam[1], CultureInfo.InvariantCulture) * -1);
 									}
-									if (Convert.ToSingle(strParam[2]) != 0)
+									if (Convert.ToSingle(strParam[2], CultureInfo.InvariantCulture) != 0)
 									{
-										obj.SetCutAngle(0, CutType.eCutPlusXZ, Convert.ToSingle(strParam[2]));
+										obj.SetCutAngle(0, CutType.eCutPlusXZ, Convert.ToSingle(strParam[2], CultureInfo.InvariantCulture));
 									}
-									if (Convert.ToSingle(strParam[3]) != 0)
+									if (Convert.ToSingle(strParam[3], CultureInfo.InvariantCulture) != 0)
 									{
-										obj.SetCutAngle(0, CutType.eCutMinusY, Convert.ToSingle(strParam[3]) * -1);
+										obj.SetCutAngle(0, CutType.eCutMinusY, Convert.ToSingle(strParam[3], CultureInfo.InvariantCulture) * -1);
 									}
-									if (Convert.ToSingle(strParam[4]) != 0)
+									if (Convert.ToSingle(strParam[4], CultureInfo.InvariantCulture) != 0)
 									{
-										obj.SetCutAngle(0, CutType.eCutMinusXZ, Convert.ToSingle(strParam[4]));
+										obj.SetCutAngle(0, CutType.eCutMinusXZ, Convert.ToSingle(strParam[4], CultureInfo.InvariantCulture));
 									}
 								}
 							}
@@ -396,21 +397,21 @@ namespace caDiy3D
 								if (!(obj is _2xDimension))
 								{
 
-									if (Convert.ToSingle(strParam[1]) != 0)
+									if (Convert.ToSingle(strParam[1], CultureInfo.InvariantCulture) != 0)
 									{
-										obj.SetCutAngle(1, CutType.eCutPlusY, Convert.ToSingle(strParam[1]) * -1);
+										obj.SetCutAngle(1, CutType.eCutPlusY, Convert.ToSingle(strParam[1], CultureInfo.InvariantCulture) * -1);
 									}
-									if (Convert.ToSingle(strParam[2]) != 0)
+									if (Convert.ToSingle(strParam[2], CultureInfo.InvariantCulture) != 0)
 									{
-										obj.SetCutAngle(1, CutType.eCutPlusXZ, Convert.ToSingle(strParam[2]));
+										obj.SetCutAngle(1, CutType.eCutPlusXZ, Convert.ToSingle(strParam[2], CultureInfo.InvariantCulture));
 									}
-									if (Convert.ToSingle(strParam[3]) != 0)
+									if (Convert.ToSingle(strParam[3], CultureInfo.InvariantCulture) != 0)
 									{
-										obj.SetCutAngle(1, CutType.eCutMinusY, Convert.ToSingle(strParam[3]) * -1);
+										obj.SetCutAngle(1, CutType.eCutMinusY, Convert.ToSingle(strParam[3], CultureInfo.InvariantCulture) * -1);
 									}
-									if (Convert.ToSingle(strParam[4]) != 0)
+									if (Convert.ToSingle(strParam[4], CultureInfo.InvariantCulture) != 0)
 									{
-										obj.SetCutAngle(1, CutType.eCutMinusXZ, Convert.ToSingle(strParam[4]));
+										obj.SetCutAngle(1, CutType.eCutMinusXZ, Convert.ToSingle(strParam[4], CultureInfo.InvariantCulture));
 									}
 								}
 							}
