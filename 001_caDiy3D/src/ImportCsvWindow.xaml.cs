@@ -505,7 +505,7 @@ namespace caDiy3D
                                 }
                                 else
                                 {
-                                    if (!float.TryParse(currentReadMat, out work_f))
+                                    if (!float.TryParse(currentReadMat, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out work_f))
                                     {
                                         input_msg = caDiy3D.Properties.Resources.ImportCsvWindowinputNumber;
                                         break;

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Windows;
@@ -357,10 +358,10 @@ namespace caDiy3D
                 // Sizes are stored in metres and written in millimetres to one decimal. Y is
                 // written before X and Z here, unlike the cylinder rows, so the column order must
                 // match the lumber header.
-                csv_text.Append("," + Math.Round((item.Size.Y * 1000), 1).ToString());
-                csv_text.Append("," + Math.Round((item.Size.X * 1000), 1).ToString());
-                csv_text.Append("," + Math.Round((item.Size.Z * 1000), 1).ToString());
-                csv_text.Append("," + item.UnitPrice.ToString());
+                csv_text.Append("," + Math.Round((item.Size.Y * 1000), 1).ToString(CultureInfo.InvariantCulture));
+                csv_text.Append("," + Math.Round((item.Size.X * 1000), 1).ToString(CultureInfo.InvariantCulture));
+                csv_text.Append("," + Math.Round((item.Size.Z * 1000), 1).ToString(CultureInfo.InvariantCulture));
+                csv_text.Append("," + item.UnitPrice.ToString(CultureInfo.InvariantCulture));
                 // Volume is m³ times 10^6, i.e. cm³. For example, 0.038 x 0.089 x 1.82 m gives
                 // about 6155 cm³, and SpecificGravity is then taken to turn that into the weight
                 // column.
@@ -380,9 +381,9 @@ namespace caDiy3D
                 csv_text.Append(",\"" + item.Text.Replace("\"", "\"\"") + "\"");
                 csv_text.Append("," + item.TextureNo.ToString());
                 csv_text.Append(",#" + ((int)Math.Round((double)(item.Diffuse.R * 255))).ToString("x2") + ((int)Math.Round((double)(item.Diffuse.G * 255))).ToString("x2") + ((int)Math.Round((double)(item.Diffuse.B * 255))).ToString("x2"));
-                csv_text.Append("," + Math.Round((item.Size.X * 1000), 1).ToString());
-                csv_text.Append("," + Math.Round((item.Size.Z * 1000), 1).ToString());
-                csv_text.Append("," + item.UnitPrice.ToString());
+                csv_text.Append("," + Math.Round((item.Size.X * 1000), 1).ToString(CultureInfo.InvariantCulture));
+                csv_text.Append("," + Math.Round((item.Size.Z * 1000), 1).ToString(CultureInfo.InvariantCulture));
+                csv_text.Append("," + item.UnitPrice.ToString(CultureInfo.InvariantCulture));
                 // Cylinder volume is taken with X as the diameter and Z as the length, as
                 // π·(X/2)²·Z, in cm³. For example, X=0.1, Z=1.0 gives about 7854.
                 float volume = (float)Math.Pow(item.Size.X / 2, 2) * 3.1415926535897932384626433832795f * item.Size.Z * 1000 * 1000;
@@ -406,10 +407,10 @@ namespace caDiy3D
                     // gives 25.
                     csv_text.Append("," + Math.Round((double)((1 - info.Color.A) * 100)).ToString());
                     csv_text.Append("," + Math.Round((double)(info.Speculer * 100)).ToString());
-                    csv_text.Append("," + Math.Round((info.Size.X * 1000), 1).ToString());
-                    csv_text.Append("," + Math.Round((info.Size.Z * 1000), 1).ToString());
-                    csv_text.Append("," + info.Price.ToString());
-                    csv_text.Append("," + info.Weight.ToString());
+                    csv_text.Append("," + Math.Round((info.Size.X * 1000), 1).ToString(CultureInfo.InvariantCulture));
+                    csv_text.Append("," + Math.Round((info.Size.Z * 1000), 1).ToString(CultureInfo.InvariantCulture));
+                    csv_text.Append("," + info.Price.ToString(CultureInfo.InvariantCulture));
+                    csv_text.Append("," + info.Weight.ToString(CultureInfo.InvariantCulture));
                     csv_text.Append(",\"" + info.Remarks.Replace("\"", "\"\"") + "\"");
                     csv_text.Append("\r\n");
                     export_count++;
@@ -430,16 +431,16 @@ namespace caDiy3D
                 case CsvTypeID.TubeMaterial4:
                     csv_text.Append(((int)csvTypeID).ToString());
                     csv_text.Append(",\"" + info.Name.Replace("\"", "\"\"") + "\"");
-                    csv_text.Append("," + Math.Round((info.Thickness * 1000), 1).ToString());
-                    csv_text.Append("," + Math.Round((info.Size.X * 1000), 1).ToString());
-                    csv_text.Append("," + Math.Round((info.Size.Z * 1000), 1).ToString());
+                    csv_text.Append("," + Math.Round((info.Thickness * 1000), 1).ToString(CultureInfo.InvariantCulture));
+                    csv_text.Append("," + Math.Round((info.Size.X * 1000), 1).ToString(CultureInfo.InvariantCulture));
+                    csv_text.Append("," + Math.Round((info.Size.Z * 1000), 1).ToString(CultureInfo.InvariantCulture));
                     csv_text.Append(",");
                     // Steel-2 and alumi-2 rows leave this column empty but keep its comma, so
                     // later columns stay aligned. Only the non-custom enum values are tested, so
                     // their custom counterparts still write Size.Y.
                     if (info.Type != DiyMaterialType.diyMatTypeSteelMaterial2 && info.Type != DiyMaterialType.diyMatTypeAlumiMaterial2)
-                        csv_text.Append(Math.Round((info.Size.Y * 1000), 1).ToString());
-                    csv_text.Append("," + info.Price.ToString());
+                        csv_text.Append(Math.Round((info.Size.Y * 1000), 1).ToString(CultureInfo.InvariantCulture));
+                    csv_text.Append("," + info.Price.ToString(CultureInfo.InvariantCulture));
                     csv_text.Append(",\"" + info.Remarks.Replace("\"", "\"\"") + "\"");
                     csv_text.Append("\r\n");
                     export_count++;
@@ -452,12 +453,12 @@ namespace caDiy3D
                     csv_text.Append(",#" + ((int)Math.Round((double)(info.Color.R * 255))).ToString("x2") + ((int)Math.Round((double)(info.Color.G * 255))).ToString("x2") + ((int)Math.Round((double)(info.Color.B * 255))).ToString("x2"));
                     // Wire thickness keeps three decimals in millimetres, where other lengths keep
                     // one, since wire gauges are finer.
-                    csv_text.Append("," + Math.Round((info.Thickness * 1000), 3).ToString());
-                    csv_text.Append("," + Math.Round((info.Pitch * 1000), 1).ToString());
-                    csv_text.Append("," + Math.Round((info.Size.X * 1000), 1).ToString());
-                    csv_text.Append("," + Math.Round((info.Size.Z * 1000), 1).ToString());
-                    csv_text.Append("," + info.Price.ToString());
-                    csv_text.Append("," + info.Weight.ToString());
+                    csv_text.Append("," + Math.Round((info.Thickness * 1000), 3).ToString(CultureInfo.InvariantCulture));
+                    csv_text.Append("," + Math.Round((info.Pitch * 1000), 1).ToString(CultureInfo.InvariantCulture));
+                    csv_text.Append("," + Math.Round((info.Size.X * 1000), 1).ToString(CultureInfo.InvariantCulture));
+                    csv_text.Append("," + Math.Round((info.Size.Z * 1000), 1).ToString(CultureInfo.InvariantCulture));
+                    csv_text.Append("," + info.Price.ToString(CultureInfo.InvariantCulture));
+                    csv_text.Append("," + info.Weight.ToString(CultureInfo.InvariantCulture));
                     csv_text.Append(",\"" + info.Remarks.Replace("\"", "\"\"") + "\"");
                     csv_text.Append("\r\n");
                     export_count++;
