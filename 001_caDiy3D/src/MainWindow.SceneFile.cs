@@ -388,7 +388,7 @@ namespace caDiy3D
                         if (File.listBooleanMeshInfo.Count > 0) {
 							foreach (_2xBooleanMeshInfo item in File.listBooleanMeshInfo) {
                                 if (item.MeshInfoID == boolean.MeshInfoID) {
-                                    boolean.MeshFaceInfo = item.MeshFaceInfo;
+                                    boolean.MeshFaceInfo = item.MeshFaceInfo.Select(f => new FaceInfo(f)).ToList();
                                     boolean.MeshVertexStr = item.MeshVertexStr;
                                     isSearchSpecificGravity = true;
                                     break;
