@@ -908,10 +908,10 @@ namespace caDiy3D
             var clickedItem = sender as LayerListItem;
             if (clickedItem != null)
             {
-                // The clicked folder is selected first, because ApplyFolderColor recolours
-                // listBoxLayer.SelectedItem and not the clicked item. This assumes some item is
-                // already selected.
-                if ((listBoxLayer.SelectedItem as LayerListItem).LayerID != clickedItem.LayerID)
+                // The clicked folder is selected first, also when no folder is selected, because
+                // ApplyFolderColor recolours listBoxLayer.SelectedItem and not the clicked item.
+                LayerListItem selectedLayer = listBoxLayer.SelectedItem as LayerListItem;
+                if (selectedLayer == null || selectedLayer.LayerID != clickedItem.LayerID)
                 {
                     LayerItemSelection(clickedItem);
                 }
