@@ -64,21 +64,7 @@ namespace caDiy3D
                 MergeImportedStandardModels(targetStandardManager, ref selectedDataSet);
                 MergeImportedDiyModels(targetStandardManager, ref selectedDataSet);
                 MergeImportedPartsModels(targetStandardManager, ref selectedDataSet);
-                // When the save succeeds, the reload makes the in-memory set match what was written
-                // to disk before the tree view is rebuilt from it. Otherwise the merged data stays
-                // in memory, marked as edited and unsaved.
-                if (String.IsNullOrEmpty(selectedDataSet.SaveSetData()))
-                {
-                    selectedDataSet.LoadSetData();
-                    selectedDataSet.HasSaved = true;
-                    selectedDataSet.IsEdited = false;
-                }
-                else
-                {
-                    selectedDataSet.HasSaved = false;
-                    selectedDataSet.IsEdited = true;
-                    m_StandardEdited = true;
-                }
+                SaveMergedSetData(selectedDataSet);
                 blRet = UpdateTreeViewWithSetData(selectedDataSet, false);
             }
             else if (dataImportType == eImportType.NewImport)
@@ -87,6 +73,27 @@ namespace caDiy3D
             }
             this.Cursor = null;
             return blRet;
+        }
+
+        /// <summary>
+        /// Saves a set that imported data was merged into. When the save succeeds, the reload makes
+        /// the in-memory set match what was written to disk before the tree view is rebuilt from it.
+        /// Otherwise the merged data stays in memory, marked as edited and unsaved.
+        /// </summary>
+        private void SaveMergedSetData(_2xStandardSetData selectedDataSet)
+        {
+            if (String.IsNullOrEmpty(selectedDataSet.SaveSetData()))
+            {
+                selectedDataSet.LoadSetData();
+                selectedDataSet.HasSaved = true;
+                selectedDataSet.IsEdited = false;
+            }
+            else
+            {
+                selectedDataSet.HasSaved = false;
+                selectedDataSet.IsEdited = true;
+                m_StandardEdited = true;
+            }
         }
 
         /// <summary>

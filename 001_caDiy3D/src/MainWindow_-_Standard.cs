@@ -1059,21 +1059,7 @@ namespace caDiy3D
                 // DIY lists are merged here.
                 MergeImportedStandardModels(standardImportManager, ref selectedDataSet);
                 MergeImportedDiyModels(standardImportManager, ref selectedDataSet);
-                // When the save succeeds, reloading makes the in-memory set match the file just
-                // written, and both flags are set to reflect that. Otherwise the merged data stays
-                // in memory, marked as edited and unsaved.
-                if (String.IsNullOrEmpty(selectedDataSet.SaveSetData()))
-                {
-                    selectedDataSet.LoadSetData();
-                    selectedDataSet.HasSaved = true;
-                    selectedDataSet.IsEdited = false;
-                }
-                else
-                {
-                    selectedDataSet.HasSaved = false;
-                    selectedDataSet.IsEdited = true;
-                    m_StandardEdited = true;
-                }
+                SaveMergedSetData(selectedDataSet);
                 isImportSucess = UpdateTreeViewWithSetData(selectedDataSet);
             }
             this.Cursor = null;
