@@ -97,11 +97,11 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// Returns the 1-based position in ColorXdfArray of the closest entry, from 1 to 255.
+        /// Returns the 1-based position in ColorDxfArray of the closest entry, from 1 to 255.
         /// First, entries within 7.5 degrees of hue are kept. Among those, the one with the
         /// smallest summed saturation and lightness difference wins.
         /// </summary>
-        public static byte GetXdfColorIndex(byte r, byte g, byte b)
+        public static byte GetDxfColorIndex(byte r, byte g, byte b)
         {
             byte select_color = 0;
             float minimum;
@@ -113,23 +113,23 @@ namespace caDiy3D
 
             // The table's HSL is rebuilt on every call. Rows keep table order, so a row index here
             // is also a table index.
-            float[,] xdf_hsl = new float[ColorXdfArray.GetLength(0), ColorXdfArray.GetLength(1)];
-            for (int i = 0; i < ColorXdfArray.GetLength(0); i++)
+            float[,] dxf_hsl = new float[ColorDxfArray.GetLength(0), ColorDxfArray.GetLength(1)];
+            for (int i = 0; i < ColorDxfArray.GetLength(0); i++)
             {
-                _2xHslColor xdf_color = _2xHslColor.FromRgb(System.Drawing.Color.FromArgb(0, ColorXdfArray[i, 0], ColorXdfArray[i, 1], ColorXdfArray[i, 2]));
-                xdf_hsl[i, 0] = xdf_color.H;
-                xdf_hsl[i, 1] = xdf_color.S;
-                xdf_hsl[i, 2] = xdf_color.L;
+                _2xHslColor dxf_color = _2xHslColor.FromRgb(System.Drawing.Color.FromArgb(0, ColorDxfArray[i, 0], ColorDxfArray[i, 1], ColorDxfArray[i, 2]));
+                dxf_hsl[i, 0] = dxf_color.H;
+                dxf_hsl[i, 1] = dxf_color.S;
+                dxf_hsl[i, 2] = dxf_color.L;
             }
             color_difference = 7.5f;
             // A byte counter is enough because the table has 255 rows. i stops at 254 and never
             // wraps.
-            for(byte i = 0; i < xdf_hsl.GetLength(0); i++)
+            for(byte i = 0; i < dxf_hsl.GetLength(0); i++)
             {
                 // The hue gap is a plain difference without wrapping at 360, so hues 359 and 1
                 // count as 358 degrees apart. Grey input and grey entries both have hue 0, so
                 // greys are compared with each other and with reds.
-                minimum = Math.Abs(hsl_input.H - xdf_hsl[i, 0]);
+                minimum = Math.Abs(hsl_input.H - dxf_hsl[i, 0]);
                 if(minimum <= color_difference)
                 {
                     similar_color.Add(i);
@@ -141,7 +141,7 @@ namespace caDiy3D
             color_difference = 10.0f;
             foreach(byte b_color in similar_color)
             {
-                minimum = Math.Abs(hsl_input.S - xdf_hsl[b_color, 1]) + Math.Abs(hsl_input.L - xdf_hsl[b_color, 2]);
+                minimum = Math.Abs(hsl_input.S - dxf_hsl[b_color, 1]) + Math.Abs(hsl_input.L - dxf_hsl[b_color, 2]);
                 if(minimum < color_difference)
                 {
                     select_color = b_color;
@@ -161,10 +161,10 @@ namespace caDiy3D
         }
 
         /// <summary>
-        /// 255 rows of R, G, B. A row's position plus one is the index GetXdfColorIndex returns, so
+        /// 255 rows of R, G, B. A row's position plus one is the index GetDxfColorIndex returns, so
         /// reordering or inserting rows changes every index after it.
         /// </summary>
-        static byte[,] ColorXdfArray = new byte[255, 3]
+        static byte[,] ColorDxfArray = new byte[255, 3]
         {
             {255,0,0},
             {255,255,0},
