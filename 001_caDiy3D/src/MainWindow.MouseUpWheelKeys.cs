@@ -21,8 +21,6 @@ using MahApps.Metro.Controls;
 using MaterialDesignThemes.Wpf;
 using Path = System.IO.Path;
 using Microsoft.Web.WebView2.Wpf;
-using TweetVerticalAlignment = System.Windows.VerticalAlignment;
-using TweetHorizontalAlignment = System.Windows.HorizontalAlignment;
 
 namespace caDiy3D
 {

@@ -31,7 +31,6 @@ using Clipboard = System.Windows.Clipboard;
 using ContextMenu = System.Windows.Forms.ContextMenu;
 using ContextMenuStrip = System.Windows.Forms.ContextMenuStrip;
 using MenuItem = System.Windows.Forms.MenuItem;
-using BrowserCookieManager = Microsoft.Web.WebView2.Core.CoreWebView2CookieManager;
 
 using Line = System.Windows.Shapes.Line;
 using MessageBox = System.Windows.MessageBox;
@@ -41,11 +40,9 @@ using Panel = System.Windows.Controls.Panel;
 using Timer = System.Windows.Forms.Timer;
 using TreeView = System.Windows.Controls.TreeView;
 using TreeViewItem = System.Windows.Controls.TreeViewItem;
-using Keys = System.Windows.Input.Key;
 using ToolTip = System.Windows.Controls.ToolTip;
 using Point = System.Windows.Point;
 using Polygon = System.Windows.Shapes.Polygon;
-using PolyLine = System.Windows.Shapes.Polyline;
 using Rectangle = System.Windows.Shapes.Rectangle;
 using TabItem = System.Windows.Controls.TabItem;
 
