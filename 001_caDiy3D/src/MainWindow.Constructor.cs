@@ -797,7 +797,7 @@ namespace caDiy3D
                     ButtonPostingCaptureToTwitter.IsEnabled = false;
 
                     // PrtScキー入力を管理します 2016.06.10
-                    m_PrtScHotKey = new HotKeyMonitoring[SM_CXFULLSCREEN];
+                    m_PrtScHotKey = new HotKeyMonitoring[PRTSC_HOTKEY_COUNT];
                     m_PrtScHotKey[0] = new HotKeyMonitoring(MOD_KEY.NON, System.Windows.Forms.Keys.Snapshot, 0);
                     m_PrtScHotKey[1] = new HotKeyMonitoring(MOD_KEY.ALT, System.Windows.Forms.Keys.Snapshot, 1);
                     m_PrtScHotKey[2] = new HotKeyMonitoring(MOD_KEY.CONTROL, System.Windows.Forms.Keys.Snapshot, 2);

@@ -19,7 +19,7 @@ namespace caDiy3D
         // オブジェクト選択(GL選択モード)のバッファサイズ
         private const int SelectionBuffSize = 4096;
         // PrtScホットキーの組み合わせ数(16通り)
-        private const int SM_CXFULLSCREEN = 16;
+        private const int PRTSC_HOTKEY_COUNT = 16;
         // マニュアルのファイル名
         private const string PDF_JAPANESE = "Product_Ver3_ReferenceManual.pdf";
         private const string PDF_ENGLISH = "Product_Ver3_ReferenceManual_US.pdf";
