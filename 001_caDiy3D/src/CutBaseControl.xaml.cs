@@ -1126,27 +1126,27 @@ namespace caDiy3D {
 					// exactly on the edge line take this branch; near misses fall through to the
 					// crossing count.
 					if ((line1[0].X - line1[1].X) * (p.Y - line1[0].Y) == (line1[0].Y - line1[1].Y) * (p.X - line1[0].X)) {
-						bool foo = true;
+						bool onEdge = true;
 
 						if (line1[0].X < line1[1].X) {
 							if (line1[0].X > p.X || line1[1].X < p.X) {
-								foo = false;
+								onEdge = false;
 							}
 						} else {
 							if (line1[1].X > p.X || line1[0].X < p.X) {
-								foo = false;
+								onEdge = false;
 							}
 						}
 						if (line1[0].Y < line1[1].Y) {
 							if (line1[0].Y > p.Y || line1[1].Y < p.Y) {
-								foo = false;
+								onEdge = false;
 							}
 						} else {
 							if (line1[1].Y > p.Y || line1[0].Y < p.Y) {
-								foo = false;
+								onEdge = false;
 							}
 						}
-						if (foo) {
+						if (onEdge) {
 							return true;
 						}
 					}

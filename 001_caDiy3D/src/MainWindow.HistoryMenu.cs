@@ -265,7 +265,7 @@ namespace caDiy3D
             // The old ID and pin state are read before the Tag is reread, because the replacement
             // may have a different ID.
             string prev_ID = MatHistoryItem.ObjectID;
-            bool pheded = MatHistoryItem.IsPinned;
+            bool isPinned = MatHistoryItem.IsPinned;
             _2xStandard standard = select_item.Tag as _2xStandard;
             if (standard == null)
                 return;
@@ -287,7 +287,7 @@ namespace caDiy3D
                     break;
                 }
             }
-            HistoryMatListItem_STD MatHistoryItem_NEw = new HistoryMatListItem_STD(standard, pheded);
+            HistoryMatListItem_STD MatHistoryItem_NEw = new HistoryMatListItem_STD(standard, isPinned);
             MatHistoryItem_NEw.Click += new RoutedEventHandler(HistoryMatObject_Click);
             MatHistoryItem_NEw.contextMenuItemClicked += new EventHandler<EventArgs>(HistoryMatObject_menuItemClick);
 
@@ -336,10 +336,10 @@ namespace caDiy3D
                     if (dicAfterUpdate.ContainsKey(count))
                     {
                         string prev_ID = PrevHistoryItem.ObjectID;
-                        bool pheded = PrevHistoryItem.IsPinned;
+                        bool isPinned = PrevHistoryItem.IsPinned;
 
                         HistoryMatListItem_STD MatHistoryItem = dicAfterUpdate[count] as HistoryMatListItem_STD;
-                        PrevHistoryItem.IsPinned = pheded;
+                        PrevHistoryItem.IsPinned = isPinned;
                         MatHistoryItem.Click += new RoutedEventHandler(HistoryMatObject_Click);
                         MatHistoryItem.contextMenuItemClicked += new EventHandler<EventArgs>(HistoryMatObject_menuItemClick);
 
@@ -385,7 +385,7 @@ namespace caDiy3D
             {
                 HistoryMatListItem_Polygon PrevHistoryItem = prevInfo.Value as HistoryMatListItem_Polygon;
                 string prev_ID = PrevHistoryItem.ObjectID;
-                bool pheded = PrevHistoryItem.IsPinned;
+                bool isPinned = PrevHistoryItem.IsPinned;
 
                 int count = prevInfo.Key;
                 if (dicAfterUpdate.ContainsKey(count))
@@ -420,7 +420,7 @@ namespace caDiy3D
                             if (models != null)
                             {
                                 // The old pin state is passed to the new entry.
-                                HistItem_Polygon = new HistoryMatListItem_Polygon(polyItem, models, pheded);
+                                HistItem_Polygon = new HistoryMatListItem_Polygon(polyItem, models, isPinned);
                                 HistItem_Polygon.Click += new RoutedEventHandler(HistoryMatObject_Click);
                                 HistItem_Polygon.contextMenuItemClicked += new EventHandler<EventArgs>(HistoryMatObject_menuItemClick);
                             }

@@ -195,14 +195,14 @@ namespace caDiy3D
                     // ツールチップ付加
                     if (standard.Information.Length > 0)
                     {
-                        System.Windows.Controls.ToolTip timgtt = new System.Windows.Controls.ToolTip();
+                        System.Windows.Controls.ToolTip imageToolTip = new System.Windows.Controls.ToolTip();
                         System.Windows.Controls.StackPanel sp = new System.Windows.Controls.StackPanel();
                         System.Windows.Controls.TextBlock tb = new System.Windows.Controls.TextBlock();
                         tb.Text = standard.Information;
                         sp.Children.Add(tb);
-                        timgtt.Content = sp;
-                        timgtt.Placement = System.Windows.Controls.Primitives.PlacementMode.Right;
-                        item_root.ToolTip = timgtt;
+                        imageToolTip.Content = sp;
+                        imageToolTip.Placement = System.Windows.Controls.Primitives.PlacementMode.Right;
+                        item_root.ToolTip = imageToolTip;
                     }
                     else
                     {

@@ -955,16 +955,16 @@ namespace caDiy3D
             //2021/03/27 置換を押した瞬間にセット選択するように修正
             var sameIDdlist = new HashSet<int>();
             var selectModelLst = new List<_2xObject>();
-            foreach (_2xObject scelMdl in m_SelectedModels)
+            foreach (_2xObject selModel in m_SelectedModels)
             {
-                if (scelMdl.SameSetID > 0)
+                if (selModel.SameSetID > 0)
                 {
-                    sameIDdlist.Add(scelMdl.SameSetID);
+                    sameIDdlist.Add(selModel.SameSetID);
                     foreach (_2xObject mdl in m_SceneModels)
                     {
                         if (!m_SelectedModels.Contains(mdl)
                             && sameIDdlist.Contains(mdl.SameSetID)
-                            && mdl.UniqueID != scelMdl.UniqueID
+                            && mdl.UniqueID != selModel.UniqueID
                             && !selectModelLst.Contains(mdl))
                         {
                             selectModelLst.Add(mdl);

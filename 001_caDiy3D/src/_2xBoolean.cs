@@ -928,14 +928,14 @@ namespace caDiy3D
             {
                 // The vertex is rotated by the face's inverse quaternion only to derive texture
                 // coordinates. The drawn position stays untransformed.
-                Quaternion nada = GetFaceQuaretnionInvert(info);
-                Matrix4 m = Matrix4.CreateFromQuaternion(nada);
+                Quaternion faceInverse = GetFaceQuaretnionInvert(info);
+                Matrix4 m = Matrix4.CreateFromQuaternion(faceInverse);
                 GL.Begin(PrimitiveType.Polygon);
                 for (int i = 0; i < info.indices.Count(); i++)
                 {
                     int index = info.indices[i];
                     Vector3 v = m_MeshVertex[index];
-                    if (nada != default(Quaternion))
+                    if (faceInverse != default(Quaternion))
                     {
                         v = Vector3.TransformPosition(v, m);
                     }
@@ -1986,7 +1986,7 @@ namespace caDiy3D
             string mat_col = "";
             //      頂点リスト
             List<Vector3> Vertice = new List<Vector3>();
-            List<Vector3> SyndapVertex = new List<Vector3>();
+            List<Vector3> snapVertex = new List<Vector3>();
             m_MeshFaceInfo = new List<FaceInfo>();
             try
             {
@@ -2054,7 +2054,7 @@ namespace caDiy3D
                                         z = z * 0.01f;
                                        
 
-                                        SyndapVertex.Add(new Vector3(x, y, z));
+                                        snapVertex.Add(new Vector3(x, y, z));
                                     }
                                 }
                                 lineStr = sr.ReadLine();
@@ -2157,7 +2157,7 @@ namespace caDiy3D
                 m_MeshVertex = new Vector3[Vertice.Count];
                 Vertice.CopyTo(m_MeshVertex, 0);
                 // Snap points are set before recentring so they move together with the mesh.
-                m_SnapVertex = SyndapVertex.ToArray();
+                m_SnapVertex = snapVertex.ToArray();
                 SetSize_And_ChangeCenter(true);
                 // Snap collection from edges is turned off for MQO, so only the Snap object's
                 // points are used.

@@ -460,8 +460,8 @@ namespace caDiy3D
 			// Scales the drag by the height of the working area on the monitor under the given
 			// point, so one pixel moves about the same world distance on any screen.
 			System.Drawing.Rectangle nearest_Screen_bounds = Screen.GetWorkingArea(new System.Drawing.Point(Left, Top));
-			int ppp = nearest_Screen_bounds.Height;
-			Single px = 0.364f / ppp;
+			int screenHeight = nearest_Screen_bounds.Height;
+			Single px = 0.364f / screenHeight;
 
 			if (m_viewMode != ViewMode.eViewPerspective || m_RealPrintFrameMode)
 			{

@@ -2346,10 +2346,10 @@ namespace caDiy3D
 
                 // 配置クォータニオン取得
                 Quaterniond q = new Quaterniond(m_Quaternion.X, m_Quaternion.Y, m_Quaternion.Z, m_Quaternion.W);
-                Matrix4d nanimono = new Matrix4d();
-                nanimono = Matrix4d.CreateFromQuaternion(q);
+                Matrix4d rotation = new Matrix4d();
+                rotation = Matrix4d.CreateFromQuaternion(q);
                 // 回転後軸ベクトル取得
-                Vector3d jikuHaiti = Vector3d.Transform(jiku, nanimono);
+                Vector3d jikuHaiti = Vector3d.Transform(jiku, rotation);
                 // 90度回転クォータニオン取得
                 Quaterniond rotQ = Quaterniond.FromAxisAngle(jikuHaiti, Math.PI / 2.0f);
 
@@ -2367,10 +2367,10 @@ namespace caDiy3D
 
                 // 配置クォータニオン取得
                 Quaterniond q = new Quaterniond(m_Quaternion.X, m_Quaternion.Y, m_Quaternion.Z, m_Quaternion.W);
-                Matrix4d nanimono = new Matrix4d();
-                nanimono = Matrix4d.CreateFromQuaternion(q);
+                Matrix4d rotation = new Matrix4d();
+                rotation = Matrix4d.CreateFromQuaternion(q);
                 // 回転後軸ベクトル取得
-                Vector3d jikuHaiti = Vector3d.Transform(jiku, nanimono);
+                Vector3d jikuHaiti = Vector3d.Transform(jiku, rotation);
                 // 90度回転クォータニオン取得
                 Quaterniond rotQ = Quaterniond.FromAxisAngle(jikuHaiti, Math.PI / 2.0f);
 

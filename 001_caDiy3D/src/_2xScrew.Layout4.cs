@@ -192,12 +192,12 @@ namespace caDiy3D
                     // from the extension lines.
                     GL.LineStipple(1, GetLinePattern(m_LinePattern2));
 
-                    float Yo00 = 0;
+                    float labelGap = 0;
                     GL.Begin(BeginMode.Lines);
                     // In flat mode a gap the width of the label is left in the middle of the line
                     // for the text. A label that faces the camera does not lie along the line, so
                     // no gap is left for it.
-                    Yo00 = m_DimensionDrawBillboard ? 0 : dx0;
+                    labelGap = m_DimensionDrawBillboard ? 0 : dx0;
                     // The label goes between the arrows only when the span exceeds the text width
                     // plus twelve gaps. Otherwise the line, arrows and text are pushed outside the
                     // extension lines. The same test is repeated for the arrowheads and the text
@@ -207,63 +207,63 @@ namespace caDiy3D
                         GL.Vertex3(xL, dim_Z, z0 + dz0 - dy0 / 2);
                         // Each half runs from its extension line toward the middle for (span -
                         // gap) / 2, which leaves the centred gap.
-                        GL.Vertex3(xL + (R_x - Yo00) / 2, dim_Z, z0 + dz0 - dy0 / 2);
+                        GL.Vertex3(xL + (R_x - labelGap) / 2, dim_Z, z0 + dz0 - dy0 / 2);
                         GL.Vertex3(x0, dim_Z, z0 + dz0 - dy0 / 2);
-                        GL.Vertex3(x0 - (R_x - Yo00) / 2, dim_Z, z0 + dz0 - dy0 / 2);
+                        GL.Vertex3(x0 - (R_x - labelGap) / 2, dim_Z, z0 + dz0 - dy0 / 2);
                     }
                     else
                     {
                         // In the outside layout there is a single line. It starts five gaps beyond
                         // x0 and runs past xL far enough to hold the label and the outer arrow.
                         GL.Vertex3(x0 + dim_gap * 5, dim_Z, z0 + dz0 - dy0);
-                        GL.Vertex3(xL - (Yo00 + dim_gap * 6), dim_Z, z0 + dz0 - dy0);
+                        GL.Vertex3(xL - (labelGap + dim_gap * 6), dim_Z, z0 + dz0 - dy0);
                     }
 
                     // The second X dimension spans Ln_x from xR to x0, on the outer row.
-                    Yo00 = m_DimensionDrawBillboard ? 0 : dx1;
+                    labelGap = m_DimensionDrawBillboard ? 0 : dx1;
                     if (Ln_x > dx1 + dim_gap * 12)
                     {
                         GL.Vertex3(xR, dim_Z, z0 + dz1 - dy1 / 2);
-                        GL.Vertex3(xR + (Ln_x - Yo00) / 2, dim_Z, z0 + dz1 - dy1 / 2);
+                        GL.Vertex3(xR + (Ln_x - labelGap) / 2, dim_Z, z0 + dz1 - dy1 / 2);
                         GL.Vertex3(x0, dim_Z, z0 + dz1 - dy1 / 2);
-                        GL.Vertex3(x0 - (Ln_x - Yo00) / 2, dim_Z, z0 + dz1 - dy1 / 2);
+                        GL.Vertex3(x0 - (Ln_x - labelGap) / 2, dim_Z, z0 + dz1 - dy1 / 2);
                     }
                     else
                     {
                         GL.Vertex3(x0 + dim_gap * 5, dim_Z, z0 + dz1 - dy1);
-                        GL.Vertex3(xR - (Yo00 + dim_gap * 6), dim_Z, z0 + dz1 - dy1);
+                        GL.Vertex3(xR - (labelGap + dim_gap * 6), dim_Z, z0 + dz1 - dy1);
                     }
                     GL.End();
 
                     GL.Begin(BeginMode.Lines);
                     // The Z dimensions mirror the X ones, running along Z on rows placed out along
                     // +X. The label width still decides whether the text fits.
-                    Yo00 = m_DimensionDrawBillboard ? 0 : dx2;
+                    labelGap = m_DimensionDrawBillboard ? 0 : dx2;
                     if (R_z > dx2 + dim_gap * 12)
                     {
                         GL.Vertex3(x0 + dz2 - dy2 / 2, dim_Z, zt);
-                        GL.Vertex3(x0 + dz2 - dy2 / 2, dim_Z, zt + (R_z - Yo00) / 2);
+                        GL.Vertex3(x0 + dz2 - dy2 / 2, dim_Z, zt + (R_z - labelGap) / 2);
                         GL.Vertex3(x0 + dz2 - dy2 / 2, dim_Z, z0);
-                        GL.Vertex3(x0 + dz2 - dy2 / 2, dim_Z, z0 - (R_z - Yo00) / 2);
+                        GL.Vertex3(x0 + dz2 - dy2 / 2, dim_Z, z0 - (R_z - labelGap) / 2);
                     }
                     else
                     {
                         GL.Vertex3(x0 + dz2 - dy2, dim_Z, zt - dim_gap * 5);
-                        GL.Vertex3(x0 + dz2 - dy2, dim_Z, z0 + Yo00 + dim_gap * 6);
+                        GL.Vertex3(x0 + dz2 - dy2, dim_Z, z0 + labelGap + dim_gap * 6);
                     }
 
-                    Yo00 = m_DimensionDrawBillboard ? 0 : dx3;
+                    labelGap = m_DimensionDrawBillboard ? 0 : dx3;
                     if (Ln_z > dx3 + dim_gap * 12)
                     {
                         GL.Vertex3(x0 + dz3 - dy3 / 2, dim_Z, zb);
-                        GL.Vertex3(x0 + dz3 - dy3 / 2, dim_Z, zb + (Ln_z - Yo00) / 2);
+                        GL.Vertex3(x0 + dz3 - dy3 / 2, dim_Z, zb + (Ln_z - labelGap) / 2);
                         GL.Vertex3(x0 + dz3 - dy3 / 2, dim_Z, z0);
-                        GL.Vertex3(x0 + dz3 - dy3 / 2, dim_Z, z0 - (Ln_z - Yo00) / 2);
+                        GL.Vertex3(x0 + dz3 - dy3 / 2, dim_Z, z0 - (Ln_z - labelGap) / 2);
                     }
                     else
                     {
                         GL.Vertex3(x0 + dz3 - dy3, dim_Z, zb - dim_gap * 5);
-                        GL.Vertex3(x0 + dz3 - dy3, dim_Z, z0 + Yo00 + dim_gap * 6);
+                        GL.Vertex3(x0 + dz3 - dy3, dim_Z, z0 + labelGap + dim_gap * 6);
                     }
                     GL.End();
 
