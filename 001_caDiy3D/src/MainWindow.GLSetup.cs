@@ -43,7 +43,7 @@ namespace caDiy3D
                 m_ControlDC = GetDC(glControl1.Handle);
 
                 m_TextMng.hDC = m_ControlDC;
-                m_TextMng.GenarateFontAlphabet("Tahoma", 20, USINGPAINT);
+                m_TextMng.GenarateFontAlphabet("Tahoma", 20, (int)caDiy3D.FontSize.FW_NORMAL);
 
                 GL.Enable(EnableCap.StencilTest);
                 GL.ClearStencil(0);
