@@ -96,9 +96,7 @@ namespace caDiy3D
                     uniqueid = obj.UniqueID;
                 }
             }
-            //2016.02.19 オブジェクトユニークＩＤ設定不具合対応Ｓｔａｒｔ
             uniqueid++;
-            //2016.02.19 オブジェクトユニークＩＤ設定不具合対応Ｅｎｄ
             m_ObjectUniqueID = uniqueid;
         }
 
@@ -764,28 +762,20 @@ namespace caDiy3D
                 {
                     DrawingPartsEnabled(false);
                 }
-                //カバー処理#4,#5対応_20151028 START
                 if (ToolBarObjectAdd.Visibility == Visibility.Visible)//物品館の表示チェック
                 {
-                    //カバー処理#4,#5対応_20151028 END
                     ChangeToolBar(tbMenuHome);
                 }
-                //カバー処理#4,#5対応_20151028 START
                 foreach (_2xObject obj in m_SceneModels) obj.Selected = false;
                 m_SelectedModels.Clear();
                 SelectModelsChanged(true);
-                //カバー処理#4,#5対応_20151028 END
-                //カバー処理#4,#5対応_20151028 START
                 if (ToolBarMaterial.IsVisible != true)
                 {
-                    //カバー処理#4,#5対応_20151028 END
                     ManipulatorMode_Return();
                     SetCursor("");
                     m_SnapDimension.Initial();
-                    //カバー処理#4,#5対応_20151028 START
                 }
                 RenderScene(RenderMode.RENDER_SCREEN, m_SceneModels, m_Camera, false);
-                //カバー処理#4,#5対応_20151028 END
             }
             else
             {
@@ -844,16 +834,12 @@ namespace caDiy3D
             bool Enable = ((item.IsLocked == false) && (item.IsLayerVisible));
             if (Enable != true)
             {
-                //カバー処理#4,#5対応_20151028 START
                 if (ToolBarMaterial.IsVisible != true)
                 {
-                    //カバー処理#4,#5対応_20151028 END
                     ManipulatorMode_Return();
                     SetCursor("");
                     m_SnapDimension.Initial();
-                    //カバー処理#4,#5対応_20151028 START
                 }
-                //カバー処理#4,#5対応_20151028 END
             }
             tbButtonObjectAdd.IsEnabled = Enable;
             menuItemHistory.IsEnabled = Enable;

@@ -370,7 +370,6 @@ namespace caDiy3D
 
 		/// <summary>
 		/// TreeViewでクリックされているPaintを返す
-		/// 2020/03/13	comboboxで選択されたseriesと結び付かなかった不具合修正の為、追加。
 		/// </summary>
 		private _2xPaintings GetPaintFromTreeView()
 		{

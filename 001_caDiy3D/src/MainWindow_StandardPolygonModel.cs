@@ -469,7 +469,7 @@ namespace caDiy3D
                 m_AddPreModel[0].SetWeightPrice();
                 m_AddPreModel[0].Remarks = wnd.ModelRemarks;
 
-                //単純ASEファイルのAABB，表面積算出不具合対応
+                //単純ASEファイルでもAABBと表面積が求まるよう、ここで計算し直す
                 props.SetSurfaceArea_AABB(true, true);
                 props.SetWeightPrice();
 
