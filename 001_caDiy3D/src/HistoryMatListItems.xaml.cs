@@ -455,8 +455,8 @@ namespace caDiy3D
             // The item keeps its own copy of the material info.
             DiyMatInfo = new DiyMaterialInfo(_diyMatInfo);
             //常設部品の場合はメーカー情報を新規にコピーする
-            if ((int)_diyMatInfo.Type >= (int)DiyMaterialType.eDiyMaterialTypeStandardCustom
-                && (int)_diyMatInfo.Type <= (int)DiyMaterialType.eDiyMaterialTypeStandardTop100)
+            if (_diyMatInfo.Type >= DiyMaterialType.eDiyMaterialTypeStandardCustom
+                && _diyMatInfo.Type <= DiyMaterialType.eDiyMaterialTypeStandardTop100)
             {
                 DiyMatInfo.MakerName = _diyMatInfo.MakerName;
                 DiyMatInfo.URL = _diyMatInfo.URL;

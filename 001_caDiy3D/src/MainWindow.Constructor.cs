@@ -64,8 +64,8 @@ namespace caDiy3D
         private int[] m_ArrayPaintTextureID = new int[] { };
 
         // 移動回転値
-        private float m_ModelingRotValue = 999999.0f;
-        private float m_ModelingMoveValue = 999999.0f;
+        private float m_ModelingRotValue = const_DISABLE_VALUE;
+        private float m_ModelingMoveValue = const_DISABLE_VALUE;
 
         // 画面上の要素などの一意ID
         private int m_ObjectUniqueID = 1;

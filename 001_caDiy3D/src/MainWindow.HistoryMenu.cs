@@ -44,25 +44,25 @@ namespace caDiy3D
                 _2XObject = new _2xPolygon(modelName, index, outItem.SnapVertex, outItem.AABBVertex);
             }
 
-            ((_2xPolygon)_2XObject).CommentText = item.ModelName;
+            _2XObject.CommentText = item.ModelName;
             ((_2xPolygon)_2XObject).ModelName = modelName;
             ((_2xPolygon)_2XObject).ListLine = outItem.EdgeListID;
-            ((_2xPolygon)_2XObject).Size = outItem.MeshAABB;
-            ((_2xPolygon)_2XObject).StandardSize = outItem.MeshAABB;
-            ((_2xPolygon)_2XObject).Diffuse = outItem.MeshColor;
-            ((_2xPolygon)_2XObject).Specular = outItem.MeshSpecular;
-            ((_2xPolygon)_2XObject).SpecificGravity = outItem.MeshWeight;
-            ((_2xPolygon)_2XObject).UnitPrice = outItem.MeshPrice;
-            ((_2xPolygon)_2XObject).ObjectTextureID = 0;
-            ((_2xPolygon)_2XObject).TextureID = 0;
-            ((_2xPolygon)_2XObject).Layer = NowLayerID();
-            ((_2xPolygon)_2XObject).MakerName = outItem.MakerName;
-            ((_2xPolygon)_2XObject).BrandName = outItem.BrandName;
-            ((_2xPolygon)_2XObject).MakerURL = outItem.MakerURL;
-            ((_2xPolygon)_2XObject).Remarks = outItem.Remarks;
-            ((_2xPolygon)_2XObject).PreviewOffset = outItem.Offset;
-            ((_2xPolygon)_2XObject).NumberPerSet = outItem.MeshNumberPerSet;
-            ((_2xPolygon)_2XObject).SubPartsName = outItem.MeshSubPartsName;
+            _2XObject.Size = outItem.MeshAABB;
+            _2XObject.StandardSize = outItem.MeshAABB;
+            _2XObject.Diffuse = outItem.MeshColor;
+            _2XObject.Specular = outItem.MeshSpecular;
+            _2XObject.SpecificGravity = outItem.MeshWeight;
+            _2XObject.UnitPrice = outItem.MeshPrice;
+            _2XObject.ObjectTextureID = 0;
+            _2XObject.TextureID = 0;
+            _2XObject.Layer = NowLayerID();
+            _2XObject.MakerName = outItem.MakerName;
+            _2XObject.BrandName = outItem.BrandName;
+            _2XObject.MakerURL = outItem.MakerURL;
+            _2XObject.Remarks = outItem.Remarks;
+            _2XObject.PreviewOffset = outItem.Offset;
+            _2XObject.NumberPerSet = outItem.MeshNumberPerSet;
+            _2XObject.SubPartsName = outItem.MeshSubPartsName;
 
             return _2XObject;
         }

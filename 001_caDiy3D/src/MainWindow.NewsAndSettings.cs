@@ -648,7 +648,7 @@ namespace caDiy3D
                 {
                     // If the selected item cannot be parsed, the diameter falls back to 0.0033 m
                     // (3.3 mm). With no selected item the diameter is left as it is.
-                    screwObject.ScrewDiameter = 0.0033f;
+                    screwObject.ScrewDiameter = _2xScrew.SCREW_DIAMETER_DEFAULT_VALUE;
                 }
             }
         }

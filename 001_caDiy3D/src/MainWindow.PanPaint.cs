@@ -270,7 +270,7 @@ namespace caDiy3D
                 bool presetSet = false;
                 // IDs of 100 and above are presets and are read-only; every editing button is
                 // disabled for them.
-                if (selectedPaintSet.PaintSetID >= 100)
+                if (selectedPaintSet.PaintSetID >= _2xPaintSetManager.MAX_PAINT_SET_ID)
                 {
                     presetSet = true;
                 }
@@ -500,7 +500,7 @@ namespace caDiy3D
             foreach (var paintSet in m_PaintSetManager.PaintSetList)
             {
                 // Presets (ID 100 and above) are never written to the user folder.
-                if (paintSet.PaintSetID >= 100) continue;
+                if (paintSet.PaintSetID >= _2xPaintSetManager.MAX_PAINT_SET_ID) continue;
                 SaveMyPaintSetFile(paintSet);
             }
             //編集を保存しました
@@ -754,7 +754,7 @@ namespace caDiy3D
             {
                 return;
             }
-            if (paintManager.PaintSetID < 100) //プリセットは>=100
+            if (paintManager.PaintSetID < _2xPaintSetManager.MAX_PAINT_SET_ID) //プリセットは>=100
             {
                 return;
             }

@@ -501,12 +501,12 @@ namespace caDiy3D
                 OpenTK.Matrix4 matrixTransform = OpenTK.Matrix4.CreateFromQuaternion(objPreviewDimension[0].Quaternion);
                 // Each rotation axis is first carried into the current orientation. The angle is
                 // converted from degrees to radians, so 90 gives about 1.5708.
-                OpenTK.Quaternion quaternionRotation = OpenTK.Quaternion.FromAxisAngle(OpenTK.Vector3.TransformPosition(vMHDV1, matrixTransform), (float)(fMHDEulerAngleV1 * 3.141592653589793 / 180d));
+                OpenTK.Quaternion quaternionRotation = OpenTK.Quaternion.FromAxisAngle(OpenTK.Vector3.TransformPosition(vMHDV1, matrixTransform), (float)(fMHDEulerAngleV1 * System.Math.PI / 180d));
                 // The new rotation is multiplied on the left, so it applies after the face's own
                 // orientation. Swapping the order changes the result.
                 objPreviewDimension[0].Quaternion = quaternionRotation * objPreviewDimension[0].Quaternion;
                 matrixTransform = OpenTK.Matrix4.CreateFromQuaternion(objPreviewDimension[0].Quaternion);
-                quaternionRotation = OpenTK.Quaternion.FromAxisAngle(OpenTK.Vector3.TransformPosition(vMHDV2, matrixTransform), (float)(fMHDEulerAngleV2 * 3.141592653589793 / 180d));
+                quaternionRotation = OpenTK.Quaternion.FromAxisAngle(OpenTK.Vector3.TransformPosition(vMHDV2, matrixTransform), (float)(fMHDEulerAngleV2 * System.Math.PI / 180d));
                 objPreviewDimension[0].Quaternion = quaternionRotation * objPreviewDimension[0].Quaternion;
                 OpenTK.Vector3 vOHDF = vDimFrom[2];
                 OpenTK.Vector3 vOHDT = vDimFrom[3];
@@ -521,10 +521,10 @@ namespace caDiy3D
                 objPreviewDimension[1].Location = vOHDF - v3DmPos / 2f;
                 objPreviewDimension[1].Quaternion = objHotFaceModel.Quaternion;
                 matrixTransform = OpenTK.Matrix4.CreateFromQuaternion(objPreviewDimension[1].Quaternion);
-                quaternionRotation = OpenTK.Quaternion.FromAxisAngle(OpenTK.Vector3.TransformPosition(vOHDV1, matrixTransform), (float)(fMHDEulerAngleV1 * 3.141592653589793 / 180d));
+                quaternionRotation = OpenTK.Quaternion.FromAxisAngle(OpenTK.Vector3.TransformPosition(vOHDV1, matrixTransform), (float)(fMHDEulerAngleV1 * System.Math.PI / 180d));
                 objPreviewDimension[1].Quaternion = quaternionRotation * objPreviewDimension[1].Quaternion;
                 matrixTransform = OpenTK.Matrix4.CreateFromQuaternion(objPreviewDimension[1].Quaternion);
-                quaternionRotation = OpenTK.Quaternion.FromAxisAngle(OpenTK.Vector3.TransformPosition(vOHDV2, matrixTransform), (float)(fMHDEulerAngleV2 * 3.141592653589793 / 180d));
+                quaternionRotation = OpenTK.Quaternion.FromAxisAngle(OpenTK.Vector3.TransformPosition(vOHDV2, matrixTransform), (float)(fMHDEulerAngleV2 * System.Math.PI / 180d));
                 objPreviewDimension[1].Quaternion = quaternionRotation * objPreviewDimension[1].Quaternion;
                 for (int li = 0; li < 2; li++)
                 {

@@ -133,7 +133,7 @@ namespace caDiy3D {
 
                     // Relies on the ModelType enum order: every value up to eModelTypeBoolean is a
                     // solid item, and everything after is an annotation-type object.
-                    if ((int)mdl.ModelType <= (int)ModelType.eModelTypeBoolean) {
+                    if (mdl.ModelType <= ModelType.eModelTypeBoolean) {
                         //アイテムなので、style
                         isAttribute = isStyle = isItem = true;
 
@@ -544,12 +544,11 @@ namespace caDiy3D {
                     isTextureChange = true;
 
                 //アイテムのスタイル
-                _2xObject mdol = existingObj;
                 // A single item always turns name editing back on, even if the earlier step turned
                 // it off.
-                if ((int)existingObj.ModelType <= (int)ModelType.eModelTypeBoolean) {
+                if (existingObj.ModelType <= ModelType.eModelTypeBoolean) {
                     isAttribute = isStyle = isItem = isoutLine = isTextEditAvailable = true;
-                    if ((int)mdol.Style == 0) {
+                    if ((int)existingObj.Style == 0) {
                         comboBoxObjectStyle.SelectedIndex = 0;
                     } else {
                         comboBoxObjectStyle.SelectedIndex = 1;

@@ -336,8 +336,7 @@ namespace caDiy3D
         /// </summary>
         private _2xProtractor MakePreviewProtractor()
         {
-            _2xObject objPreviewProtractor = new _2xObject();
-            objPreviewProtractor = m_SnapProtractor.PreviewProtractor;
+            _2xObject objPreviewProtractor = m_SnapProtractor.PreviewProtractor;
             if (m_Settings.ObjectTextSize == TextSize.e_TextSizeLarge)
             {
                 // The draw rate grows with camera distance and field of view, so the text keeps a

@@ -393,7 +393,7 @@ namespace caDiy3D
                 csv_text.Append("," + item.UnitPrice.ToString(CultureInfo.InvariantCulture));
                 // Cylinder volume is taken with X as the diameter and Z as the length, as
                 // π·(X/2)²·Z, in cm³. For example, X=0.1, Z=1.0 gives about 7854.
-                float volume = (float)Math.Pow(item.Size.X / 2, 2) * 3.1415926535897932384626433832795f * item.Size.Z * 1000 * 1000;
+                float volume = (float)Math.Pow(item.Size.X / 2, 2) * (float)Math.PI * item.Size.Z * 1000 * 1000;
                 csv_text.Append("," + Math.Round(volume * item.SpecificGravity).ToString());
                 csv_text.Append(",\"" + item.Remarks.Replace("\"", "\"\"") + "\"");
                 csv_text.Append("\r\n");

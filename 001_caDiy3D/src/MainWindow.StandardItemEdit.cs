@@ -130,7 +130,7 @@ namespace caDiy3D
 						{
 							// Types after plywood are cylinders: Size.Y is the diameter, so the
 							// volume is π(Y/2)²·Z, scaled to cubic centimetres as for boards.
-							standard.SpecificGravity = (float) ((standard_weight) / (Math.Pow((standard_size.Y / 2), 2) * 3.141592653589793 * standard_size.Z * 1000000f));
+							standard.SpecificGravity = (float) ((standard_weight) / (Math.Pow((standard_size.Y / 2), 2) * Math.PI * standard_size.Z * 1000000f));
 						}
 						// A temporary item is styled only to produce the header text for the
 						// edited standard.

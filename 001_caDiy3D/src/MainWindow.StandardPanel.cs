@@ -158,7 +158,7 @@ namespace caDiy3D
                         // Relies on the layout made by SetGenreExpander: the expander content is a
                         // StackPanel whose child 0 is the item WrapPanel and child 1 is the
                         // divider.
-                        wp_model = (System.Windows.Controls.WrapPanel)st.Children[(int)0];
+                        wp_model = (System.Windows.Controls.WrapPanel)st.Children[0];
                     }
                     ModelListItem_Polygon item = SetModelListItem_Polygon(std);
                     if (item != null)//サムネイルの読み込みが出来ない場合、nullになる
@@ -226,7 +226,7 @@ namespace caDiy3D
                                 //登録されているジャンルのリストに追加する
                                 System.Windows.Controls.Expander ex = (System.Windows.Controls.Expander)spanelPolygonList.Children[(int)obj];
                                 System.Windows.Controls.StackPanel st = (System.Windows.Controls.StackPanel)ex.Content;
-                                wp_model = (System.Windows.Controls.WrapPanel)st.Children[(int)0];
+                                wp_model = (System.Windows.Controls.WrapPanel)st.Children[0];
                             }
                             ModelListItem_Polygon item = SetModelListItem_Polygon(std);
                             if (item != null)//サムネイルの読み込みが出来ない場合、nullになる

@@ -65,7 +65,7 @@ namespace caDiy3D
 
             // Every entry is disabled when nothing is selected or when the current manager's
             // PaintSetID is 100 or more; the remove entry is then set again below.
-            if (treeView_Paint.SelectedItem == null || m_PaintManager.PaintSetID >= 100)
+            if (treeView_Paint.SelectedItem == null || m_PaintManager.PaintSetID >= _2xPaintSetManager.MAX_PAINT_SET_ID)
             {
                 isContextMenuEnabled = false;
             }

@@ -534,7 +534,7 @@ namespace caDiy3D
                 {
                     GL.PushName(i + 5);
                 }
-                m_Primitive.DrawModelCone((float)0.07f, (float)(0.20f));
+                m_Primitive.DrawModelCone(0.07f, 0.20f);
 
                 if (Operation == ModelDrawOperation.eOperationSelect) GL.PopName();
                 GL.PopMatrix();

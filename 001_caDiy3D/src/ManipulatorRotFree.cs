@@ -220,8 +220,7 @@ namespace caDiy3D
 			// is turned by the camera angles so the button stays at the upper right on screen.
 			resetButtonLocation.Y = 0.4f * m_Size.Y * 1.2f;
 			resetButtonLocation.X = 0.4f * m_Size.X * 1.2f;
-			Matrix4 cameraMatrix = default(Matrix4);
-			cameraMatrix = Matrix4.CreateFromQuaternion(Quaternion.FromAxisAngle(new Vector3(-1f, 0f, 0f), (float)(camera.phai * Math.PI / 180.0)));
+			Matrix4 cameraMatrix = Matrix4.CreateFromQuaternion(Quaternion.FromAxisAngle(new Vector3(-1f, 0f, 0f), (float)(camera.phai * Math.PI / 180.0)));
 			resetButtonLocation = Vector3.TransformPosition(resetButtonLocation, cameraMatrix);
 			cameraMatrix = Matrix4.CreateFromQuaternion(Quaternion.FromAxisAngle(new Vector3(0f, 1f, 0f), (float)(camera.theta * Math.PI / 180.0)));
 			resetButtonLocation = Vector3.TransformPosition(resetButtonLocation, cameraMatrix);

@@ -220,7 +220,7 @@ namespace caDiy3D
             SolidColorBrush colorBrush = buttonColor.Background as SolidColorBrush;
             int intOpacity = (int)(sliderOpacity.Value);
             // Opacity slider is transparency, so alpha is inverted: 30% gives alpha 0.7.
-            return new Color4((float)(colorBrush.Color.R / 255.0f), (float)(colorBrush.Color.G / 255.0f), (float)(colorBrush.Color.B / 255.0f), (float)(1f - ((float)intOpacity * 0.01f)));
+            return new Color4(colorBrush.Color.R / 255.0f, colorBrush.Color.G / 255.0f, colorBrush.Color.B / 255.0f, 1f - (intOpacity * 0.01f));
         }
 
         //不透明度

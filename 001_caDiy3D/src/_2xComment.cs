@@ -795,12 +795,12 @@ namespace caDiy3D
                     if ((camera.theta >= 45) && (camera.theta < 135))
                     {
                         m_Location = new Vector3(pos.X - 0.05f, pos.Y + 0.05f, pos.Z - 0.05f); // 3
-                        quaternion = Quaternion.FromAxisAngle(vertex, 1.5707963267948966192313216916398f); m_Quaternion = quaternion * m_Quaternion;
+                        quaternion = Quaternion.FromAxisAngle(vertex, MathHelper.PiOver2); m_Quaternion = quaternion * m_Quaternion;
                     }
                     else if ((camera.theta >= 135) && (camera.theta < 225))
                     {
                         m_Location = new Vector3(pos.X - 0.05f, pos.Y + 0.05f, pos.Z + 0.05f); // 2
-                        quaternion = Quaternion.FromAxisAngle(vertex, 3.1415926535897932384626433832795f); m_Quaternion = quaternion * m_Quaternion;
+                        quaternion = Quaternion.FromAxisAngle(vertex, MathHelper.Pi); m_Quaternion = quaternion * m_Quaternion;
                     }
                     else if ((camera.theta >= 225) && (camera.theta < 315))
                     {
@@ -816,16 +816,16 @@ namespace caDiy3D
                 case ViewMode.eViewBottom:
                     m_Location = new Vector3(pos.X + 0.05f, pos.Y - 0.05f, pos.Z + 0.05f); // 0
                     // The bottom view uses π/2 about X, the opposite of the top view.
-                    vertex.X = 1.0f; m_Quaternion = Quaternion.FromAxisAngle(vertex, 1.5707963267948966192313216916398f); vertex.X = 0.0f; vertex.Y = 1.0f;
+                    vertex.X = 1.0f; m_Quaternion = Quaternion.FromAxisAngle(vertex, MathHelper.PiOver2); vertex.X = 0.0f; vertex.Y = 1.0f;
                     if ((camera.theta >= 45) && (camera.theta < 135))
                     {
                         m_Location = new Vector3(pos.X + 0.05f, pos.Y - 0.05f, pos.Z - 0.05f); // 3
-                        quaternion = Quaternion.FromAxisAngle(vertex, 1.5707963267948966192313216916398f); m_Quaternion = quaternion * m_Quaternion;
+                        quaternion = Quaternion.FromAxisAngle(vertex, MathHelper.PiOver2); m_Quaternion = quaternion * m_Quaternion;
                     }
                     else if ((camera.theta >= 135) && (camera.theta < 225))
                     {
                         m_Location = new Vector3(pos.X - 0.05f, pos.Y - 0.05f, pos.Z - 0.05f); // 2
-                        quaternion = Quaternion.FromAxisAngle(vertex, 3.1415926535897932384626433832795f); m_Quaternion = quaternion * m_Quaternion;
+                        quaternion = Quaternion.FromAxisAngle(vertex, MathHelper.Pi); m_Quaternion = quaternion * m_Quaternion;
                     }
                     else if ((camera.theta >= 225) && (camera.theta < 315))
                     {
@@ -849,7 +849,7 @@ namespace caDiy3D
                 //  2    1
                 case ViewMode.eViewRight:
                     m_Location = new Vector3(pos.X + 0.05f, pos.Y + 0.05f, pos.Z - 0.05f); // 3
-                    vertex.Y = 1.0f; m_Quaternion = Quaternion.FromAxisAngle(vertex, 1.5707963267948966192313216916398f);
+                    vertex.Y = 1.0f; m_Quaternion = Quaternion.FromAxisAngle(vertex, MathHelper.PiOver2);
                     break;
 
                 //  [FaceINFO] Front面
@@ -864,7 +864,7 @@ namespace caDiy3D
                 //  1    2
                 case ViewMode.eViewBack:
                     m_Location = new Vector3(pos.X - 0.05f, pos.Y + 0.05f, pos.Z - 0.05f); // 0
-                    vertex.Y = 1.0f; m_Quaternion = Quaternion.FromAxisAngle(vertex, 3.1415926535897932384626433832795f);
+                    vertex.Y = 1.0f; m_Quaternion = Quaternion.FromAxisAngle(vertex, MathHelper.Pi);
                     break;
                 default:
                     // Other view modes use the given 3D location as it is and keep the current

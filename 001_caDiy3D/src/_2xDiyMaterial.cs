@@ -2346,8 +2346,7 @@ namespace caDiy3D
 
                 // 配置クォータニオン取得
                 Quaterniond q = new Quaterniond(m_Quaternion.X, m_Quaternion.Y, m_Quaternion.Z, m_Quaternion.W);
-                Matrix4d rotation = new Matrix4d();
-                rotation = Matrix4d.CreateFromQuaternion(q);
+                Matrix4d rotation = Matrix4d.CreateFromQuaternion(q);
                 // 回転後軸ベクトル取得
                 Vector3d jikuHaiti = Vector3d.Transform(jiku, rotation);
                 // 90度回転クォータニオン取得
@@ -2367,8 +2366,7 @@ namespace caDiy3D
 
                 // 配置クォータニオン取得
                 Quaterniond q = new Quaterniond(m_Quaternion.X, m_Quaternion.Y, m_Quaternion.Z, m_Quaternion.W);
-                Matrix4d rotation = new Matrix4d();
-                rotation = Matrix4d.CreateFromQuaternion(q);
+                Matrix4d rotation = Matrix4d.CreateFromQuaternion(q);
                 // 回転後軸ベクトル取得
                 Vector3d jikuHaiti = Vector3d.Transform(jiku, rotation);
                 // 90度回転クォータニオン取得

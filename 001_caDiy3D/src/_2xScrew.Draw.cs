@@ -16,8 +16,7 @@ namespace caDiy3D
 				// The PopMatrix at the end must stay paired with this push.
 				GL.PushMatrix();
 				GL.Translate(this.VirtualLocation);
-				Matrix4 matrix = default(Matrix4);
-				matrix = Matrix4.CreateFromQuaternion(this.m_Quaternion);
+				Matrix4 matrix = Matrix4.CreateFromQuaternion(this.m_Quaternion);
 				GL.MultMatrix(ref matrix);
 				if (this.m_Selected)
 				{
