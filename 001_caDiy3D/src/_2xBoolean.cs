@@ -75,14 +75,11 @@ namespace caDiy3D
         [XmlElement("Size")]
         public override string SizeStr
         {
-            get { return m_Size.X.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Y.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Z.ToString(CultureInfo.InvariantCulture); }
+            get { return VectorToStr(m_Size); }
             set
             {
                 // The format is "x,y,z" with exactly three parts. Missing parts throw.
-                string[] strSize = value.Split(',');
-                m_Size.X = float.Parse(strSize[0], CultureInfo.InvariantCulture);
-                m_Size.Y = float.Parse(strSize[1], CultureInfo.InvariantCulture);
-                m_Size.Z = float.Parse(strSize[2], CultureInfo.InvariantCulture);
+                m_Size = StrToVector(value);
                 SetObbVertex();
                 AddSnapVertex();
             }

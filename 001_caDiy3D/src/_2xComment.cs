@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Xml.Serialization;
 using OpenTK;
 using OpenTK.Graphics;
@@ -93,15 +92,12 @@ namespace caDiy3D
         [XmlElement("Size")]
         public override string SizeStr
         {
-            get { return (m_Size.X.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Y.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Z.ToString(CultureInfo.InvariantCulture)); }
+            get { return (VectorToStr(m_Size)); }
             set
             {
                 // The value must be three comma-separated numbers, X, Y and Z, with a dot as the
                 // decimal separator.
-                string[] sline = value.Split(',');
-                m_Size.X = float.Parse(sline[0], CultureInfo.InvariantCulture);
-                m_Size.Y = float.Parse(sline[1], CultureInfo.InvariantCulture);
-                m_Size.Z = float.Parse(sline[2], CultureInfo.InvariantCulture);
+                m_Size = StrToVector(value);
 
                 // The stored size is applied to the quad right away, so a loaded note can be
                 // picked before its first draw.

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
-using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -165,16 +164,13 @@ namespace caDiy3D
 		{
 			get
 			{
-				return  m_Size.X.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Y.ToString(CultureInfo.InvariantCulture) + "," +  m_Size.Z.ToString(CultureInfo.InvariantCulture) ;
+				return  VectorToStr(m_Size) ;
 			}
 			set
 			{
 				// Expects exactly three comma-separated floats parsed with the invariant culture;
 				// fewer parts throw.
-				String[] size =value.Split(',');
-				m_Size.X= float.Parse(size[0], CultureInfo.InvariantCulture);
-				m_Size.Y= float.Parse(size[1], CultureInfo.InvariantCulture);
-				m_Size.Z= float.Parse(size[2], CultureInfo.InvariantCulture);
+				m_Size = StrToVector(value);
 				SetDimensionVertex();
 			}
 		}

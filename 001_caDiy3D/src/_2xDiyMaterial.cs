@@ -97,19 +97,14 @@ namespace caDiy3D
             {
                 // Numbers are written and read with the invariant culture, so a file reads
                 // back the same under any current culture.
-                string str = m_Size.X.ToString(CultureInfo.InvariantCulture) + "," +
-                             m_Size.Y.ToString(CultureInfo.InvariantCulture) + "," +
-                             m_Size.Z.ToString(CultureInfo.InvariantCulture);
+                string str = VectorToStr(m_Size);
                 return str;
             }
             set
             {
                 // Expects exactly "x,y,z". Fewer than three parts throws IndexOutOfRangeException,
                 // and a non-numeric part throws FormatException from float.Parse.
-                string[] array = value.Split(',');
-                m_Size.X = float.Parse(array[0], CultureInfo.InvariantCulture);
-                m_Size.Y = float.Parse(array[1], CultureInfo.InvariantCulture);
-                m_Size.Z = float.Parse(array[2], CultureInfo.InvariantCulture);
+                m_Size = StrToVector(value);
                 // During XML loading this may run before Thickness or CutValue has been read, so
                 // the mesh built here can be replaced when those setters run later.
                 SetDiyMaterialVertex();
@@ -120,19 +115,14 @@ namespace caDiy3D
         {
             get
             {
-                string str = m_OriginalSize.X.ToString(CultureInfo.InvariantCulture) + "," +
-                             m_OriginalSize.Y.ToString(CultureInfo.InvariantCulture) + "," +
-                             m_OriginalSize.Z.ToString(CultureInfo.InvariantCulture);
+                string str = VectorToStr(m_OriginalSize);
                 return str;
             }
             set
             {
                 // Only the stored field is updated. No mesh rebuild is needed, because
                 // OriginalSize affects only the weight and price ratios.
-                string[] array = value.Split(',');
-                m_OriginalSize.X = float.Parse(array[0], CultureInfo.InvariantCulture);
-                m_OriginalSize.Y = float.Parse(array[1], CultureInfo.InvariantCulture);
-                m_OriginalSize.Z = float.Parse(array[2], CultureInfo.InvariantCulture);
+                m_OriginalSize = StrToVector(value);
             }
         }
 
@@ -230,17 +220,12 @@ namespace caDiy3D
             {
                 // The flags are written as floats, so a file can hold values other than 0 and 1.
                 // Only an exact 0 locks an edge.
-                string str = m_Edit.X.ToString(CultureInfo.InvariantCulture) + ","
-                           + m_Edit.Y.ToString(CultureInfo.InvariantCulture) + ","
-                           + m_Edit.Z.ToString(CultureInfo.InvariantCulture);
+                string str = VectorToStr(m_Edit);
                 return str;
             }
             set
             {
-                string[] array = value.Split(',');
-                m_Edit.X = float.Parse(array[0], CultureInfo.InvariantCulture);
-                m_Edit.Y = float.Parse(array[1], CultureInfo.InvariantCulture);
-                m_Edit.Z = float.Parse(array[2], CultureInfo.InvariantCulture);
+                m_Edit = StrToVector(value);
             }
         }
 

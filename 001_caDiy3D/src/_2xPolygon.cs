@@ -3,7 +3,6 @@ using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Xml.Serialization;
 
 namespace caDiy3D
@@ -127,11 +126,7 @@ namespace caDiy3D
             {
                 // Expects exactly three comma-separated numbers parsed with the invariant culture;
                 // fewer parts throw, and extra parts are ignored.
-                string[] strs = value.Split(',');
-
-                m_Size.X = float.Parse(strs[0], CultureInfo.InvariantCulture);
-                m_Size.Y = float.Parse(strs[1], CultureInfo.InvariantCulture);
-                m_Size.Z = float.Parse(strs[2], CultureInfo.InvariantCulture);
+                m_Size = StrToVector(value);
 
                 // Regenerates the corners and subdivision points from the new size using the
                 // current division counts.
@@ -139,7 +134,7 @@ namespace caDiy3D
             }
             get
             {
-                return m_Size.X.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Y.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Z.ToString(CultureInfo.InvariantCulture);
+                return VectorToStr(m_Size);
             }
         }
 

@@ -110,15 +110,11 @@ namespace caDiy3D
         {
             get
             {
-                return m_Size.X.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + m_Size.Y.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + m_Size.Z.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                return VectorToStr(m_Size);
             }
             set
             {
-                String[] strArray = value.Split(',');
-
-                m_Size.X = float.Parse(strArray[0], System.Globalization.CultureInfo.InvariantCulture);
-                m_Size.Y = float.Parse(strArray[1], System.Globalization.CultureInfo.InvariantCulture);
-                m_Size.Z = float.Parse(strArray[2], System.Globalization.CultureInfo.InvariantCulture);
+                m_Size = StrToVector(value);
 
                 // Deserialising the size regenerates the vertices and display lists straight away.
                 SetProtractorVertex();

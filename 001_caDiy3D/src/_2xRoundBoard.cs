@@ -36,14 +36,11 @@ namespace caDiy3D
         {
             get
             {
-                return m_Size.X.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Y.ToString(CultureInfo.InvariantCulture) + "," + m_Size.Z.ToString(CultureInfo.InvariantCulture);
+                return VectorToStr(m_Size);
             }
             set
             {
-                string[] strs = value.Split(',');
-                m_Size.X = float.Parse(strs[0], CultureInfo.InvariantCulture);
-                m_Size.Y = float.Parse(strs[1], CultureInfo.InvariantCulture);
-                m_Size.Z = float.Parse(strs[2], CultureInfo.InvariantCulture);
+                m_Size = StrToVector(value);
                 SetCylinderVertex();
             }
         }
