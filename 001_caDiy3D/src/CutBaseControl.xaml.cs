@@ -1199,50 +1199,6 @@ namespace caDiy3D {
 			return false;
 		}
 
-		/// <summary>
-		/// Returns 1 only for a proper crossing: a bounding-box reject first, then each segment's
-		/// end points must lie strictly on opposite sides of the other segment. Touching or
-		/// collinear segments return 0.
-		/// </summary>
-		private int CheckLineCross(Vector2 p1, Vector2 p2, Vector2 p3, Vector2 p4) {
-			if (p1.X >= p2.X) {
-				if ((p1.X < p3.X && p1.X < p4.X) || (p2.X > p3.X && p2.X > p4.X)) {
-					return 0;
-				}
-			} else {
-				if ((p2.X < p3.X && p2.X < p4.X) || (p1.X > p3.X && p1.X > p4.X)) {
-					return 0;
-				}
-			}
-			if (p1.Y >= p2.Y) {
-				if ((p1.Y < p3.Y && p1.Y < p4.Y) || (p2.Y > p3.Y && p2.Y > p4.Y)) {
-					return 0;
-				}
-			} else {
-				if ((p2.Y < p3.Y && p2.Y < p4.Y) || (p1.Y > p3.Y && p1.Y > p4.Y)) {
-					return 0;
-				}
-			}
-			if (
-				((p1.X - p2.X) * (p3.Y - p1.Y) + (p1.Y - p2.Y) * (p1.X - p3.X))
-				* (
-				(p1.X - p2.X) * (p4.Y - p1.Y) + (p1.Y - p2.Y) * (p1.X - p4.X)
-
-				) < 0
-				&&
-				((p3.X - p4.X) * (p1.Y - p3.Y) + (p3.Y - p4.Y) * (p3.X - p1.X))
-				* (
-				(p3.X - p4.X) * (p2.Y - p3.Y) + (p3.Y - p4.Y) * (p3.X - p2.X)
-
-				) < 0
-				) {
-				
-				return 1;
-			}
-			
-			return 0;
-		}
-
 		public bool SerchParts_UpdatePartsText(_2xObject model, PartsNameDisplayType displayType) {
 			foreach (CutPartsControl parts in m_PartsList) {
 				if (parts.CutID == model.UniqueID && parts.Object.CommentText == model.CommentText && parts.Object.PaintID == model.PaintID) {
