@@ -269,8 +269,8 @@ namespace caDiy3D
                     new Color4(0.1f, 0.1f, 0.2f, 1.0f), 0.0f,
                     new Vector3(0.0f, 0.0f, 1.0f), 4060.0f, 1296.0f, 0.0f, "", "", ""));
 
-                // The T-section entries are 4 m long. Their weight and price here differ from the
-                // Japanese branch for the same ids.
+                // The T-section entries are 4 m long. Their price here differs from the Japanese
+                // branch for the same ids.
                 grpName = Properties.Resources.grpdiyMatSteel_t;
                 // A 50mm T-section with a 5mm thickness and a 4 m length.
                 list.Add(new DiyMaterialInfo("diyMattSteel1", grpName,
@@ -278,7 +278,7 @@ namespace caDiy3D
                     DiyMaterialType.diyMatTypeSteelMaterial7,
                     new Vector3(0.05f, 0.0500f, 4.0f), 0.005f,
                     new Color4(0.54f, 0.0f, 0.0f, 1.0f), 0.0f,
-                    new Vector3(0.0f, 0.0f, 1.0f), 71400.0f, 14000.0f, 0.0f, "", "", ""));
+                    new Vector3(0.0f, 0.0f, 1.0f), 14900.0f, 14000.0f, 0.0f, "", "", ""));
                 // The X of 0.05 differs from the 75mm Y, so the two section dimensions are not
                 // always equal.
                 list.Add(new DiyMaterialInfo("diyMattSteel2", grpName,
@@ -286,21 +286,21 @@ namespace caDiy3D
                     DiyMaterialType.diyMatTypeSteelMaterial7,
                     new Vector3(0.05f, 0.0750f, 4.0f), 0.006f,
                     new Color4(0.54f, 0.0f, 0.0f, 1.0f), 0.0f,
-                    new Vector3(0.0f, 0.0f, 1.0f), 128000.0f, 25000.0f, 0.0f, "", "", ""));
+                    new Vector3(0.0f, 0.0f, 1.0f), 22419.0f, 25000.0f, 0.0f, "", "", ""));
                 // A 100mm T-section with an X of 0.075 and an 8mm thickness.
                 list.Add(new DiyMaterialInfo("diyMattSteel3", grpName,
                     grpName + "\n100mm t:( 8.0mm)",
                     DiyMaterialType.diyMatTypeSteelMaterial7,
                     new Vector3(0.075f, 0.1000f, 4.0f), 0.008f,
                     new Color4(0.54f, 0.0f, 0.0f, 1.0f), 0.0f,
-                    new Vector3(0.0f, 0.0f, 1.0f), 173000.0f, 34000.0f, 0.0f, "", "", ""));
+                    new Vector3(0.0f, 0.0f, 1.0f), 41950.0f, 34000.0f, 0.0f, "", "", ""));
                 // A 125mm T-section with a thickness of 6mm.
                 list.Add(new DiyMaterialInfo("diyMattSteel4", grpName,
                     grpName + "\n125mm t:(6.0mm)",
                     DiyMaterialType.diyMatTypeSteelMaterial7,
                     new Vector3(0.125f, 0.1250f, 4.0f), 0.006f,
                     new Color4(0.54f, 0.0f, 0.0f, 1.0f), 0.0f,
-                    new Vector3(0.0f, 0.0f, 1.0f), 192000.0f, 38000.0f, 0.0f, "", "", ""));
+                    new Vector3(0.0f, 0.0f, 1.0f), 45969.0f, 38000.0f, 0.0f, "", "", ""));
 
 
                 // The aluminium entries use a light grey colour and shine 0.6, where steel has
@@ -614,8 +614,8 @@ namespace caDiy3D
                     new Vector3(0.0f, 0.0f, 1.0f), 4060.0f, 1296.0f, 0.0f, "", "", ""));
 
                 grpName = Properties.Resources.grpdiyMatSteel_t;
-                // The T-section weights and prices differ from the other branch, even though the
-                // dimensions and ids are the same.
+                // The T-section prices differ from the other branch, even though the dimensions
+                // and ids are the same.
                 list.Add(new DiyMaterialInfo("diyMattSteel1", grpName,
                     grpName + "\n50mm 5.0mm厚",
                     DiyMaterialType.diyMatTypeSteelMaterial7,
