@@ -46,15 +46,15 @@ namespace caDiy3D
             this.m_PaintList = new List<_2xPaintings>();
         }
         /// <summary>
-        /// Paints are added by reference, not copied. PaintSetID is assigned after the list is
-        /// filled, so its setter renumbers these shared paints, which the source set also holds.
+        /// Paints are copied, so the renumbering by the PaintSetID setter below leaves the source
+        /// set's paints and IDs alone.
         /// </summary>
         public _2xPaintManager(_2xPaintManager paintManager)
         {
             this.m_PaintList = new List<_2xPaintings>();
             foreach (_2xPaintings paint in paintManager.PaintList)
             {
-                this.m_PaintList.Add(paint);
+                this.m_PaintList.Add(new _2xPaintings(paint));
             }
             this.PaintSetID = paintManager.PaintSetID;
             this.PaintSetName = paintManager.PaintSetName;
@@ -140,10 +140,11 @@ namespace caDiy3D
         {
             foreach (_2xPaintings paint in paintSet.PaintList)
             {
-                // The ID is cleared on the source paint itself, so each added copy gets a fresh ID
-                // in this set's block.
-                paint.PaintID = -1;
-                this.AddPaint(paint);
+                // The ID is cleared on a copy, so each added paint gets a fresh ID in this set's
+                // block and the source set keeps its IDs.
+                _2xPaintings addPaint = new _2xPaintings(paint);
+                addPaint.PaintID = -1;
+                this.AddPaint(addPaint);
             }
         }
         public _2xPaintings NewPaint()
