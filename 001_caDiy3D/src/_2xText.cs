@@ -121,10 +121,10 @@ namespace caDiy3D
             bmp.MakeTransparent();
 
             var g = Graphics.FromImage(bmp);
+            g.Clear(BackColor);
             var pen = new Pen(EdgeColor);
             g.DrawRectangle(pen, new Rectangle(0, 0, w + margin * 2 - 1, h + margin * 2 - 1));
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-            g.Clear(BackColor);
 
             var brash = new SolidBrush(ForeColor);
 
