@@ -375,18 +375,18 @@ namespace caDiy3D
             // depth must not trigger another rebuild.
             if (m_EventStop) return;
 
-            //形を描く
-            ChangeShape();
-
             m_EventStop = true;
             TextBox tbox = sender as TextBox;
             if (tbox == textboxBottomWidth || tbox == textboxBottomDepth)
             {
-                // Typing a width or depth drops the radius so the polygon goes back to being sized
-                // from width and depth.
+                // Typing a width or depth drops the radius before the rebuild, so the polygon goes
+                // back to being sized from width and depth.
                 textboxBottomRadius.Text = "";
             }
             m_EventStop = false;
+
+            //形を描く
+            ChangeShape();
         }
 
         //形を更新
