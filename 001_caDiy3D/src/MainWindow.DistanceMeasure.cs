@@ -601,9 +601,9 @@ namespace caDiy3D
             try
             {
                 // The process name is kept so that CloseManual can find the viewer before a later
-                // download. Process.Start may return null when an existing viewer handles the
-                // file, and the catch below covers that case as well.
-                m_PDFProcessName = System.Diagnostics.Process.Start(file_path).ProcessName;
+                // download. Process.Start returns null when an existing viewer handles the file;
+                // the name kept before then stays.
+                m_PDFProcessName = System.Diagnostics.Process.Start(file_path)?.ProcessName ?? m_PDFProcessName;
             }
             catch
             {
