@@ -19,9 +19,10 @@ namespace caDiy3D
         /// </summary>
         private bool SceneFileOpen(string filename, ref List<_2xObject> Scene, ref _2xCamera Camera, bool Merge, bool Preview, bool Hide)
         {
-            // The version check may rewrite the file in place to the newest format, so it must run
-            // before the XML is deserialized.
-            if (SceneFileVersionCheck(filename) == false)
+            // The version check may rewrite the file in place to the newest format, or into the
+            // temp folder when the file's folder cannot be written, and then hands back that path;
+            // so it must run before the XML is deserialized.
+            if (SceneFileVersionCheck(ref filename) == false)
             {
                 if (Merge == false)
                 {
@@ -595,7 +596,7 @@ namespace caDiy3D
 			}
 		}
 
-        private bool SceneFileVersionCheck(string filename)
+        private bool SceneFileVersionCheck(ref string filename)
 		{
             bool isResult = true;
             // Reset first so that a failed read cannot leave the previous file's version in place.
